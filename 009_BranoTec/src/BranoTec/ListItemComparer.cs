@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace BranoTec
+{
+    public class ListItemComparer : IComparer<ListItem>
+    {
+        public ListItemComparer()
+        {
+        }
+
+        /// <summary>
+        /// Orders by rightPosition only and returns 1 whenever itemA is not smaller.
+        /// </summary>
+        public int Compare(ListItem itemA, ListItem itemB)
+        {
+            if(itemA.rightPosition < itemB.rightPosition)
+                return -1;
+            return 1;
+        }
+    }
+}
