@@ -16,5 +16,7 @@ namespace Tekla.Structures
     {
         AUTODIR_BASIC,
         AUTODIR_SEATING,
+        AUTODIR_NA,
+        AUTODIR_FROM_ATTRIBUTE_FILE,
     }
 }

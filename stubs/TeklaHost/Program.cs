@@ -1,9 +1,9 @@
 // Stand-in for the Tekla Structures host's part for plug-ins:
 //   TeklaHost.exe <plug-in name> [attribute file]      (model folder from TEKLA_MODEL)
 // Finds the class with that [Plugin] name in the assemblies beside it, fills its data class from
-// the attribute file ("name=value" lines) or the host's empty values, gets the inputs (picks from
-// the model's pick queue), runs it, commits the model and prints what was inserted, modified or
-// deleted.
+// the attribute file ("name=value" lines) or the host's empty values, shows the plug-in's dialog
+// where there is a display, gets the inputs (picks from the model's pick queue), runs it, commits
+// the model and prints what was inserted, modified or deleted.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -54,6 +54,7 @@ namespace TeklaHost
             var values = attributeFile != null ? FormBase.ReadAttributeFile(attributeFile) : new Dictionary<string, string>();
             var data = parameters.Length == 1 ? CreateData(parameters[0].ParameterType, values) : null;
             var model = new Model();
+            var dialog = OpenDialog(type);
             var plugin = constructor.Invoke(data == null ? new object[0] : new[] { data });
 
             bool result;
@@ -91,7 +92,33 @@ namespace TeklaHost
             Report("inserted", ModelStore.Inserted);
             Report("modified", ModelStore.Modified);
             Report("deleted", ModelStore.Deleted);
+            dialog?.Close();
             return result;
+        }
+
+        /// <summary>
+        /// Shows the dialog named by [PluginUserInterface] before the plug-in is created, as the
+        /// host has it open when the user applies its values; without a display it stays closed.
+        /// </summary>
+        private static System.Windows.Forms.Form OpenDialog(Type pluginType)
+        {
+            var name = pluginType.GetCustomAttribute<PluginUserInterfaceAttribute>()?.Description;
+            var dialogType = name == null ? null : pluginType.Assembly.GetType(name);
+            if (dialogType == null)
+            {
+                return null;
+            }
+            try
+            {
+                var dialog = (System.Windows.Forms.Form)Activator.CreateInstance(dialogType);
+                dialog.Show();
+                return dialog;
+            }
+            catch (Exception exception)
+            {
+                Console.WriteLine("dialog not shown: " + (exception.InnerException ?? exception).Message);
+                return null;
+            }
         }
 
         private static void Report(string change, List<int> ids)
@@ -109,7 +136,7 @@ namespace TeklaHost
             {
                 try
                 {
-                    Assembly.LoadFrom(file);
+                    System.Reflection.Assembly.LoadFrom(file);
                 }
                 catch (BadImageFormatException)
                 {
@@ -148,7 +175,8 @@ namespace TeklaHost
                 }
                 string text;
                 object value;
-                if (values.TryGetValue(attribute.AttributeName, out text))
+                // An empty number in the file is an empty dialog field: the host's empty value.
+                if (values.TryGetValue(attribute.AttributeName, out text) && (text.Length > 0 || field.FieldType == typeof(string)))
                 {
                     value = Convert.ChangeType(text, field.FieldType, CultureInfo.InvariantCulture);
                 }

@@ -13,7 +13,8 @@ using Tekla.Structures.Datatype;
 using System.Windows.Forms;
 using pelnovel;
 using pelnovel.Extensions;
-using pelnovel.Intersect;
+using static pelnovel.Intersect;
+using Model = Tekla.Structures.Model.Model;
 
 
 namespace BelnoRen
@@ -228,9 +229,10 @@ namespace BelnoRen
                 {
                     int distYCount = boltArray.GetBoltDistYCount();
 
-                    // The plane offset is negated and every Y distance is rebuilt with the
-                    // opposite sign.
+                    // The plane and depth offsets are negated and every Y distance is rebuilt
+                    // with the opposite sign.
                     boltArray.Position.PlaneOffset *= -1;
+                    boltArray.Position.DepthOffset *= -1;
                     count = boltCount;
 
                     // Removal runs from the last index down, so the indices still to be removed
@@ -250,6 +252,7 @@ namespace BelnoRen
                     int distYCount = boltArray.GetBoltDistYCount();
 
                     boltArray.Position.PlaneOffset *= -1;
+                    boltArray.Position.DepthOffset *= -1;
                     count = boltCount;
 
                     for (int i = distYCount - 1; i >= 0; i--)

@@ -83,16 +83,24 @@ namespace Tekla.Structures.Model
 
         public ChamferTypeEnum Type { get; set; }
 
+        /// <summary>Height offset of the point's corner (stored as "dz1" when not 0).</summary>
+        public double DZ1 { get; set; }
+
         internal void Read(XElement point)
         {
             X = ModelStore.Number(point, "chamferX");
             Y = ModelStore.Number(point, "chamferY");
             var type = (string)point.Attribute("chamfer");
             Type = type == null ? ChamferTypeEnum.CHAMFER_NONE : (ChamferTypeEnum)System.Enum.Parse(typeof(ChamferTypeEnum), type);
+            DZ1 = ModelStore.Number(point, "dz1");
         }
 
         internal void Write(XElement point)
         {
+            if (DZ1 != 0)
+            {
+                point.SetAttributeValue("dz1", ModelStore.Text(DZ1));
+            }
             if (Type != ChamferTypeEnum.CHAMFER_NONE)
             {
                 point.SetAttributeValue("chamfer", Type);

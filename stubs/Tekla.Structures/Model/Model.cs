@@ -38,6 +38,16 @@ namespace Tekla.Structures.Model
         {
             return ModelObject.FromStore(ModelStore.Find(identifier.ID));
         }
+
+        public PhaseCollection GetPhases()
+        {
+            return new PhaseCollection();
+        }
+
+        public ProjectInfo GetProjectInfo()
+        {
+            return new ProjectInfo();
+        }
     }
 
     public class ModelInfo

@@ -18,6 +18,16 @@ namespace Tekla.Structures.Model
             { "PolyBeam", () => new PolyBeam() },
             { "ControlLine", () => new ControlLine() },
             { "ControlPoint", () => new ControlPoint() },
+            { "Weld", () => new Weld() },
+            { "Assembly", () => new Assembly() },
+            { "BooleanPart", () => new BooleanPart() },
+            { "Brep", () => new Brep() },
+            { "Component", () => new Component() },
+            { "Connection", () => new Connection() },
+            { "Detail", () => new Detail() },
+            { "Seam", () => new Seam() },
+            { "CutPlane", () => new CutPlane() },
+            { "Fitting", () => new Fitting() },
         };
 
         private readonly Dictionary<string, string> userProperties = new Dictionary<string, string>();
@@ -28,6 +38,18 @@ namespace Tekla.Structures.Model
         }
 
         public Identifier Identifier { get; set; }
+
+        /// <summary>Two objects read from the model are equal when they are the same model object (same id).</summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as ModelObject;
+            return ReferenceEquals(this, obj) || other != null && Identifier.ID != 0 && Identifier.Equals(other.Identifier);
+        }
+
+        public override int GetHashCode()
+        {
+            return Identifier.ID;
+        }
 
         internal virtual string TypeName
         {
@@ -114,11 +136,9 @@ namespace Tekla.Structures.Model
         private void Load(XElement element)
         {
             Identifier = new Identifier((int)element.Attribute("id"));
+            // An object written by hand without a GUID gets one made from its id.
             var guid = element.Attribute("guid");
-            if (guid != null)
-            {
-                Identifier.GUID = new Guid(guid.Value);
-            }
+            Identifier.GUID = guid != null ? new Guid(guid.Value) : new Guid(Identifier.ID, 0, 0, new byte[8]);
             userProperties.Clear();
             foreach (var uda in element.Elements("Uda"))
             {
@@ -214,6 +234,43 @@ namespace Tekla.Structures.Model
             }
             value = number;
             return true;
+        }
+
+        /// <summary>A report property as stored in the model; false for one the stand-in does not know.</summary>
+        public bool GetReportProperty(string name, ref string value)
+        {
+            var element = ModelStore.Find(Identifier.ID);
+            string text = element == null ? null : ReportProperty(element, name);
+            if (text == null)
+            {
+                return false;
+            }
+            value = text;
+            return true;
+        }
+
+        /// <summary>A numeric report property; false where the stand-in knows none or it is no number.</summary>
+        public bool GetReportProperty(string name, ref double value)
+        {
+            string text = null;
+            double number;
+            if (!GetReportProperty(name, ref text) || !double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+            {
+                return false;
+            }
+            value = number;
+            return true;
+        }
+
+        /// <summary>The objects whose father this object is (cuts of a part; a component the stand-in does not run has none).</summary>
+        public ModelObjectEnumerator GetChildren()
+        {
+            return new ModelObjectEnumerator(ModelStore.Objects.Elements().Where(e => (int?)e.Attribute("father") == Identifier.ID).Select(FromStore).Where(o => o != null));
+        }
+
+        internal virtual string ReportProperty(XElement element, string name)
+        {
+            return null;
         }
 
         internal static void WritePoint(XElement element, Point point)

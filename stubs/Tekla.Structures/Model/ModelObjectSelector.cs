@@ -27,6 +27,31 @@ namespace Tekla.Structures.Model
             }
             return new ModelObjectEnumerator(objects);
         }
+
+        /// <summary>The objects that the filter expression matches, in the current plane.</summary>
+        public ModelObjectEnumerator GetObjectsByFilter(Tekla.Structures.Filtering.FilterExpression filter)
+        {
+            return new ModelObjectEnumerator(ModelObjectEnumerator.All().Where(filter.Matches));
+        }
+
+        /// <summary>
+        /// The parts that a selection filter of model.xml selects: &lt;Filters&gt;&lt;Filter name=".."
+        /// names="A B" classes="1 3"/&gt;&lt;/Filters&gt;, a part whose name or class is listed. A filter
+        /// the model does not hold selects nothing.
+        /// </summary>
+        public ModelObjectEnumerator GetObjectsByFilterName(string filterName)
+        {
+            var filter = ModelStore.Root.Element("Filters")?.Elements("Filter").FirstOrDefault(f => (string)f.Attribute("name") == filterName);
+            var names = ((string)filter?.Attribute("names") ?? string.Empty).Split(' ');
+            var classes = ((string)filter?.Attribute("classes") ?? string.Empty).Split(' ');
+            return new ModelObjectEnumerator(ModelObjectEnumerator.All().OfType<Part>().Where(p => filter != null && (names.Contains(p.Name) || classes.Contains(p.Class))));
+        }
+
+        /// <summary>Every object of the model, in the current plane.</summary>
+        public ModelObjectEnumerator GetAllObjects()
+        {
+            return new ModelObjectEnumerator(ModelObjectEnumerator.All());
+        }
     }
 
     public class ModelObjectEnumerator : IEnumerator, IEnumerable

@@ -14,6 +14,7 @@
 //   <Selection><Object id="1"/></Selection>
 //   <Picks><Object id="1"/><Point x="0" y="0" z="0"/><Points><Point .../></Points><Objects>...</Objects></Picks>
 //   <Drawings>...</Drawings>
+//   <Filters><Filter name="F" names="BEAM COLUMN" classes="3 4"/></Filters>   (selection filters by name)
 // </Model>
 using System;
 using System.Collections.Generic;
@@ -114,7 +115,8 @@ namespace Tekla.Structures.Model
 
         internal static int NewId()
         {
-            int max = 0;
+            // An id deleted in this session is not given again, as in the host.
+            int max = Deleted.Count > 0 ? Deleted.Max() : 0;
             foreach (var element in Root.Descendants())
             {
                 int id;

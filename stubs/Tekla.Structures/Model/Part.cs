@@ -37,15 +37,37 @@ namespace Tekla.Structures.Model
 
         public NumberingSeries AssemblyNumber { get; set; }
 
+        /// <summary>The part's assembly; a part that has none gets one with itself as main part.</summary>
+        public Assembly GetAssembly()
+        {
+            var element = ModelStore.Find(Identifier.ID);
+            var assembly = FromStore(ModelStore.Find((int?)element?.Attribute("assembly") ?? 0)) as Assembly;
+            if (assembly == null && element != null)
+            {
+                assembly = new Assembly { Name = Name, MainPartId = Identifier.ID };
+                assembly.Insert();
+                element.SetAttributeValue("assembly", assembly.Identifier.ID);
+            }
+            return assembly;
+        }
+
         public Solid GetSolid()
         {
             return GetSolid(Solid.SolidCreationTypeEnum.NORMAL);
         }
 
+        /// <summary>The body as the model holds it (an inserted part is read again), in the current plane.</summary>
         public Solid GetSolid(Solid.SolidCreationTypeEnum type)
         {
             var toLocal = ToLocal;
-            return new Solid(CreateGlobalFaces().Select(f => f.Select(l => l.Select(p => toLocal.Transform(p)).ToList()).ToList()).ToList());
+            var stored = FromStore(ModelStore.Find(Identifier.ID)) as Part ?? this;
+            return new Solid(stored.CreateGlobalFaces().Select(f => f.Select(l => l.Select(p => toLocal.Transform(p)).ToList()).ToList()).ToList());
+        }
+
+        /// <summary>The cuts and additions whose father the part is.</summary>
+        public ModelObjectEnumerator GetBooleans()
+        {
+            return new ModelObjectEnumerator(ModelObjectEnumerator.All().OfType<BooleanPart>().Where(b => b.Father != null && b.Father.Identifier.ID == Identifier.ID));
         }
 
         /// <summary>The faces of the part's body in global coordinates.</summary>
@@ -77,6 +99,35 @@ namespace Tekla.Structures.Model
             element.SetAttributeValue("assemblyPrefix", AssemblyNumber.Prefix);
             element.SetAttributeValue("assemblyStart", AssemblyNumber.StartNumber);
             element.Add(Position.ToElement());
+        }
+
+        /// <summary>
+        /// PART.PART_POS from the part's series, ASSEMBLY.ASSEMBLY_POS from the series of its
+        /// assembly's main part (the part itself without an assembly): the prefix and the number
+        /// that numbering stored ("partNumber", "assemblyNumber"), else the start number.
+        /// CLASS_ATTR is the class, PHASE the number of the part's phase ("phase", else 1).
+        /// </summary>
+        internal override string ReportProperty(XElement element, string name)
+        {
+            if (name == "ASSEMBLY.ASSEMBLY_POS")
+            {
+                var main = ModelStore.Find((int?)ModelStore.Find((int?)element.Attribute("assembly") ?? 0)?.Attribute("main") ?? 0) ?? element;
+                return PositionText(main, "assembly");
+            }
+            if (name == "CLASS_ATTR")
+            {
+                return (string)element.Attribute("class") ?? string.Empty;
+            }
+            if (name == "PHASE")
+            {
+                return (string)element.Attribute("phase") ?? "1";
+            }
+            return name == "PART.PART_POS" ? PositionText(element, "part") : base.ReportProperty(element, name);
+        }
+
+        private static string PositionText(XElement element, string series)
+        {
+            return (string)element.Attribute(series + "Prefix") + ((string)element.Attribute(series + "Number") ?? (string)element.Attribute(series + "Start") ?? "1");
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Tekla Structures host: the cross sections of profiles, parametric ones from
-// their text (PL/FL/BL t*w, h*w, PIPE/D/ROD d, I h-b-tw-tf) and named ones from Catalogs/profiles.txt.
+// their text (PL/FL/BL t*b, h*b, PIPE d*t, D/ROD d, I h-b-s-t) and named ones from Catalogs/profiles.txt.
 // A section is given as loops (outer first, holes after) of points with X across and Y up.
 using System;
 using System.Collections.Generic;
@@ -15,15 +15,16 @@ namespace Tekla.Structures.Model
     {
         private const int CircleSegments = 24;
 
-        private static Dictionary<string, string[]> catalog;
+        private static Dictionary<string, KeyValuePair<string, Dictionary<string, double>>> catalog;
 
-        internal static Dictionary<string, string[]> Catalog
+        /// <summary>The named profiles: shape and symbol values by name.</summary>
+        internal static Dictionary<string, KeyValuePair<string, Dictionary<string, double>>> Catalog
         {
             get
             {
                 if (catalog == null)
                 {
-                    catalog = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
+                    catalog = new Dictionary<string, KeyValuePair<string, Dictionary<string, double>>>(StringComparer.OrdinalIgnoreCase);
                     using (var stream = typeof(ProfileShape).Assembly.GetManifestResourceStream("profiles.txt"))
                     using (var reader = new StreamReader(stream))
                     {
@@ -31,9 +32,10 @@ namespace Tekla.Structures.Model
                         while ((line = reader.ReadLine()) != null)
                         {
                             var fields = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                            if (fields.Length > 1 && !fields[0].StartsWith("#"))
+                            if (fields.Length > 2 && !fields[0].StartsWith("#"))
                             {
-                                catalog[fields[0]] = fields.Skip(1).ToArray();
+                                var values = fields.Skip(2).Select(f => f.Split('=')).ToDictionary(f => f[0], f => double.Parse(f[1], CultureInfo.InvariantCulture));
+                                catalog[fields[0]] = new KeyValuePair<string, Dictionary<string, double>>(fields[1], values);
                             }
                         }
                     }
@@ -42,8 +44,33 @@ namespace Tekla.Structures.Model
             }
         }
 
+        /// <summary>
+        /// The symbols of a parametric profile: PL/FL/BL t*b, PIPE d*t, D/ROD d, I h-b-s-t, else h*b.
+        /// Null when the text has no numbers.
+        /// </summary>
+        internal static Dictionary<string, double> Parameters(string profile)
+        {
+            var numbers = Numbers(profile);
+            if (numbers.Length == 0)
+            {
+                return null;
+            }
+            string prefix = Regex.Match(profile.Trim(), @"^[A-Za-z_]*").Value.ToUpperInvariant();
+            string[] symbols = prefix == "PL" || prefix == "FL" || prefix == "BL" || prefix == "PLT" ? new[] { "t", "b" }
+                : prefix == "PIPE" ? new[] { "d", "t" }
+                : prefix == "D" || prefix == "ROD" ? new[] { "d" }
+                : prefix == "I" ? new[] { "h", "b", "s", "t" }
+                : new[] { "h", "b" };
+            var values = new Dictionary<string, double>();
+            for (int i = 0; i < symbols.Length && i < numbers.Length; i++)
+            {
+                values[symbols[i]] = numbers[i];
+            }
+            return values;
+        }
+
         /// <summary>The numbers of a profile text, e.g. 20 and 300 of "PL20*300".</summary>
-        internal static double[] Numbers(string profile)
+        private static double[] Numbers(string profile)
         {
             return Regex.Matches(profile ?? string.Empty, @"\d+(\.\d+)?")
                 .Cast<Match>()
@@ -60,50 +87,45 @@ namespace Tekla.Structures.Model
 
         internal static List<List<Point>> Section(string profile)
         {
-            string[] entry;
+            KeyValuePair<string, Dictionary<string, double>> entry;
             string text = (profile ?? string.Empty).Trim();
+            string shape;
+            Dictionary<string, double> v;
             if (Catalog.TryGetValue(text, out entry))
             {
-                var values = entry.Skip(1).Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
-                switch (entry[0])
+                shape = entry.Key;
+                v = entry.Value;
+            }
+            else
+            {
+                v = Parameters(text);
+                if (v == null)
                 {
-                    case "I":
-                        return Loops(IShape(values[0], values[1], values[2], values[3]));
-                    case "U":
-                        return Loops(Centered(new[] { 0, 0, values[1], 0, values[1], values[3], values[2], values[3], values[2], values[0] - values[3], values[1], values[0] - values[3], values[1], values[0], 0, values[0] }));
-                    case "L":
-                        return Loops(Centered(new[] { 0, 0, values[1], 0, values[1], values[2], values[2], values[2], values[2], values[0], 0, values[0] }));
-                    case "RHS":
-                        return new List<List<Point>> { Rectangle(values[0], values[1]), Rectangle(values[0] - 2 * values[2], values[1] - 2 * values[2]) };
-                    case "CHS":
-                        return new List<List<Point>> { Circle(values[0] / 2), Circle(values[0] / 2 - values[1]) };
+                    return Loops(Rectangle(1, 1));
                 }
+                string prefix = Regex.Match(text, @"^[A-Za-z_]*").Value.ToUpperInvariant();
+                shape = v.ContainsKey("d") ? (v.ContainsKey("t") ? "CHS" : "D") : prefix == "I" && v.Count == 4 ? "I" : v.ContainsKey("t") ? "PL" : "RECT";
             }
-
-            var numbers = Numbers(text);
-            string prefix = Regex.Match(text, @"^[A-Za-z_]*").Value.ToUpperInvariant();
-            if (numbers.Length == 0)
+            switch (shape)
             {
-                return Loops(Rectangle(1, 1));
+                case "I":
+                    return Loops(IShape(v["h"], v["b"], v["s"], v["t"]));
+                case "U":
+                    return Loops(Centered(new[] { 0, 0, v["b"], 0, v["b"], v["t"], v["s"], v["t"], v["s"], v["h"] - v["t"], v["b"], v["h"] - v["t"], v["b"], v["h"], 0, v["h"] }));
+                case "L":
+                    return Loops(Centered(new[] { 0, 0, v["b"], 0, v["b"], v["t"], v["t"], v["t"], v["t"], v["h"], 0, v["h"] }));
+                case "RHS":
+                    return new List<List<Point>> { Rectangle(v["h"], v["b"]), Rectangle(v["h"] - 2 * v["t"], v["b"] - 2 * v["t"]) };
+                case "CHS":
+                    return new List<List<Point>> { Circle(v["d"] / 2), Circle(v["d"] / 2 - v["t"]) };
+                case "D":
+                    return Loops(Circle(v["d"] / 2));
+                case "PL":
+                    // Thickness first: the plate lies across the height direction.
+                    return Loops(Rectangle(v["t"], v.ContainsKey("b") ? v["b"] : v["t"]));
+                default:
+                    return Loops(Rectangle(v["h"], v.ContainsKey("b") ? v["b"] : v["h"]));
             }
-            if (prefix == "PIPE" && numbers.Length > 1)
-            {
-                return new List<List<Point>> { Circle(numbers[0] / 2), Circle(numbers[0] / 2 - numbers[1]) };
-            }
-            if (prefix == "D" || prefix == "ROD" || prefix == "PIPE")
-            {
-                return Loops(Circle(numbers[0] / 2));
-            }
-            if (prefix == "I" && numbers.Length > 3)
-            {
-                return Loops(IShape(numbers[0], numbers[1], numbers[2], numbers[3]));
-            }
-            if (prefix == "PL" || prefix == "FL" || prefix == "BL" || prefix == "PLT")
-            {
-                // Thickness first: the plate lies across the height direction.
-                return Loops(Rectangle(numbers[0], numbers.Length > 1 ? numbers[1] : numbers[0]));
-            }
-            return Loops(Rectangle(numbers[0], numbers.Length > 1 ? numbers[1] : numbers[0]));
         }
 
         private static List<List<Point>> Loops(List<Point> outer)

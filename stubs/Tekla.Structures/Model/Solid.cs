@@ -37,9 +37,21 @@ namespace Tekla.Structures.Model
             }
         }
 
-        public Point MinimumPoint { get; private set; }
+        private Point minimum;
+        private Point maximum;
 
-        public Point MaximumPoint { get; private set; }
+        /// <summary>A new point at each read, as the host gives: changing it leaves the solid as it is.</summary>
+        public Point MinimumPoint
+        {
+            get { return new Point(minimum); }
+            private set { minimum = value; }
+        }
+
+        public Point MaximumPoint
+        {
+            get { return new Point(maximum); }
+            private set { maximum = value; }
+        }
 
         public FaceEnumerator GetFaceEnumerator()
         {

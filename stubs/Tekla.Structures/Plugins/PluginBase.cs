@@ -19,17 +19,17 @@ namespace Tekla.Structures.Plugins
 
         public abstract bool Run(List<InputDefinition> input);
 
-        public static bool IsDefaultValue(int value)
+        public bool IsDefaultValue(int value)
         {
             return DefaultValues.IsDefault(value);
         }
 
-        public static bool IsDefaultValue(double value)
+        public bool IsDefaultValue(double value)
         {
             return DefaultValues.IsDefault(value);
         }
 
-        public static bool IsDefaultValue(string value)
+        public bool IsDefaultValue(string value)
         {
             return DefaultValues.IsDefault(value);
         }

@@ -1,0 +1,9 @@
+namespace pelnovel.Loc
+{
+    /// <summary>
+    /// Resource object of the WPF views that localise their texts.
+    /// </summary>
+    public class DynamicLocalizer
+    {
+    }
+}
