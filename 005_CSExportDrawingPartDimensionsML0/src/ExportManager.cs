@@ -473,9 +473,9 @@ namespace CS_Export_Drawing_Part_Dimensions_ML097
         }
 
         /// <summary>
-        /// Splits the semicolon-separated prefixes from the dialog, skipping empty entries and
-        /// trimming spaces; e.g. "B; C;;" gives "B" and "C". Whitespace-only entries still survive
-        /// as empty strings after trimming.
+        /// Splits the prefixes from the dialog, separated by "/" (as the dialog joins its boxes) or
+        /// ";", skipping empty entries and trimming spaces; e.g. "B/ C;;" gives "B" and "C".
+        /// Whitespace-only entries still survive as empty strings after trimming.
         /// </summary>
         private void GetPrefixes()
         {
@@ -483,7 +483,7 @@ namespace CS_Export_Drawing_Part_Dimensions_ML097
             {
                 if (!string.IsNullOrEmpty(_dialogData.Prefixes))
                 {
-                    string[] prefixes = _dialogData.Prefixes.Split(new[] {';'}, StringSplitOptions.RemoveEmptyEntries);
+                    string[] prefixes = _dialogData.Prefixes.Split(new[] {';', '/'}, StringSplitOptions.RemoveEmptyEntries);
                     foreach (string pref in prefixes)
                     {
                         Prefixes.Add(pref.Trim());

@@ -53,7 +53,7 @@ namespace CS_Parts_connection_Net_m071
         private List<double> extraEndDistances = new List<double>();
         private int[] detailNumbers = new int[LayoutConstants.cb];
 
-        private double[] spacings = new double[3 * LayoutConstants.bl];
+        private double[] spacings = new double[3 * LayoutConstants.bl + 2];
         private double[] offsetsX = new double[3 * LayoutConstants.bl];
         private double[] offsetsZ = new double[3 * LayoutConstants.bl];
         private Point[] helpPoints = new Point[LayoutConstants.bk];
@@ -367,7 +367,7 @@ namespace CS_Parts_connection_Net_m071
 
             extraStartCount = Input.ParseFloatList(data.extraDistStart, ref extraStartDistances);
             extraStartSum = 0;
-            for (int x = 0; x < extraStartDistances.Count; x++)
+            for (int x = 0; x < Math.Min(extraStartCount, LayoutConstants.bl); x++)
             {
                 extraStartSum += extraStartDistances[x];
             }
@@ -383,7 +383,7 @@ namespace CS_Parts_connection_Net_m071
             }
 
             // The number of extra details is clamped to 0..bl, written back to data, because it
-            // sizes writes into spacings, which holds 3·bl slots.
+            // sizes writes into spacings, which holds 3·bl + 2 slots.
             if (data.numberExtraDet < 0)
                 data.numberExtraDet = 0;
             else if (data.numberExtraDet > LayoutConstants.bl)
@@ -391,7 +391,7 @@ namespace CS_Parts_connection_Net_m071
 
             extraEndCount = Input.ParseFloatList(data.extraDistEnd, ref extraEndDistances);
             extraEndSum = 0;
-            for (int x = 0; x < extraEndDistances.Count; x++)
+            for (int x = 0; x < Math.Min(extraEndCount, LayoutConstants.bl); x++)
             {
                 extraEndSum += extraEndDistances[x];
             }
@@ -1488,11 +1488,7 @@ namespace CS_Parts_connection_Net_m071
 
             for (int i = 0; i < pBreps.Count; i++)
             {
-                ModelObjectEnumerator moE = pBreps[i].GetChildren();
-                while (moE.MoveNext())
-                {
-                    pelnovel.Connection.ConnectPartToPart(pModComPart[i], moE.Current, (Constants.ConnectionType)pModCon[i], pWeld);
-                }
+                pelnovel.Connection.ConnectPartToPart(pModComPart[i], pBreps[i], (Constants.ConnectionType)pModCon[i], pWeld);
             }
         }
 
@@ -2075,8 +2071,8 @@ namespace CS_Parts_connection_Net_m071
                         aList2.Add(centrePoint8);
 
                         ArrayList dArList = new ArrayList();
-                        // The slab is sampled with five horizontal rays across the band; the first
-                        // ray is nudged 0.26 inside the face so it still hits.
+                        // The slab is sampled with six horizontal rays across the band; the first
+                        // and the last ray are nudged 0.26 inside the band's ends so they still hit.
                         adAdvCenter(ref dArList, solid1.MaximumPoint.Y, dwo9, solid1);
 
                         Point drJa1 = null;
@@ -2508,7 +2504,7 @@ namespace CS_Parts_connection_Net_m071
             GetCutPositionPoints(ref cutPoints, pointPosition);
             ArrayList contourCuts = new ArrayList();
 
-            if (cutType == 1 && data.cutsCB3 != 2)
+            if (cutType == 1 && data.cutsCB3 != 1)
             {
                 if (data.cutsCB3 == 0)
                 {
@@ -2551,7 +2547,7 @@ namespace CS_Parts_connection_Net_m071
             if (cutType == 1)
                 ApplyPartCuts(slab, contourCuts);
 
-            if (cutType == 1 && data.cutsCB3 != 2)
+            if (cutType == 1 && data.cutsCB3 != 1)
             {
                 if (data.cutsCB3 == 0 || data.cutsCB3 == 2)
                     setPlane.End();
@@ -3024,6 +3020,7 @@ namespace CS_Parts_connection_Net_m071
                 invObj1 = new ArrayList();
             }
             invObj1 = sSolid.Intersect(new Point(sSolid.MinimumPoint.X - 5, firstYPoint - firstAdvCtpTop + 0.26, 0), new Point(sSolid.MaximumPoint.X + 5, firstYPoint - firstAdvCtpTop + 0.26, 0));
+            firstArList.AddRange(invObj1);
         }
 
         /// <summary>

@@ -132,17 +132,16 @@ namespace CS_Wood_wall_on_panel_Net_m082
                     dummyBeam.Delete();
                     #endregion
 
-                    // Compute runs only when m_Inputs was still null on entry, that is, when
-                    // DefineInput did not run on this instance. The inputs passed in are then
-                    // resolved here instead.
+                    // When DefineInput did not run on this instance (m_Inputs still null), the
+                    // inputs passed in are resolved here instead.
                     if (m_Inputs == null)
                     {
                         m_PluginData.ResolveSelectedPart(input);
                         m_Inputs = input;
-                        if (m_PluginData.IsValid)
-                        {
-                            Compute();
-                        }
+                    }
+                    if (m_PluginData.IsValid)
+                    {
+                        Compute();
                     }
                 }
             }

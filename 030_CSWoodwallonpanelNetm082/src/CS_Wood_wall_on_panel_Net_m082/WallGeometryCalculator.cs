@@ -6,6 +6,7 @@ using Tekla.Structures;
 using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Model;
 using pelnovel;
+using Model = Tekla.Structures.Model.Model;
 
 namespace CS_Wood_wall_on_panel_Net_m082
 {
@@ -32,9 +33,8 @@ namespace CS_Wood_wall_on_panel_Net_m082
 		public List<Point> WallExamine()
 	{
 	ArrayList negativeFaces = new ArrayList();
-	// FindPolygonAreas() with no arguments is not in this file; its result must hold at least
-	// three points, because the first three are used to build the coordinate system and to
-	// intersect faces.
+	// The outline holds at least three points: the first three build the coordinate system and
+	// give the plane of the section.
 	List<Point> list = this.FindPolygonAreas();
 	this.insideCoor = this.CreateInsideCoordinateSystem(list);
 	ArrayList arrayList = this.FindPositiveFaces(list, ref negativeFaces);
@@ -129,14 +129,13 @@ namespace CS_Wood_wall_on_panel_Net_m082
 	Point firstPoint = positivePoints.Find((Point p) => Compare.EQ(p.Y, positivePoints.FindAll((Point a) => Compare.EQ(a.X, positivePoints.Max((Point ax) => ax.X))).Max((Point ax) => ax.Y)) && Compare.EQ(p.X, positivePoints.Max((Point ax) => ax.X)));
 	this.shapePoints.Add(topPoint);
 	this.shapePoints.Add(firstPoint);
-	// Indices are read before any reversal, so they refer to the list's original order even if the
-	// list is reversed below.
-	int firstIndex = positivePoints.FindIndex((Point a) => a.Equals(firstPoint));
-	int topIndex = positivePoints.FindIndex((Point a) => a.Equals(topPoint));
 	if (!PolygonOperation.GetPolygonOrientation(positivePoints))
 	{
 		positivePoints.Reverse();
 	}
+	// Indices are read after the reversal, so they refer to the clockwise order walked below.
+	int firstIndex = positivePoints.FindIndex((Point a) => a.Equals(firstPoint));
+	int topIndex = positivePoints.FindIndex((Point a) => a.Equals(topPoint));
 	// remainingPoints are the outline points strictly between topPoint and firstPoint, that is,
 	// the top edge. When topIndex is larger, the walk wraps past the end of the list.
 	if (topIndex > firstIndex)
@@ -252,6 +251,36 @@ namespace CS_Wood_wall_on_panel_Net_m082
 	setPlane.End();
 	this.FindOpeningsFace(polygonAreas, ref result, Constants.OpeningType.DOOR);
 	return result;
+	}
+
+		/// <summary>
+		/// The panel outline: the section through the middle of the part's thickness, read in the
+		/// part's coordinate system (Y up). It starts at the bottom corner at the wall start (the
+		/// part's end for OriginPosition.END) and runs along the bottom first; the points are given
+		/// in the current plane.
+		/// </summary>
+		private List<Point> FindPolygonAreas()
+	{
+	SetPlane setPlane = new SetPlane(this.model);
+	setPlane.Begin(this.inputPart.GetCoordinateSystem());
+	Solid solid = this.inputPart.GetSolid();
+	double z = this.CalculatePartZ(solid, Constants.Position.MIDDLE);
+	ArrayList outline = (ArrayList)Intersect.IntersectAllFaces(solid, new Point(0.0, 0.0, z), new Point(1.0, 0.0, z), new Point(0.0, 1.0, z))[0];
+	List<Point> list = outline.Cast<Point>().ToList();
+	bool fromEnd = this.originPosition == Constants.OriginPosition.END;
+	// Counter-clockwise the outline runs along the bottom towards +X, clockwise towards -X.
+	if (PolygonOperation.GetPolygonOrientation(list) != fromEnd)
+	{
+		list.Reverse();
+	}
+	double bottom = list.Min((Point p) => p.Y);
+	List<Point> bottomPoints = list.FindAll((Point p) => Compare.EQ(p.Y, bottom));
+	double startX = fromEnd ? bottomPoints.Max((Point p) => p.X) : bottomPoints.Min((Point p) => p.X);
+	int start = list.FindIndex((Point p) => Compare.EQ(p.Y, bottom) && Compare.EQ(p.X, startX));
+	list = list.Skip(start).Concat(list.Take(start)).ToList();
+	setPlane.AddList(list);
+	setPlane.End();
+	return list;
 	}
 
 		private ArrayList FindPolygonAreas(List<Point> pointsOnWall)

@@ -24,6 +24,19 @@ namespace Tekla.Structures.Catalogs
 
         public ComponentTypeEnum Type { get; private set; }
 
+        /// <summary>True when the catalog holds the component with this name and number; it is then read.</summary>
+        public bool Select(string name, int number)
+        {
+            var item = Catalog.FirstOrDefault(c => c.Name == name && c.Number == number);
+            if (item != null)
+            {
+                Name = item.Name;
+                Number = item.Number;
+                Type = item.Type;
+            }
+            return item != null;
+        }
+
         internal static List<ComponentItem> Catalog
         {
             get

@@ -56,12 +56,23 @@ namespace Tekla.Structures.Model
             return GetSolid(Solid.SolidCreationTypeEnum.NORMAL);
         }
 
-        /// <summary>The body as the model holds it (an inserted part is read again), in the current plane.</summary>
+        /// <summary>
+        /// The body as the model holds it (an inserted part is read again), in the current plane;
+        /// its cuts are taken out, except for RAW.
+        /// </summary>
         public Solid GetSolid(Solid.SolidCreationTypeEnum type)
         {
             var toLocal = ToLocal;
             var stored = FromStore(ModelStore.Find(Identifier.ID)) as Part ?? this;
-            return new Solid(stored.CreateGlobalFaces().Select(f => f.Select(l => l.Select(p => toLocal.Transform(p)).ToList()).ToList()).ToList());
+            var faces = stored.CreateGlobalFaces();
+            foreach (BooleanPart cut in type == Solid.SolidCreationTypeEnum.RAW ? Enumerable.Empty<BooleanPart>() : stored.GetBooleans().Cast<BooleanPart>())
+            {
+                if (cut.Type == BooleanPart.BooleanTypeEnum.BOOLEAN_CUT && cut.OperativePart != null)
+                {
+                    faces = SolidCut.Cut(faces, cut.OperativePart.CreateGlobalFaces());
+                }
+            }
+            return new Solid(faces.Select(f => f.Select(l => l.Select(p => toLocal.Transform(p)).ToList()).ToList()).ToList());
         }
 
         /// <summary>The cuts and additions whose father the part is.</summary>

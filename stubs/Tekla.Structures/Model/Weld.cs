@@ -3,7 +3,7 @@ using System.Xml.Linq;
 
 namespace Tekla.Structures.Model
 {
-    public class Weld : ModelObject
+    public class Weld : BaseWeld
     {
         public ModelObject MainObject { get; set; }
 
@@ -15,6 +15,7 @@ namespace Tekla.Structures.Model
 
         internal override void Read(XElement element)
         {
+            base.Read(element);
             MainObject = FromStore(ModelStore.Find((int?)element.Attribute("main") ?? 0));
             SecondaryObject = FromStore(ModelStore.Find((int?)element.Attribute("secondary") ?? 0));
             SizeAbove = ModelStore.Number(element, "sizeAbove");
@@ -23,6 +24,7 @@ namespace Tekla.Structures.Model
 
         internal override void Write(XElement element)
         {
+            base.Write(element);
             element.SetAttributeValue("main", MainObject?.Identifier.ID);
             element.SetAttributeValue("secondary", SecondaryObject?.Identifier.ID);
             element.SetAttributeValue("sizeAbove", ModelStore.Text(SizeAbove));
