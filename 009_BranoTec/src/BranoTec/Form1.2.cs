@@ -184,10 +184,10 @@ namespace BranoTec {
                 FillViewDefaults(ref tmp);
                 var userDefinedText = localization.GetText(ResourceStringDecoder.LookupString(5043));
                 // Added after FillViewDefaults so the view defaults never touch it, and tmp.Count
-                // is the index it takes in the list. LoadSavedItems runs last so the saved state
+                // is the index it takes in the list. GetUserDefinedFields runs last so the saved state
                 // is applied to the complete list.
                 tmp.Add(new ListItem(ListItem.ItemType.USER_DEFINED, userDefinedText, userDefinedText, tmp.Count, 0, false, true));
-                LoadSavedItems(ref tmp);
+                GetUserDefinedFields(ref tmp);
             } catch (Exception) {
                 // Both list boxes were already cleared, so on failure they stay empty and the
                 // caller gets false.
@@ -214,14 +214,14 @@ namespace BranoTec {
                 // stop the rest. The selected items below have no such guard.
                 try {
                     availableListBox.Items.Add(item); 
-                    UpdateCheckBoxListValues(item.type, false); 
+                    SetGreyButtons(item.type, false); 
                 } catch { }
             }
 
             foreach (var item in sortedSelected) {
                 selectedListBox.Items.Add(item);
                 selectedItems.Add(item);
-                UpdateCheckBoxListValues(item.type, true);
+                SetGreyButtons(item.type, true);
             }
 
             //CREATE ITEMS COMBO BOXES
@@ -243,7 +243,7 @@ namespace BranoTec {
             // Index 0 of every criteria combo is this blank entry, and UpdateCriteriaIndexes falls
             // back to it when a selected item is removed.
             allItems.Insert(0, defaultItem);
-            SetCriteriaValues(allItems);
+            InitListBoxArray(allItems);
 
             FirstCriterium.SelectedIndex = GetAttributeValue<int>(FirstCriterium);
             SecondCriterium.SelectedIndex = GetAttributeValue<int>(SecondCriterium);
@@ -273,10 +273,10 @@ namespace BranoTec {
             UDAarrayURLs.AddRange(dotNetWorkDirectory.Split(';'));
             UDAarrayURLs.AddRange(explodeWorkDirectory.Split(';'));
             headerComboBox.Items.Clear();
-            // GetUDAList is called once per combo so each combo is filled from its own result.
-            headerComboBox.Items.AddRange(GetUDAList(UDAarrayURLs).ToArray());
+            // GetTemplateNames is called once per combo so each combo is filled from its own result.
+            headerComboBox.Items.AddRange(GetTemplateNames(UDAarrayURLs).ToArray());
             sortKeyOneCombo.Items.Clear();
-            sortKeyOneCombo.Items.AddRange(GetUDAList(UDAarrayURLs).ToArray());
+            sortKeyOneCombo.Items.AddRange(GetTemplateNames(UDAarrayURLs).ToArray());
             ClearComboSelections();
         }
 
@@ -291,7 +291,7 @@ namespace BranoTec {
             // Any criterion with an index of 0 or more counts. The criteria are read before
             // BindComboDataSources rebinds the combos, and they are put back afterwards.
             if (FirstCriteriumIndex >= 0 || SecondCriteriumIndex >= 0 || ThirdCriteriumIndex >= 0 || FourthCriteriumIndex >= 0 || FifthCriteriumIndex >= 0 || SixthCriteriumIndex >= 0 || SeventhCriteriumIndex >= 0 || EightCriteriumIndex >= 0) {
-                list = GetCriteria();
+                list = GetAvailableItems();
                 hasCriteria = true;
             }
             BindComboDataSources();
@@ -471,7 +471,7 @@ namespace BranoTec {
                 }
 
                 if (isRemovedCompletely)
-                    UpdateCheckBoxListValues(item.type, false);
+                    SetGreyButtons(item.type, false);
             }
 
             // Keeps the selection at the same row, or moves it to the last row when the removed

@@ -254,7 +254,7 @@ namespace BranoTec
 
                 switch (reportFormat)
                 {
-                    case ExportedReportFormats.ExcelFile:
+                    case ExportedReportFormats.Excel:
 
                         singleFilePath = Path.Combine(exportFolder, headerText);
                         outputPathBox.Text = singleFilePath;
@@ -464,7 +464,7 @@ namespace BranoTec
 
                 excelExporter = new Excel(exportJob.model, getForm(), ReportEngine.CutWidth);
 
-                if (exportedReportFormat == ExportedReportFormats.ExcelFile)
+                if (exportedReportFormat == ExportedReportFormats.Excel)
                 {
                     excelExporter.Export(HasUserDefinedItem());
                     // Marks the workbook export as finished before the save in the finally block.
@@ -520,7 +520,7 @@ namespace BranoTec
                 {
                     // Only the Excel format is saved here. The HTML path has already written its
                     // files inside the try block.
-                    if (exportedReportFormat == ExportedReportFormats.ExcelFile && excelExporter != null)
+                    if (exportedReportFormat == ExportedReportFormats.Excel && excelExporter != null)
                     {
                         if (!HasInvalidFileNameChars(outputPathBox.Text))
                         {
@@ -979,7 +979,7 @@ namespace BranoTec
         /// </summary>
         private void OnExportTypeChanged(object sender, EventArgs e)
         {
-            int index = excelTab.SelectedIndex;
+            int index = formatCombo.SelectedIndex;
 
             switch (index)
             {

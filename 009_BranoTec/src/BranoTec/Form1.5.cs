@@ -14,8 +14,8 @@ using Tekla.Structures.Dialog;
 
 using Point = Tekla.Structures.Geometry3d.Point;
 using Line = Tekla.Structures.Geometry3d.Line;
-using Polygon = Tekla.Structures.Geometry3d.Polygon;
-using Plane = Tekla.Structures.Geometry3d.Plane;
+using Polygon = Tekla.Structures.Model.Polygon;
+using Plane = Tekla.Structures.Geometry3d.GeometricPlane;
 
 #pragma warning disable CS0168, CS0169
 

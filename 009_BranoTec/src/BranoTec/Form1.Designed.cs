@@ -255,7 +255,7 @@ namespace BranoTec
 
 			// Localization runs after InitializeComponent, because Localize works on the controls
 			// of this form, which must exist first.
-			InitializeComponent();
+			initGlobalVals();
 			localization        = new CSLocalization(GetResourcesPath());
 			localization.Localize(this);
 		}
@@ -263,7 +263,7 @@ namespace BranoTec
 		public Form1()
 		{
 			// mainWindow stays null with this constructor.
-			InitializeComponent();
+			initGlobalVals();
 			localization        = new CSLocalization(GetResourcesPath());
 			localization.Localize(this);
 		}
@@ -512,7 +512,7 @@ namespace BranoTec
 		private void ReadExportFormat()
 		{
 			// Index 0 means Excel, and any other index, including -1, means HTML.
-			this.reportFormat = ((formatCombo.SelectedIndex == 0) ?	ExportedReportFormats.Excel : ExportedReportFormats.HTML);
+			this.reportFormat = ((formatCombo.SelectedIndex == 0) ?	ExportedReportFormats.Excel : ExportedReportFormats.WebBrowser);
 		}
 
 		private void UpdateSaveFilter()
@@ -598,7 +598,7 @@ namespace BranoTec
 						this.availableListBox.SelectedIndex = 0;
 					}
 				}
-				this.UpdateCriteriaForType(type, true);
+				this.SetGreyButtons(type, true);
 			}
 		}
 
@@ -751,7 +751,7 @@ namespace BranoTec
 
 			// The criterium order is stored statically on PropertyComparer, so it is in force for
 			// every comparison made during this export.
-			PropertyComparer.criteriumOrder = this.GetCriteriumOrder();
+			PropertyComparer.criteriumOrder = this.GetSelectedItems();
 
 			// Raw combo indices are passed on, so an empty selection arrives as -1.
 			ReportEngine.MaximumAngle       = unitsCombo.SelectedIndex;
@@ -791,7 +791,7 @@ namespace BranoTec
 
 			if (outputPathBox.Text.Length > 0 && !this.HasInvalidFileNameChars(outputPathBox.Text))
 			{
-				outputPathBox.Text = GetValidFilename(outputPathBox.Text);
+				outputPathBox.Text = Translate(outputPathBox.Text);
 			}
 
 			this.exportJob = new ReportEngine(this.getForm());
@@ -821,7 +821,7 @@ namespace BranoTec
 			command.Owner = this;
 			// The format is read straight from formatCombo here rather than from reportFormat.
 			// Index 0 means Excel, and any other index, including -1, means HTML.
-			command.ReportFormat = (this.formatCombo.SelectedIndex == 0) ? ExportedReportFormats.Excel : ExportedReportFormats.HTML;
+			command.ReportFormat = (this.formatCombo.SelectedIndex == 0) ? ExportedReportFormats.Excel : ExportedReportFormats.WebBrowser;
 
 			this.exportThread = new Thread(new ThreadStart(command.Run));
 			// The apartment state must be set before Start, because a started thread can no longer

@@ -111,7 +111,7 @@ namespace BranoTec
             SetAttributeValue(lengthNumeric, ResourceStringDecoder.LookupString(5619));
             SetAttributeValue(surfaceNumeric, ResourceStringDecoder.LookupString(5619));
             SetAttributeValue(weightNumeric, ResourceStringDecoder.LookupString(5619));
-            SetAttributeValue(areaNumeric, ResourceStringDecoder.LookupString(5617));
+            SetAttributeValue(angleNumeric, ResourceStringDecoder.LookupString(5617));
             SetAttributeValue(showSurfaceCheck, true);
             SetAttributeValue(showAreaCheck, true);
             SetAttributeValue(showLengthCheck, true);

@@ -7,7 +7,8 @@
 //
 // <BoltArray id="3" partToBeBolted="1" partToBoltTo="1" size="16" tolerance="2" standard="M"
 //     type="BOLT_TYPE_SITE" cutLength="110" length="110" extraLength="0"
-//     thread="THREAD_IN_MATERIAL_YES" flags="11111100000">  (Bolt, Washer1-3, Nut1-2, Hole1-5)
+//     thread="THREAD_IN_MATERIAL_YES" holeType="HOLE_TYPE_OVERSIZED" slottedHoleX="0"
+//     flags="11111100000">  (Bolt, Washer1-3, Nut1-2, Hole1-5)
 //   <Point .../><Point .../>  (first and second position)  <Normal x="0" y="0" z="1"/>
 //   <Position .../>  <DistX value="250"/>...  <DistY value="50"/>...  <OtherPart id="2"/>...
 // </BoltArray>
@@ -32,6 +33,12 @@ namespace Tekla.Structures.Model
         {
             THREAD_IN_MATERIAL_NO,
             THREAD_IN_MATERIAL_YES,
+        }
+
+        public enum BoltHoleTypeEnum
+        {
+            HOLE_TYPE_OVERSIZED,
+            HOLE_TYPE_SLOTTED,
         }
 
         private readonly List<Part> otherParts = new List<Part>();
@@ -73,6 +80,11 @@ namespace Tekla.Structures.Model
         public BoltThreadInMaterialEnum ThreadInMaterial { get; set; }
 
         public Position Position { get; set; }
+
+        public BoltHoleTypeEnum HoleType { get; set; }
+
+        /// <summary>Extra hole size along X (the oversize or slot of the holes).</summary>
+        public double SlottedHoleX { get; set; }
 
         public bool Bolt { get; set; }
 
@@ -168,6 +180,8 @@ namespace Tekla.Structures.Model
             ExtraLength = ModelStore.Number(element, "extraLength");
             ThreadInMaterial = (BoltThreadInMaterialEnum)Enum.Parse(typeof(BoltThreadInMaterialEnum), (string)element.Attribute("thread"));
             Position.Read(element.Element("Position"));
+            HoleType = (BoltHoleTypeEnum)Enum.Parse(typeof(BoltHoleTypeEnum), (string)element.Attribute("holeType") ?? "HOLE_TYPE_OVERSIZED");
+            SlottedHoleX = ModelStore.Number(element, "slottedHoleX");
             var flags = ((string)element.Attribute("flags")).Select(c => c == '1').ToArray();
             Bolt = flags[0]; Washer1 = flags[1]; Washer2 = flags[2]; Washer3 = flags[3]; Nut1 = flags[4]; Nut2 = flags[5];
             Hole1 = flags[6]; Hole2 = flags[7]; Hole3 = flags[8]; Hole4 = flags[9]; Hole5 = flags[10];
@@ -187,6 +201,8 @@ namespace Tekla.Structures.Model
             element.SetAttributeValue("length", ModelStore.Text(Length));
             element.SetAttributeValue("extraLength", ModelStore.Text(ExtraLength));
             element.SetAttributeValue("thread", ThreadInMaterial);
+            element.SetAttributeValue("holeType", HoleType);
+            element.SetAttributeValue("slottedHoleX", ModelStore.Text(SlottedHoleX));
             bool[] flags = { Bolt, Washer1, Washer2, Washer3, Nut1, Nut2, Hole1, Hole2, Hole3, Hole4, Hole5 };
             element.SetAttributeValue("flags", string.Concat(flags.Select(f => f ? '1' : '0')));
             WritePoint(element, FirstPosition);

@@ -1,6 +1,7 @@
 // Stand-in for the Tekla Structures API: the base of a connection or detail plug-in. TeklaHost
 // fills the primary part, the secondaries and the picked positions before Run.
-using System.Collections;
+using System.Collections.Generic;
+using Tekla.Structures.Geometry3d;
 
 namespace Tekla.Structures.Plugins
 {
@@ -14,15 +15,15 @@ namespace Tekla.Structures.Plugins
 
         protected ConnectionBase()
         {
-            Secondaries = new ArrayList();
-            Positions = new ArrayList();
+            Secondaries = new List<Identifier>();
+            Positions = new List<Point>();
         }
 
         public Identifier Primary { get; set; }
 
-        public ArrayList Secondaries { get; set; }
+        public List<Identifier> Secondaries { get; set; }
 
-        public ArrayList Positions { get; set; }
+        public List<Point> Positions { get; set; }
 
         public abstract bool Run();
 
