@@ -22,7 +22,7 @@ namespace CS_Steel_frame_connection_Net_j092
     [AutoDirectionType(AutoDirectionTypeEnum.AUTODIR_SEATING)]
     public class HowickDetail : ConnectionBase
     {
-        private SteelFrameDetailData inputValues;
+        private SteelFrameConnectionData inputValues;
         private Model myModel;
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace CS_Steel_frame_connection_Net_j092
         /// Summary: Detail constructor
         /// </summary>
         /// <param name="data">Plugin input data</param>
-        public HowickDetail(SteelFrameDetailData data)
+        public HowickDetail(SteelFrameConnectionData data)
         {
             // The input fields are read in Run and only copied onto the worker where
             // IsDefaultValue is false, so the worker keeps its own defaults for any field left

@@ -894,6 +894,7 @@ namespace CS_Steel_frame_connection_Net_j092
             DimpleBolt.AddBoltDistX(0);
             DimpleBolt.AddBoltDistY(0);
             DimpleBolt.Insert();
+            DimpleBolt.SetUserProperty("stan", "DIMPLE");
             p1.Y = p2.Y = -mainMember.Height / 2;
             DimpleBolt.FirstPosition = p1;
             DimpleBolt.SecondPosition = p2;
@@ -946,6 +947,7 @@ namespace CS_Steel_frame_connection_Net_j092
             DimpleBolt.AddBoltDistX(0);
             DimpleBolt.AddBoltDistY(0);
             DimpleBolt.Insert();
+            DimpleBolt.SetUserProperty("stan", "DIMPLE");
             p1.Y = p2.Y = -mainMember.Height / 2;
             DimpleBolt.FirstPosition = p1;
             DimpleBolt.SecondPosition = p2;

@@ -2,6 +2,7 @@
 // value, prefix and postfix of a dimension.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Tekla.Structures.Drawing
 {
@@ -31,6 +32,12 @@ namespace Tekla.Structures.Drawing
         public IEnumerator GetEnumerator()
         {
             return elements.GetEnumerator();
+        }
+
+        /// <summary>The text with the drawing's formatting codes: its plain text between two "\T" marks.</summary>
+        public string GetUnformattedString()
+        {
+            return "\\T" + string.Concat(elements.OfType<TextElement>().Select(e => e.Value)) + "\\T";
         }
     }
 }

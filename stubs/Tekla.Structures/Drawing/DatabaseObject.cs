@@ -1,8 +1,10 @@
 // Stand-in for the Tekla Structures API: the drawings of the model are kept in the <Drawings>
 // section of model.xml. Each drawing has its mark and holds its views (on its sheet); "active"
-// marks the drawing open in the editor, "selected" the drawings chosen in the drawing list. A view
+// marks the drawing open in the editor, "selected" the drawings chosen in the drawing list, "type"
+// its kind (type="GADrawing", "CastUnitDrawing" or "AssemblyDrawing", else a plain drawing). A view
 // holds its coordinate system, the model objects it shows (drawing parts, by model object id) and
-// the drawing objects added to it (in view coordinates). Ids are unique in the file; a dimension
+// the drawing objects added to it (in view coordinates); selected="true" marks the objects selected
+// in the open drawing. Ids are unique in the file; a dimension
 // names the drawing objects it belongs to by their ids ("related"):
 //   <Drawings>
 //     <Drawing id="100" name="A1" mark="[A.1]" active="true" selected="true">
@@ -75,6 +77,12 @@ namespace Tekla.Structures.Drawing
             return element != null;
         }
 
+        /// <summary>True when both are the same object of the drawing database.</summary>
+        public bool IsSameDatabaseObject(DatabaseObject other)
+        {
+            return other != null && Id != 0 && other.Id == Id;
+        }
+
         /// <summary>The element the object is stored under when inserted.</summary>
         internal virtual XElement Parent
         {
@@ -111,6 +119,7 @@ namespace Tekla.Structures.Drawing
             { "StraightDimension", e => new StraightDimension() },
             { "Text", e => new Text(null, null, null, null) },
             { "Line", e => new Line(null, null, null) },
+            { "GridLine", e => new GridLine() },
         };
 
         protected DrawingObject(ViewBase view)

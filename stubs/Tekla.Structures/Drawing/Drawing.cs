@@ -1,5 +1,6 @@
 // Stand-in for the Tekla Structures API: a drawing of the model (see DatabaseObject for the file).
 using System.Xml.Linq;
+using Tekla.Structures.Model;
 
 namespace Tekla.Structures.Drawing
 {
@@ -12,6 +13,29 @@ namespace Tekla.Structures.Drawing
         }
 
         public string Mark { get; private set; }
+
+        /// <summary>The drawing of the element, of the kind its "type" names.</summary>
+        internal static Drawing FromElement(XElement element)
+        {
+            switch ((string)element.Attribute("type"))
+            {
+                case "GADrawing":
+                    return new GADrawing(element);
+                case "CastUnitDrawing":
+                    return new CastUnitDrawing(element);
+                case "AssemblyDrawing":
+                    return new AssemblyDrawing(element);
+                default:
+                    return new Drawing(element);
+            }
+        }
+
+        /// <summary>Writes the drawing's objects with the model.</summary>
+        public bool CommitChanges()
+        {
+            ModelStore.Save();
+            return true;
+        }
 
         public ContainerView GetSheet()
         {

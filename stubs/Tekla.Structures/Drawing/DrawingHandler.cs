@@ -19,15 +19,25 @@ namespace Tekla.Structures.Drawing
             return Drawings("active").FirstOrDefault();
         }
 
+        public UI.DrawingObjectSelector GetDrawingObjectSelector()
+        {
+            return new UI.DrawingObjectSelector();
+        }
+
         public DrawingSelector GetDrawingSelector()
         {
             return new DrawingSelector();
         }
 
+        public UI.Picker GetPicker()
+        {
+            return new UI.Picker();
+        }
+
         /// <summary>The drawings whose element has the flag set to true.</summary>
         internal static IEnumerable<Drawing> Drawings(string flag)
         {
-            return ModelStore.Section("Drawings").Elements("Drawing").Where(e => (bool?)e.Attribute(flag) == true).Select(e => new Drawing(e)).ToList();
+            return ModelStore.Section("Drawings").Elements("Drawing").Where(e => (bool?)e.Attribute(flag) == true).Select(Drawing.FromElement).ToList();
         }
     }
 

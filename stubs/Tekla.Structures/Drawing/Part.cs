@@ -4,7 +4,7 @@ using System.Xml.Linq;
 
 namespace Tekla.Structures.Drawing
 {
-    public class Part : DrawingObject
+    public class Part : ModelObject
     {
         internal Part()
             : base(null)

@@ -1,7 +1,8 @@
 // Stand-in for the Tekla Structures API: a straight dimension in a drawing view (see
 // DatabaseObject for the file). It measures from its start to its end point across its up
 // direction (the whole distance without one); its value reads prefix, length in whole units and
-// postfix.
+// postfix. One made by the code is stored in its view when inserted and has its value then, and
+// again when modified.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -21,6 +22,21 @@ namespace Tekla.Structures.Drawing
             Value = new ContainerElement();
         }
 
+        public StraightDimension(ViewBase view, Point startPoint, Point endPoint, Vector upDirection, double distance, StraightDimensionSet.StraightDimensionSetAttributes attributes)
+            : this()
+        {
+            View = view;
+            StartPoint = startPoint;
+            EndPoint = endPoint;
+            direction = upDirection;
+        }
+
+        private Vector direction;
+
+        public Point StartPoint { get; set; }
+
+        public Point EndPoint { get; set; }
+
         public StraightDimensionAttributes Attributes { get; set; }
 
         /// <summary>The value text as the drawing shows it.</summary>
@@ -35,8 +51,39 @@ namespace Tekla.Structures.Drawing
                 .Where(o => o != null));
         }
 
+        public override bool Insert()
+        {
+            if (!base.Insert())
+            {
+                return false;
+            }
+            Read(Element);
+            return true;
+        }
+
+        /// <summary>Stores the changed points; the value then reads the new length.</summary>
+        public override bool Modify()
+        {
+            if (!base.Modify())
+            {
+                return false;
+            }
+            Read(Element);
+            return true;
+        }
+
+        internal override void Write(XElement element)
+        {
+            element.SetAttributeValue("start", Text(StartPoint));
+            element.SetAttributeValue("end", Text(EndPoint));
+            element.SetAttributeValue("up", direction == null ? null : Text(direction));
+        }
+
         internal override void Read(XElement element)
         {
+            StartPoint = ReadPoint(element, "start");
+            EndPoint = ReadPoint(element, "end");
+            direction = element.Attribute("up") == null ? null : new Vector(ReadPoint(element, "up"));
             string prefix = (string)element.Attribute("prefix") ?? string.Empty;
             string postfix = (string)element.Attribute("postfix") ?? string.Empty;
             Attributes = new StraightDimensionAttributes();
@@ -57,7 +104,7 @@ namespace Tekla.Structures.Drawing
                 .Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
         }
 
-        public class StraightDimensionAttributes
+        public class StraightDimensionAttributes : AttributesBase
         {
             public StraightDimensionAttributes()
             {
@@ -68,6 +115,11 @@ namespace Tekla.Structures.Drawing
             public ContainerElement DimensionValuePrefix { get; set; }
 
             public ContainerElement DimensionValuePostfix { get; set; }
+
+            internal override string Extension
+            {
+                get { return "dim"; }
+            }
         }
     }
 }

@@ -19,6 +19,12 @@ namespace Tekla.Structures.Drawing
         {
             return new DrawingObjectEnumerator(Element.Elements().Select(FromElement).Where(type.IsInstanceOfType));
         }
+
+        /// <summary>The objects placed in this view of any of the given types.</summary>
+        public DrawingObjectEnumerator GetAllObjects(Type[] types)
+        {
+            return new DrawingObjectEnumerator(Element.Elements().Select(FromElement).Where(o => types.Any(t => t.IsInstanceOfType(o))));
+        }
     }
 
     public class View : ViewBase
@@ -37,6 +43,12 @@ namespace Tekla.Structures.Drawing
         }
 
         public ViewAttributes Attributes { get; set; }
+
+        /// <summary>True when both are the same view of the drawings.</summary>
+        public bool IsEqual(View other)
+        {
+            return other != null && other.Id == Id;
+        }
 
         /// <summary>The view's system in model coordinates: view points are local to it.</summary>
         public CoordinateSystem DisplayCoordinateSystem { get; private set; }

@@ -1,6 +1,7 @@
 // Stand-in for the Tekla Structures API: the base of every model object. Reads and writes its
 // element of model.xml through the current work plane.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -21,6 +22,7 @@ namespace Tekla.Structures.Model
             { "Weld", () => new Weld() },
             { "Assembly", () => new Assembly() },
             { "BooleanPart", () => new BooleanPart() },
+            { "BoltArray", () => new BoltArray() },
             { "Brep", () => new Brep() },
             { "Component", () => new Component() },
             { "Connection", () => new Connection() },
@@ -233,6 +235,33 @@ namespace Tekla.Structures.Model
                 return false;
             }
             value = number;
+            return true;
+        }
+
+        /// <summary>The user properties whose text reads as a whole number, by name.</summary>
+        public bool GetIntegerUserProperties(ref Hashtable values)
+        {
+            return GetUserProperties(values, text => int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out _));
+        }
+
+        /// <summary>The user properties whose text reads as a number but not a whole one, by name.</summary>
+        public bool GetDoubleUserProperties(ref Hashtable values)
+        {
+            return GetUserProperties(values, text => double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out _) && !int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out _));
+        }
+
+        /// <summary>The user properties whose text is no number, by name.</summary>
+        public bool GetStringUserProperties(ref Hashtable values)
+        {
+            return GetUserProperties(values, text => !double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out _));
+        }
+
+        private bool GetUserProperties(Hashtable values, Func<string, bool> kind)
+        {
+            foreach (var pair in userProperties.Where(p => kind(p.Value)))
+            {
+                values[pair.Key] = pair.Value;
+            }
             return true;
         }
 

@@ -79,6 +79,9 @@ namespace Tekla.Structures.Model
             return ++index < objects.Count;
         }
 
+        /// <summary>The objects are always read in full; the flag only tells what the caller asked for.</summary>
+        public bool SelectInstances { get; set; }
+
         public void Reset()
         {
             index = -1;

@@ -108,9 +108,11 @@ namespace Tekla.Structures.Model
             }
         }
 
+        /// <summary>The object's element; the operative part of a cut is found inside its boolean.</summary>
         internal static XElement Find(int id)
         {
-            return Objects.Elements().FirstOrDefault(e => (int?)e.Attribute("id") == id);
+            return Objects.Elements().FirstOrDefault(e => (int?)e.Attribute("id") == id)
+                ?? Objects.Elements("BooleanPart").Elements().FirstOrDefault(e => (int?)e.Attribute("id") == id);
         }
 
         internal static int NewId()

@@ -1,5 +1,6 @@
 // Stand-in for the Tekla Structures API: a part with its profile, material and position.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -73,6 +74,29 @@ namespace Tekla.Structures.Model
                 }
             }
             return new Solid(faces.Select(f => f.Select(l => l.Select(p => toLocal.Transform(p)).ToList()).ToList()).ToList());
+        }
+
+        /// <summary>
+        /// The centre line: the middle of the body's section at its two ends along the X of the
+        /// part's system, in the current plane. The body is taken without its cuts either way.
+        /// </summary>
+        public ArrayList GetCenterLine(bool withCutsFittings)
+        {
+            var system = GetCoordinateSystem();
+            var toPart = ToLocal * MatrixFactory.ToCoordinateSystem(system);
+            var points = CreateGlobalFaces().SelectMany(f => f).SelectMany(l => l).Select(p => toPart.Transform(p)).ToList();
+            double y = (points.Min(p => p.Y) + points.Max(p => p.Y)) / 2, z = (points.Min(p => p.Z) + points.Max(p => p.Z)) / 2;
+            var fromPart = MatrixFactory.FromCoordinateSystem(system);
+            return new ArrayList { fromPart.Transform(new Point(points.Min(p => p.X), y, z)), fromPart.Transform(new Point(points.Max(p => p.X), y, z)) };
+        }
+
+        /// <summary>The bolt groups through the part: as the part bolted, the part bolted to or another part.</summary>
+        public ModelObjectEnumerator GetBolts()
+        {
+            int id = Identifier.ID;
+            return new ModelObjectEnumerator(ModelStore.Objects.Elements()
+                .Where(e => (int?)e.Attribute("partToBeBolted") == id || (int?)e.Attribute("partToBoltTo") == id || e.Elements("OtherPart").Any(o => (int?)o.Attribute("id") == id))
+                .Select(FromStore).OfType<BoltGroup>());
         }
 
         /// <summary>The cuts and additions whose father the part is.</summary>

@@ -7,6 +7,11 @@ namespace Tekla.Structures.Model
 {
     public abstract class PlaneBoolean : ModelObject
     {
+        protected PlaneBoolean()
+        {
+            Plane = new Plane();
+        }
+
         public Plane Plane { get; set; }
 
         public ModelObject Father { get; set; }

@@ -1,5 +1,5 @@
 // Stand-in for the Tekla Structures host: the cross sections of profiles, parametric ones from
-// their text (PL/FL/BL t*b, h*b, PIPE d*t, D/ROD d, I h-b-s-t) and named ones from Catalogs/profiles.txt.
+// their text (PL/FL/BL t*b, h*b, PIPE d*t, D/ROD d, I h-b-s-t, U h*b*t) and named ones from Catalogs/profiles.txt.
 // A section is given as loops (outer first, holes after) of points with X across and Y up.
 using System;
 using System.Collections.Generic;
@@ -60,6 +60,7 @@ namespace Tekla.Structures.Model
                 : prefix == "PIPE" ? new[] { "d", "t" }
                 : prefix == "D" || prefix == "ROD" ? new[] { "d" }
                 : prefix == "I" ? new[] { "h", "b", "s", "t" }
+                : prefix == "U" ? new[] { "h", "b", "t" }
                 : new[] { "h", "b" };
             var values = new Dictionary<string, double>();
             for (int i = 0; i < symbols.Length && i < numbers.Length; i++)
@@ -104,7 +105,12 @@ namespace Tekla.Structures.Model
                     return Loops(Rectangle(1, 1));
                 }
                 string prefix = Regex.Match(text, @"^[A-Za-z_]*").Value.ToUpperInvariant();
-                shape = v.ContainsKey("d") ? (v.ContainsKey("t") ? "CHS" : "D") : prefix == "I" && v.Count == 4 ? "I" : v.ContainsKey("t") ? "PL" : "RECT";
+                shape = v.ContainsKey("d") ? (v.ContainsKey("t") ? "CHS" : "D") : prefix == "I" && v.Count == 4 ? "I" : prefix == "U" && v.Count == 3 ? "U" : v.ContainsKey("t") ? "PL" : "RECT";
+                if (shape == "U")
+                {
+                    // A parametric channel has one thickness for web and flanges.
+                    v["s"] = v["t"];
+                }
             }
             switch (shape)
             {
@@ -112,6 +118,10 @@ namespace Tekla.Structures.Model
                     return Loops(IShape(v["h"], v["b"], v["s"], v["t"]));
                 case "U":
                     return Loops(Centered(new[] { 0, 0, v["b"], 0, v["b"], v["t"], v["s"], v["t"], v["s"], v["h"] - v["t"], v["b"], v["h"] - v["t"], v["b"], v["h"], 0, v["h"] }));
+                case "C":
+                    // Cold-formed C with edge folds c: the web on the +X side (the part's -z side),
+                    // the edge folds on the other.
+                    return Loops(Centered(new[] { 0, 0, v["b"], 0, v["b"], v["h"], 0, v["h"], 0, v["h"] - v["c"], v["t"], v["h"] - v["c"], v["t"], v["h"] - v["t"], v["b"] - v["t"], v["h"] - v["t"], v["b"] - v["t"], v["t"], v["t"], v["t"], v["t"], v["c"], 0, v["c"] }));
                 case "L":
                     return Loops(Centered(new[] { 0, 0, v["b"], 0, v["b"], v["t"], v["t"], v["t"], v["t"], v["h"], 0, v["h"] }));
                 case "RHS":

@@ -10,6 +10,16 @@ namespace Tekla.Structures.Plugins
 
         public abstract bool Run(List<InputDefinition> input);
 
+        public bool IsDefaultValue(int value)
+        {
+            return DefaultValues.IsDefault(value);
+        }
+
+        public bool IsDefaultValue(double value)
+        {
+            return DefaultValues.IsDefault(value);
+        }
+
         /// <summary>One input of a drawing plug-in: the view and what was picked in it.</summary>
         public class InputDefinition
         {
@@ -22,6 +32,11 @@ namespace Tekla.Structures.Plugins
             internal object View { get; private set; }
 
             internal object Input { get; private set; }
+
+            public object GetInput()
+            {
+                return Input;
+            }
         }
     }
 }
