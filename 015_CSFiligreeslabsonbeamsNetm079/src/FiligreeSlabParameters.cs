@@ -252,17 +252,17 @@ class FiligreeSlabParameters
         // never receives null. Class and offset lists are parsed separately, so their lengths are
         // not forced to match.
         CutoutClass1 = (baseDialog.IsDefaultValue(data.cutoutClass1) || data.cutoutClass1 == string.Empty) ?
-            new List<string>() : CutHelper.ToStringList(data.cutoutClass1);
+            new List<string>() : SlabGeometry.ToStringList(data.cutoutClass1);
         CutoutOffset1 = (baseDialog.IsDefaultValue(data.cutoutOffset1) || data.cutoutOffset1 == string.Empty) ?
-            new List<double>() : CutHelper.ToDoubleList(data.cutoutOffset1);
+            new List<double>() : SlabGeometry.ToDoubleList(data.cutoutOffset1);
         CutoutClass2 = (baseDialog.IsDefaultValue(data.cutoutClass2) || data.cutoutClass2 == string.Empty) ?
-            new List<string>() : CutHelper.ToStringList(data.cutoutClass2);
+            new List<string>() : SlabGeometry.ToStringList(data.cutoutClass2);
         CutoutOffset2 = (baseDialog.IsDefaultValue(data.cutoutOffset2) || data.cutoutOffset2 == string.Empty) ?
-            new List<double>() : CutHelper.ToDoubleList(data.cutoutOffset2);
+            new List<double>() : SlabGeometry.ToDoubleList(data.cutoutOffset2);
         CutoutClass3 = (baseDialog.IsDefaultValue(data.cutoutClass3) || data.cutoutClass3 == string.Empty) ?
-            new List<string>() : CutHelper.ToStringList(data.cutoutClass3);
+            new List<string>() : SlabGeometry.ToStringList(data.cutoutClass3);
         CutoutOffset3 = (baseDialog.IsDefaultValue(data.cutoutOffset3) || data.cutoutOffset3 == string.Empty) ?
-            new List<double>() : CutHelper.ToDoubleList(data.cutoutOffset3);
+            new List<double>() : SlabGeometry.ToDoubleList(data.cutoutOffset3);
 
         // DefaultData must run before the five setSlabDefinition calls, because they fall back to
         // SlabProfileThickness, SlabProfileWidth and SlabClass. With defaults applied, an empty
@@ -606,7 +606,7 @@ class FiligreeSlabParameters
         newSlabDefinition.slabDirection = (baseDialog.IsDefaultValue(slabDirection) || slabDirection < 1) ? true : false;
 
         newSlabDefinition.slabColumnNumberList = (baseDialog.IsDefaultValue(slabColumnNumberList) || slabColumnNumberList == string.Empty) ?
-            new List<int>() : CutHelper.ToIntList(slabColumnNumberList);
+            new List<int>() : SlabGeometry.ParseIntegers(slabColumnNumberList);
 
         // A default adjustment type maps to DefaultSlab without calling GetSlabAdjustmentType, so
         // profileWidthChange is then left untouched.

@@ -533,7 +533,7 @@ internal static class SlabGeometry
 		// At least two hit points on one beam are needed before any edge height is changed.
 		if (list.Count >= 2 || list2.Count >= 2)
 		{
-			CS_Filigree_slabs_on_beams_Net_m079.Constants.PolygonProperties polygonProperties = GeometryUtils.ahd(_pointArray);
+			CS_Filigree_slabs_on_beams_Net_m079.Constants.PolygonProperties polygonProperties = CS_Filigree_slabs_on_beams_Net_m079.PointUtils.CreateComplexPolygon(_pointArray);
 			double num = 0.0;
 			double num2 = 0.0;
 			double num3 = double.MaxValue;
@@ -776,7 +776,7 @@ internal static class SlabGeometry
 			// lower hits set edge 1 to 2 from the left, and the highest filtered positive Z is
 			// taken for each.
 			setPlane.Begin(_cSys);
-			CS_Filigree_slabs_on_beams_Net_m079.Constants.PolygonProperties polygonProperties = GeometryUtils.ahd(_pointArray);
+			CS_Filigree_slabs_on_beams_Net_m079.Constants.PolygonProperties polygonProperties = CS_Filigree_slabs_on_beams_Net_m079.PointUtils.CreateComplexPolygon(_pointArray);
 			double num = 0.0;
 			double num2 = 0.0;
 			for (int i = 0; i < sideIntersections.UpperPoints.Count; i++)
@@ -867,7 +867,7 @@ internal static class SlabGeometry
 			setPlane.Begin(_csVector);
 			// The Y filter side flips when the slab is split on both sides.
 			bool flag = (_isMain && !_isSplitBoth) || (!_isMain && _isSplitBoth);
-			CS_Filigree_slabs_on_beams_Net_m079.Constants.PolygonProperties polygonProperties = GeometryUtils.ahd(_pointArray);
+			CS_Filigree_slabs_on_beams_Net_m079.Constants.PolygonProperties polygonProperties = CS_Filigree_slabs_on_beams_Net_m079.PointUtils.CreateComplexPolygon(_pointArray);
 			double num2 = polygonProperties.minZ;
 			// After sorting with GeometryUtils.ahr, the last point is the one tested. The offset
 			// is applied only when its Z is below the contour's minZ.
@@ -1002,6 +1002,73 @@ internal static class SlabGeometry
 		return list;
 	}
 
+	public static List<string> ToStringList(string input)
+	{
+		// Entries are separated by spaces; runs of spaces give no empty entries.
+		return input.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+	}
+
+	public static List<double> ToDoubleList(string input)
+	{
+		// As ParseIntegers: entries that are not numbers are dropped.
+		List<double> list = new List<double>();
+		foreach (string text in ToStringList(input))
+		{
+			double item;
+			if (double.TryParse(text, out item))
+			{
+				list.Add(item);
+			}
+		}
+		return list;
+	}
+
+	public static void AddPolygon(List<Point> _pointList, ref CS_Filigree_slabs_on_beams_Net_m079.Constants.PolygonProperties _properties, bool _withZ)
+	{
+		// Widens the extent by the points; the Z range only when _withZ is set.
+		foreach (Point point in _pointList)
+		{
+			_properties.minX = Math.Min(_properties.minX, point.X);
+			_properties.maxX = Math.Max(_properties.maxX, point.X);
+			_properties.minY = Math.Min(_properties.minY, point.Y);
+			_properties.maxY = Math.Max(_properties.maxY, point.Y);
+			if (_withZ)
+			{
+				_properties.minZ = Math.Min(_properties.minZ, point.Z);
+				_properties.maxZ = Math.Max(_properties.maxZ, point.Z);
+			}
+		}
+	}
+
+	public static CS_Filigree_slabs_on_beams_Net_m079.Constants.CutWithPlane testHPpointForXcut(Point _point, List<Point> _pointList, bool _isOneToLeft)
+	{
+		// A point before the list's first X is cut by the start plane (reported as OneToLeft when
+		// _isOneToLeft is set), one past its last X by the end plane.
+		if (pelnovel.Compare.LT(_point.X, _pointList[0].X))
+		{
+			return _isOneToLeft ? CS_Filigree_slabs_on_beams_Net_m079.Constants.CutWithPlane.OneToLeft : CS_Filigree_slabs_on_beams_Net_m079.Constants.CutWithPlane.CutStartPlane;
+		}
+		if (pelnovel.Compare.GT(_point.X, _pointList[_pointList.Count - 1].X))
+		{
+			return CS_Filigree_slabs_on_beams_Net_m079.Constants.CutWithPlane.CutEndPlane;
+		}
+		return CS_Filigree_slabs_on_beams_Net_m079.Constants.CutWithPlane.NoCut;
+	}
+
+	public static List<Point> TestInCoincedentPointsInHalfPipeXList(List<Point> _points, List<Point> _profile, List<Point> _otherPoints)
+	{
+		// Keeps each point once: a point coinciding with one kept before it is dropped.
+		List<Point> list = new List<Point>();
+		foreach (Point point in _points)
+		{
+			if (!list.Exists(p => pelnovel.Geo.CompareTwoPoints3D(p, point)))
+			{
+				list.Add(point);
+			}
+		}
+		return list;
+	}
+
 	public static bool AnySlabHasAdjustment(CS_Filigree_slabs_on_beams_Net_m079.Constants.SlabDefinition _a, CS_Filigree_slabs_on_beams_Net_m079.Constants.SlabDefinition _b, CS_Filigree_slabs_on_beams_Net_m079.Constants.SlabDefinition _c, CS_Filigree_slabs_on_beams_Net_m079.Constants.SlabDefinition _d, CS_Filigree_slabs_on_beams_Net_m079.Constants.SlabDefinition _e)
 	{
 		// Returns true only when no one of the five definitions has an adjustment.
@@ -1131,7 +1198,7 @@ internal static class SlabGeometry
 		{
 			case CS_Filigree_slabs_on_beams_Net_m079.Constants.SlabAdjustmentType.RestSlabCutRightSide:
 			case CS_Filigree_slabs_on_beams_Net_m079.Constants.SlabAdjustmentType.RestSlabCutLeftSide:
-			case CS_Filigree_slabs_on_beams_Net_m079.Constants.SlabAdjustmentType.RestSlabCutEachSide:
+			case CS_Filigree_slabs_on_beams_Net_m079.Constants.SlabAdjustmentType.RestSlabCutBothSides:
 				return true;
 			default:
 				return false;

@@ -18,5 +18,6 @@ namespace Tekla.Structures
         AUTODIR_SEATING,
         AUTODIR_NA,
         AUTODIR_FROM_ATTRIBUTE_FILE,
+        AUTODIR_GLOBAL_Z,
     }
 }

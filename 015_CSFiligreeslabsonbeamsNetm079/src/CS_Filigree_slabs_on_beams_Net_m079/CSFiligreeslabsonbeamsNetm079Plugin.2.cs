@@ -436,8 +436,8 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 
                 // The Z range is taken from the main lists before ComputeCutPoints replaces them
                 // below.
-                var polygonProperties = PointUtils.alr(LeftMainObjList);
-                CutHelper.fj(RightMainObjList, ref polygonProperties, true);
+                var polygonProperties = PointUtils.CreateComplexPolygon(LeftMainObjList);
+                SlabGeometry.AddPolygon(RightMainObjList, ref polygonProperties, true);
 
                 if (LeftMainFillerObject != null)
                 {
@@ -451,7 +451,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 
                     if (LeftMainFillerObject is ContourPlate)
                     {
-                        LeftMainFillerContour = CutHelper.fu(LeftMainFillerObject);
+                        LeftMainFillerContour = SlabGeometry.GetContourPlatePoints(LeftMainFillerObject);
                         setPlane.Add(LeftMainFillerContour);
                     }
                 }
@@ -466,7 +466,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 
                     if (RightMainFillerObject is ContourPlate)
                     {
-                        RightMainFillerContour = CutHelper.fu(RightMainFillerObject);
+                        RightMainFillerContour = SlabGeometry.GetContourPlatePoints(RightMainFillerObject);
                         setPlane.Add(RightMainFillerContour);
                     }
                 }
@@ -585,16 +585,16 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 Vector offsetPoint = new Vector(-1, 0, 0);
                 Point origin = new Point();
 
-                useDefaultProcedure = CutHelper.fz(settings.Slab1Definition, settings.Slab2Definition, settings.Slab3Definition, settings.Slab4Definition, settings.Slab5Definition);
+                useDefaultProcedure = SlabGeometry.AnySlabHasAdjustment(settings.Slab1Definition, settings.Slab2Definition, settings.Slab3Definition, settings.Slab4Definition, settings.Slab5Definition);
 
-                var direction = CutHelper.ga(settings.Slab1Definition, settings.Slab2Definition, settings.Slab3Definition, settings.Slab4Definition, settings.Slab5Definition, layoutSlab, out var parallelToWp);
-                var direction2 = Constants.SlabDirection.Default;
+                var direction = SlabGeometry.GetColumnNumberLimit(settings.Slab1Definition, settings.Slab2Definition, settings.Slab3Definition, settings.Slab4Definition, settings.Slab5Definition, layoutSlab, out var parallelToWp);
+                var direction2 = Constants.SlabDirection.NoDirection;
 
                 var negativeDirection = false;
 
                 if (!useDefaultProcedure)
                 {
-                    direction2 = CutHelper.gc(settings.Slab1Definition, settings.Slab2Definition, settings.Slab3Definition, settings.Slab4Definition, settings.Slab5Definition, ref negativeDirection);
+                    direction2 = SlabGeometry.GetSlabDirection(settings.Slab1Definition, settings.Slab2Definition, settings.Slab3Definition, settings.Slab4Definition, settings.Slab5Definition, ref negativeDirection);
                 }
 
                 // With the default procedure the two rows start half the play either side of the

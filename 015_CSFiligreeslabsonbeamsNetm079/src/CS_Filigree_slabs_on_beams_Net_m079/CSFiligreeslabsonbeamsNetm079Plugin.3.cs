@@ -136,12 +136,12 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             if (settings.LeftMainObjects != 6)
                 leftMainObjOrdered = LeftMainObjList;
             else
-                leftMainObjOrdered = CutHelper.ExtractPointsFromPlate(LeftMainFillerObject);
+                leftMainObjOrdered = SlabGeometry.GetContourPlatePoints(LeftMainFillerObject);
             List<Point> rightMainObjOrdered;
             if (settings.RightMainObjects != 6)
                 rightMainObjOrdered = RightMainObjList;
             else
-                rightMainObjOrdered = CutHelper.ExtractPointsFromPlate(RightMainFillerObject);
+                rightMainObjOrdered = SlabGeometry.GetContourPlatePoints(RightMainFillerObject);
             SetPlane defultPlane = new SetPlane(model);
             defultPlane.Add(leftMainObjOrdered);
             defultPlane.Add(rightMainObjOrdered);
@@ -253,7 +253,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             LeftSecInObjList.Sort(PointUtils.SortC);
             // The result is held in tempObjList, so LeftMainObjList keeps its unshifted points
             // until the left secondary lists are done.
-            List<Point> tempObjList = CutHelper.CalcSecondaryPoints(LeftMainObjList, settings.MainLeftDist, firstEdgePlane, endPlane, includeHalfBar);
+            List<Point> tempObjList = SlabGeometry.ClipPointsToPlanes(LeftMainObjList, settings.MainLeftDist, firstEdgePlane, endPlane, includeHalfBar);
 
             if (RightMainFillerObject == null)
                 RightMainObjList.Sort(PointUtils.SortC);
@@ -264,17 +264,17 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             // Offset signs differ per list: left main +, right main −, left outer −, left inner −,
             // right outer +, right inner +. Left lists take includeHalfBar and right lists
             // includeHalfMiddleBar. Outer lists never take a half bar.
-            RightMainObjList = CutHelper.CalcSecondaryPoints(RightMainObjList, -settings.MainRightDist, firstEdgePlane, endPlane, includeHalfMiddleBar);
+            RightMainObjList = SlabGeometry.ClipPointsToPlanes(RightMainObjList, -settings.MainRightDist, firstEdgePlane, endPlane, includeHalfMiddleBar);
 
             LeftSecObjList.Sort(PointUtils.SortC);
-            LeftSecObjList = CutHelper.CalcSecondaryPoints(LeftSecObjList, -settings.LeftLeftDist, firstEdgePlane, endPlane, false);
-            LeftSecInObjList = CutHelper.CalcSecondaryPoints(LeftSecInObjList, -settings.LeftRightDist, firstEdgePlane, endPlane, includeHalfBar);
+            LeftSecObjList = SlabGeometry.ClipPointsToPlanes(LeftSecObjList, -settings.LeftLeftDist, firstEdgePlane, endPlane, false);
+            LeftSecInObjList = SlabGeometry.ClipPointsToPlanes(LeftSecInObjList, -settings.LeftRightDist, firstEdgePlane, endPlane, includeHalfBar);
             LeftMainObjList = tempObjList;
 
             RightSecObjList.Sort(PointUtils.SortC);
-            RightSecObjList = CutHelper.CalcSecondaryPoints(RightSecObjList, settings.RightRightDist, firstEdgePlane, endPlane, false);
+            RightSecObjList = SlabGeometry.ClipPointsToPlanes(RightSecObjList, settings.RightRightDist, firstEdgePlane, endPlane, false);
 
-            RightSecInObjList = CutHelper.CalcSecondaryPoints(RightSecInObjList, settings.RightLeftDist, firstEdgePlane, endPlane, includeHalfMiddleBar);
+            RightSecInObjList = SlabGeometry.ClipPointsToPlanes(RightSecInObjList, settings.RightLeftDist, firstEdgePlane, endPlane, includeHalfMiddleBar);
         }
 
         private Constants.PolygonProperties ComputePolygonProperties()
@@ -283,11 +283,11 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             // the same polygon properties in a fixed order.
             Constants.PolygonProperties pp = PointUtils.CreateComplexPolygon(LeftMainObjList);
 
-            CutHelper.AddPolygon(RightMainObjList, ref pp, false);
-            CutHelper.AddPolygon(LeftSecInObjList, ref pp, false);
-            CutHelper.AddPolygon(LeftSecObjList, ref pp, false);
-            CutHelper.AddPolygon(RightSecInObjList, ref pp, false);
-            CutHelper.AddPolygon(RightSecObjList, ref pp, false);
+            SlabGeometry.AddPolygon(RightMainObjList, ref pp, false);
+            SlabGeometry.AddPolygon(LeftSecInObjList, ref pp, false);
+            SlabGeometry.AddPolygon(LeftSecObjList, ref pp, false);
+            SlabGeometry.AddPolygon(RightSecInObjList, ref pp, false);
+            SlabGeometry.AddPolygon(RightSecObjList, ref pp, false);
 
             return pp;
         }

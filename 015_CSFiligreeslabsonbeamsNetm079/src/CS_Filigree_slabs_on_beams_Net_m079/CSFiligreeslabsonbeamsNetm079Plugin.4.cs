@@ -290,7 +290,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                     {
                         ints = psi.PlaneIntersectList(lP, new Point(endBoundary.Point1 + new Vector(-50, 0, 0)),
                             new Point(endBoundary.Point1 + new Vector(-50, 0, 100)),
-                            new Point(endBoundary.Point1 + new Vector(-50, 0, 0)));
+                            new Point(endBoundary.Point2 + new Vector(-50, 0, 0)));
                         rightIntersect = true;
                         if (ints != null && ints.Count > 0 && PointUtils.TestIfPointsAreInYPlane(ints[0]))
                         {
@@ -313,7 +313,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                             {
                                 tList.Add(tempList[2]);
                             }
-                            tempRes.Insert(tempList.Count - 2, tList[0]);
+                            tempRes.Insert(tempRes.Count - 1, tList[0]);
                             if (tempList.Count > 2 && Compare.EQ(tList[0].Y, tList[1].Y))
                             {
                                 tempRes.Insert(tempRes.Count - 3, new Point(tList[1].X, tList[2].Y, tList[1].Z));
@@ -394,7 +394,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 Point point3 = null;
                 if (intersectsBeamOrtContour)
                 {
-                    point3 = CutHelper.GetPointToFilligree(profil[0], points[0], gp, intersectsBeamOrtContour);
+                    point3 = SlabGeometry.GetSegmentPlaneIntersection(profil[0], points[0], gp, intersectsBeamOrtContour);
                     if (bottom)
                     {
                         point3 = points[points.Count - 1];
@@ -402,7 +402,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 }
                 else
                 {
-                    point3 = CutHelper.GetPointToFilligree(profil[profil.Count - 1], points[points.Count - 1], gp, intersectsBeamOrtContour);
+                    point3 = SlabGeometry.GetSegmentPlaneIntersection(profil[profil.Count - 1], points[points.Count - 1], gp, intersectsBeamOrtContour);
                     if (bottom)
                     {
                         point3 = points[0];
@@ -459,7 +459,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 {
                     // A crossing rejected by the X-cut test is removed, and its kind is passed
                     // back through ok.
-                    noCut = CutHelper.testHPpointForXcut(kP[kP.Count - 1], profil, true);
+                    noCut = SlabGeometry.testHPpointForXcut(kP[kP.Count - 1], profil, true);
                     if (noCut != Constants.CutWithPlane.NoCut)
                     {
                         kP.RemoveAt(kP.Count - 1);
@@ -499,7 +499,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                             HP_points_list.Add(new Point(profil[0]));
                         }
                     }
-                    Point temphpoint = CutHelper.GetPointToFilligree(profil[0], points[0], gp, intersectsBeamOrtContour);
+                    Point temphpoint = SlabGeometry.GetSegmentPlaneIntersection(profil[0], points[0], gp, intersectsBeamOrtContour);
                     if (temphpoint != null)
                     {
                         kP.Add(temphpoint);
@@ -527,7 +527,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                             HP_points_list.Add(new Point(profil[profil.Count - 1]));
                         }
                     }
-                    Point temphpoint = CutHelper.GetPointToFilligree(profil[profil.Count - 1], points[points.Count - 1], gp, intersectsBeamOrtContour);
+                    Point temphpoint = SlabGeometry.GetSegmentPlaneIntersection(profil[profil.Count - 1], points[points.Count - 1], gp, intersectsBeamOrtContour);
                     if (temphpoint != null)
                     {
                         kP.Add(temphpoint);
@@ -552,7 +552,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                     }
                 }
             }
-            kP = CutHelper.TestInCoincedentPointsInHalfPipeXList(kP, profil, points);
+            kP = SlabGeometry.TestInCoincedentPointsInHalfPipeXList(kP, profil, points);
             return kP;
         }
     }

@@ -28,7 +28,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 			pelnovel.Intersect.PlaneSolidIntersect intersector = new pelnovel.Intersect.PlaneSolidIntersect(model);
 			List<List<Point>> sections = null;
 			if (facePoints != null){
-				List<Point> faceSection = CutHelper.fv(facePoints, plane);
+				List<Point> faceSection = SlabGeometry.ClipPolygonToPlane(facePoints, plane);
 				if (faceSection.Count>0) {
 					sections = new List<List<Point>>();
 					sections.Add(faceSection);
@@ -42,7 +42,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 			Point firstPoint = null, secondPoint = null;
 			// Falls back to the solid section only when the face path gave no section.
 			if (sections == null || sections.Count <= 0){
-				ArrayList solidSections = PointUtils.alv(part.GetSolid(), plane.Origin, new Point(plane.Origin + new Vector(0, 0, 100)),
+				ArrayList solidSections = pelnovel.Intersect.IntersectAllFaces(part.GetSolid(), plane.Origin, new Point(plane.Origin + new Vector(0, 0, 100)),
 					new Point(plane.Origin + new Vector(0, 100, 0)));
 				if (solidSections.Count > 0){
 					ArrayList firstSection = solidSections[0] as ArrayList;
@@ -57,12 +57,12 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 				}
 			}
 			if (sections!=null&&sections.Count>0&&sections[0].Count>4){
-				sections[0]=PointUtils.ama(sections[0]);
+				sections[0]=PointUtils.FilletClosestPointToLine(sections[0]);
 			}
 			Constants.CutWithPlane cut=Constants.CutWithPlane.NoCut;
 			if (sections != null && sections.Count > 0 && sections[0] != null && sections[0].Count > 1){
 				List<Point> section=sections[0];
-				section.Sort(PointUtils.amg);
+				section.Sort(PointUtils.ComparePointsPrimary);
 				firstPoint = section[0];
 				secondPoint = section[1];
 				// Once a section gives two points, the contour path runs only for a ContourPlate
@@ -71,7 +71,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 				if (firstPoint != null && secondPoint != null){
 					double y = firstPoint.Y;
 					double z = firstPoint.Z;
-					cut = CutHelper.fh(firstPoint, points, false);
+					cut = SlabGeometry.testHPpointForXcut(firstPoint, points, false);
 					if (cut != Constants.CutWithPlane.NoCut){
 						cutPlane=cut;
 					}
@@ -132,12 +132,12 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 							}
 							Point planePoint=null;
 							if (cut == Constants.CutWithPlane.CutStartPlane || (cut == Constants.CutWithPlane.NoCut && ((fromStart && !useContour) || (useContour && !fromStart)))){
-								planePoint = CutHelper.ey(points[0], pairedPoints[0], plane, fromStart);
+								planePoint = SlabGeometry.GetSegmentPlaneIntersection(points[0], pairedPoints[0], plane, fromStart);
 								if (!useContour&&indexReset){
 									pointIndex = -1;
 								}
 							}else{
-								planePoint = CutHelper.ey(points[points.Count - 1], pairedPoints[pairedPoints.Count - 1], plane, fromStart);
+								planePoint = SlabGeometry.GetSegmentPlaneIntersection(points[points.Count - 1], pairedPoints[pairedPoints.Count - 1], plane, fromStart);
 								if (!useContour && indexReset){
 									pointIndex = points.Count;
 								}
@@ -214,7 +214,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 						}
 					}
 				}
-				Point intersection=CutHelper.ey(firstPoint,secondPoint,plane,fromStart);
+				Point intersection=SlabGeometry.GetSegmentPlaneIntersection(firstPoint,secondPoint,plane,fromStart);
 				if (intersection != null){
 					notFound=false;
 					// The intersection replaces the end point only when it lies at or beyond it in
@@ -228,7 +228,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 					outerFirst=firstPoint;
 				}
 				if (hasNext){
-					intersection = CutHelper.ey(nextFirst,nextSecond,plane,fromStart);
+					intersection = SlabGeometry.GetSegmentPlaneIntersection(nextFirst,nextSecond,plane,fromStart);
 					if (intersection != null){
 						notFound=false;
 						if ((fromStart && pelnovel.Compare.LE(nextFirst.X, intersection.X)) || (!fromStart && pelnovel.Compare.GE(nextFirst.X, intersection.X))){
@@ -273,10 +273,10 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 					}
 					intersection=null;
 					if (fromStart){
-						intersection=CutHelper.ey(points[0],pairedPoints[0],plane,fromStart);
+						intersection=SlabGeometry.GetSegmentPlaneIntersection(points[0],pairedPoints[0],plane,fromStart);
 						pointIndex=-1;
 					}else{
-						intersection=CutHelper.ey(points[points.Count-1],pairedPoints[pairedPoints.Count-1],plane,fromStart);
+						intersection=SlabGeometry.GetSegmentPlaneIntersection(points[points.Count-1],pairedPoints[pairedPoints.Count-1],plane,fromStart);
 						pointIndex=points.Count;
 					}
 					if (intersection!=null){
@@ -285,7 +285,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 					return result;
 				}
 				Point pendingPoint=null;
-				cut=CutHelper.fh(firstPoint,points,true);
+				cut=SlabGeometry.testHPpointForXcut(firstPoint,points,true);
 				if (cut!=Constants.CutWithPlane.NoCut){
 					cutPlane=cut;
 				}
@@ -334,12 +334,12 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 					// Only CutStartPlane reads the start pair here; NoCut and CutEndPlane both
 					// fall to the end pair, unlike the section branch.
 					if (cut==Constants.CutWithPlane.CutStartPlane){
-						intersection=CutHelper.ey(points[0],pairedPoints[0],plane,fromStart);
+						intersection=SlabGeometry.GetSegmentPlaneIntersection(points[0],pairedPoints[0],plane,fromStart);
 						if (fromStart){
 							pointIndex=-1;
 						}
 					}else{
-						intersection=CutHelper.ey(points[points.Count-1],pairedPoints[pairedPoints.Count-1],plane,fromStart);
+						intersection=SlabGeometry.GetSegmentPlaneIntersection(points[points.Count-1],pairedPoints[pairedPoints.Count-1],plane,fromStart);
 						if (!fromStart){
 							pointIndex=points.Count;
 						}

@@ -26,18 +26,18 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             // limit point, or when forced.
             bool clipEnds = !this.useDefaultProcedure && (reverse || limitPoint == (Tekla.Structures.Geometry3d.Point)null || forceClip);
             bool searchReverse = !this.useDefaultProcedure & reverse;
-            int leftMainIndex = CutHelper.ez(origin, this.LeftMainObjList, searchReverse);
-            int rightMainIndex = CutHelper.ez(origin, this.RightMainObjList, searchReverse);
-            int leftSecIndex = CutHelper.ez(origin, this.LeftSecObjList, searchReverse);
-            int rightSecIndex = CutHelper.ez(origin, this.RightSecObjList, searchReverse);
+            int leftMainIndex = SlabGeometry.FindSegmentIndex(origin, this.LeftMainObjList, searchReverse);
+            int rightMainIndex = SlabGeometry.FindSegmentIndex(origin, this.RightMainObjList, searchReverse);
+            int leftSecIndex = SlabGeometry.FindSegmentIndex(origin, this.LeftSecObjList, searchReverse);
+            int rightSecIndex = SlabGeometry.FindSegmentIndex(origin, this.RightSecObjList, searchReverse);
             // These stay -1 when their side slab is off. They are then never read as remaining
             // beams, because every later check is guarded by the slab setting.
             int leftSecInIndex = -1;
             int rightSecInIndex = -1;
             if (this.settings.MainLeftSlab == 1)
-                leftSecInIndex = CutHelper.ez(origin, this.LeftSecInObjList, searchReverse);
+                leftSecInIndex = SlabGeometry.FindSegmentIndex(origin, this.LeftSecInObjList, searchReverse);
             if (this.settings.MainRightSlab == 1)
-                rightSecInIndex = CutHelper.ez(origin, this.RightSecInObjList, searchReverse);
+                rightSecInIndex = SlabGeometry.FindSegmentIndex(origin, this.RightSecInObjList, searchReverse);
             System.Collections.Generic.List<Tekla.Structures.Geometry3d.Point> mainPoints = new System.Collections.Generic.List<Tekla.Structures.Geometry3d.Point>();
             System.Collections.Generic.List<Tekla.Structures.Geometry3d.Point> leftSecPoints = new System.Collections.Generic.List<Tekla.Structures.Geometry3d.Point>();
             System.Collections.Generic.List<Tekla.Structures.Geometry3d.Point> rightSecPoints = new System.Collections.Generic.List<Tekla.Structures.Geometry3d.Point>();
@@ -208,7 +208,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 sectionPlane.Origin = origin;
                 Tekla.Structures.Geometry3d.CoordinateSystem slabSystem;
                 Tekla.Structures.Geometry3d.Vector slabDirection;
-                Tekla.Structures.Geometry3d.GeometricPlane bottomPlane = CutHelper.fa(new Tekla.Structures.Geometry3d.GeometricPlane(new Tekla.Structures.Geometry3d.Point(origin), new Tekla.Structures.Geometry3d.Vector(1.0, 0.0, 0.0), new Tekla.Structures.Geometry3d.Vector(0.0, 0.0, 1.0)), sectionPlane, sectionPoints, out slabSystem, out slabDirection, this.RightMainFillerObject, this.LeftMainFillerObject, this.model, reverse);
+                Tekla.Structures.Geometry3d.GeometricPlane bottomPlane = SlabGeometry.CreateSlabPlane(new Tekla.Structures.Geometry3d.GeometricPlane(new Tekla.Structures.Geometry3d.Point(origin), new Tekla.Structures.Geometry3d.Vector(1.0, 0.0, 0.0), new Tekla.Structures.Geometry3d.Vector(0.0, 0.0, 1.0)), sectionPlane, sectionPoints, out slabSystem, out slabDirection, this.RightMainFillerObject, this.LeftMainFillerObject, this.model, reverse);
                 // Both directions are made to point the way the row steps: +X forward, -X in
                 // reverse. An X within the comparison tolerance of zero is left as it is.
                 slabDirection.Normalize();
@@ -226,11 +226,11 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 // bare X. It is captured before origin is shifted to the middle plane.
                 Tekla.Structures.Geometry3d.Point nextOrigin = new Tekla.Structures.Geometry3d.Point(origin + (Tekla.Structures.Geometry3d.Point)(step * slabDefinition.slabProfileWidth));
                 // The middle plane is offset from the column start by the kind of cut. With width
-                // 2500 and 2400 from CutHelper.gd: CutLeftSide puts it at 2500 - 1200 = 1300,
+                // 2500 and 2400 from SlabGeometry.MeasureProfileDepth: CutLeftSide puts it at 2500 - 1200 = 1300,
                 // CutRightSide at 1200, and the others at 1250.
                 if (slabDefinition.slabAdjustmentType != Constants.SlabAdjustmentType.StandardWidthOnly && slabDefinition.slabAdjustmentType != Constants.SlabAdjustmentType.Slab)
                 {
-                    double value = CutHelper.gd(slabDefinition.slabProfile, slabDefinition.slabProfileWidth);
+                    double value = SlabGeometry.MeasureProfileDepth(slabDefinition.slabProfile, slabDefinition.slabProfileWidth);
                     if (slabDefinition.slabAdjustmentType == Constants.SlabAdjustmentType.CutLeftSide)
                     {
                         halfWidth = value / 2.0;
@@ -281,7 +281,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                             double restWidth = Tekla.Structures.Geometry3d.Distance.PointToPoint(new Tekla.Structures.Geometry3d.Point(limitPoint.X, 0.0), new Tekla.Structures.Geometry3d.Point(origin.X, 0.0));
                             // This value is taken with the default slab's width, not the layout
                             // slab's.
-                            double cutWidth = CutHelper.gd(slabDefinition.slabProfile, this.defaultSlab.slabProfileWidth);
+                            double cutWidth = SlabGeometry.MeasureProfileDepth(slabDefinition.slabProfile, this.defaultSlab.slabProfileWidth);
                             Tekla.Structures.Geometry3d.Point restEnd = new Tekla.Structures.Geometry3d.Point(limitPoint);
                             if (pelnovel.Compare.GT(restWidth, slabDefinition.slabProfileWidth))
                             {
@@ -438,6 +438,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 continueLoop = reverse
                     ? leftMainIndex >= 0 || rightMainIndex >= 0 || this.settings.MainLeftSlab == 1 && (leftSecIndex >= 0 || leftSecInIndex >= 0) || this.settings.MainRightSlab == 1 && (rightSecIndex >= 0 || rightSecInIndex >= 0)
                     : leftMainIndex < this.LeftMainObjList.Count || rightMainIndex < this.RightMainObjList.Count || this.settings.MainLeftSlab == 1 && (leftSecIndex < this.LeftSecObjList.Count || leftSecInIndex < this.LeftSecInObjList.Count) || this.settings.MainRightSlab == 1 && (rightSecIndex < this.RightSecObjList.Count || rightSecInIndex < this.RightSecInObjList.Count);
+                continueLoop = continueLoop && column < 200;
             }
         }
     }

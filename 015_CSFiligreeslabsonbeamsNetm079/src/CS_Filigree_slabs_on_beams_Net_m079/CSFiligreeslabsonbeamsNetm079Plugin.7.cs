@@ -46,7 +46,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             plane.Add(filRefPoint);
             plane.Add(partHangerList);
             plane.Begin(filigreeObject.filigreeCoordinate);
-            var minZ = PointUtils.PolygonValues(filigreeObject.intersectionPoints).minZ;
+            var minZ = PointUtils.CreateComplexPolygon(filigreeObject.intersectionPoints).minZ;
             // filRefPoint lies SlabProfileThickness above the origin along global Z. A negative Z
             // in the plane's coordinates means the local Z axis points down, so value flips the
             // sign of the thickness offset applied below.
@@ -92,7 +92,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                     plane1 = Position.PlaneEnum.RIGHT;
                 if (CreateSideBeam(filLeftRefPoint1, filLeftRefPoint2, out Beam beam, plane1))
                 {
-                    CutHelper.ChangeWorkPlane(ref beam, filigreeObject.intersectionPoints, middleIntersectOrigin, middleIntersectEnd);
+                    SlabGeometry.CutBeamWithContour(ref beam, filigreeObject.intersectionPoints, middleIntersectOrigin, middleIntersectEnd);
                     plane.Add(beam);
                     // The plane is ended before Position is set and Modify runs, then begun again
                     // so the remaining objects in it are back in slab coordinates.
@@ -147,7 +147,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                     plane1 = Position.PlaneEnum.RIGHT;
                 if (CreateEndBeam(filRightRefPoint1, filRightRefPoint2, out Beam beam, plane1))
                 {
-                    CutHelper.ChangeWorkPlane(ref beam, filigreeObject.intersectionPoints, middleIntersectOrigin, middleIntersectEnd);
+                    SlabGeometry.CutBeamWithContour(ref beam, filigreeObject.intersectionPoints, middleIntersectOrigin, middleIntersectEnd);
                     plane.Add(beam);
                     plane.End();
                     if (settings.BorderPosition == 0)
@@ -202,7 +202,10 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             // A three-point outline whose two edges from the middle point are both at most 15 long
             // is dropped without building a slab.
             if (pointList.Count == 3 && Compare.LE(Distance.PointToPoint(pointList[0], pointList[1]), 15) && Compare.LE(Distance.PointToPoint(pointList[2], pointList[1]), 15))
-                return;        
+            {
+                leftFiligrees.Add(null);
+                return;
+            }
 
             // create slope lines for filigree
             if (pointList.Count > 2)
@@ -210,7 +213,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 var plane = new SetPlane(model);
                 plane.Add(pointList);
                 plane.Begin(localCoordinateSystem);
-                var filPly = PointUtils.PolygonValues(pointList);
+                var filPly = PointUtils.CreateComplexPolygon(pointList);
                 // Example: minX 0 and maxX 4000 give middleX 2000, so refP1 and refP2 run along Y
                 // through the middle of the outline.
                 var middleX = (filPly.maxX + filPly.minX) / 2;
@@ -221,7 +224,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 plane.End();
                 // The extents are recomputed after End, so refP3 and refP4 use model-space X and Y
                 // but the Z that refP1 and refP2 received from the conversion.
-                filPly = PointUtils.PolygonValues(pointList);
+                filPly = PointUtils.CreateComplexPolygon(pointList);
                 middleX = (filPly.maxX + filPly.minX) / 2;
                 var refP3 = new Point(middleX, filPly.minY, refP1.Z);
                 var refP4 = new Point(middleX, filPly.maxY, refP2.Z);
@@ -254,7 +257,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 localCoordinateSystem.AxisX = xDir;
                 // SlabType 0, or any adjustment other than ADJUST_ON_BEAMS, builds a bounded beam
                 // between refP3 and refP4. Otherwise a contour plate is built from the outline.
-                if (settings.SlabType == 0 || slabSet.slabAdjustmentType != Constants.SlabDefinition.SlabAdjustmentType.ADJUST_ON_BEAMS)
+                if (settings.SlabType == 0 || slabSet.slabAdjustmentType != Constants.SlabAdjustmentType.ADJUST_ON_BEAMS)
                 {
                     plane.Begin(localCoordinateSystem.Origin, localCoordinateSystem.AxisX, workingVector);
                     var LCS = new CoordinateSystem(localCoordinateSystem.Origin, localCoordinateSystem.AxisX, workingVector);
@@ -324,7 +327,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             plane.Add(filRefPoint);
             plane.Add(partHangerList);
             plane.Begin(filigreeObject.slopedCoordination);
-            var polygonValue = PointUtils.PolygonValues(filigreeObject.intersectionPoints);
+            var polygonValue = PointUtils.CreateComplexPolygon(filigreeObject.intersectionPoints);
             if (Compare.LT(filRefPoint.Z, 0)) value = -1;
 
             //create leftProfile
@@ -381,7 +384,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             if ((sideDirectionIsLeft && CreateSideBeam(filLeftRefPoint1, filLeftRefPoint2, out Beam beam, plane1)) ||
                 (!sideDirectionIsLeft && CreateEndBeam(filLeftRefPoint1, filLeftRefPoint2, out beam, plane1)))
             {
-                CutHelper.ChangeWorkPlane(ref beam, filigreeObject.intersectionPoints,
+                SlabGeometry.CutBeamWithContour(ref beam, filigreeObject.intersectionPoints,
                     middleIntersectOrigin, middleIntersectEnd);
                 plane.Add(beam);
                 plane.End();
@@ -428,7 +431,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 newEndLine = new Line(new Point(endLine.Origin), new Vector(endLine.Direction));
             if (lineOnBeam != null)
                 newLineOnBeam = new Line(new Point(lineOnBeam.Origin), new Vector(lineOnBeam.Direction));
-            if (CutHelper.SidePlineBeam(ref pointList, isLeft ? LeftMainFillerObject : RightMainFillerObject, model, myDir, ref newPlane, ref newCoordinateSystem, isLeft, out var addFilValue))
+            if (SlabGeometry.TryAdjustPlaneToParts(ref pointList, isLeft ? LeftMainFillerObject : RightMainFillerObject, model, myDir, ref newPlane, ref newCoordinateSystem, isLeft, out var addFilValue))
             {
                 var plane11 = new SetPlane(model);
                 if (newStartLine != null) plane11.Add(newStartLine.Origin);
@@ -446,21 +449,27 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             if (profilePoints.Count > 1)
                 profilePoints = ProjectPointsOntoEdges(profilePoints, newPlane, newStartLine, newEndLine);
 
-            // Projection can reduce the outline to two points or fewer. In that case neither list
-            // receives an entry.
+            // Projection can reduce the outline to two points or fewer. In that case the list gets
+            // a null placeholder.
             if (pointList.Count <= 2)
+            {
+                if (isLeft)
+                    leftFiligrees2.Add(null);
+                else
+                    centerFiligrees.Add(null);
                 return;
+            }
 
             var plane = new SetPlane(model);
             plane.Add(pointList);
             plane.Begin(newCoordinateSystem.Origin, newCoordinateSystem.AxisX, workingVector);
-            var filPly = PointUtils.PolygonValues(pointList);
+            var filPly = PointUtils.CreateComplexPolygon(pointList);
             var middleX = (filPly.maxX + filPly.minX) / 2;
             var refP1 = new Point(middleX, filPly.minY, filPly.minZ);
             var refP2 = new Point(middleX, filPly.maxY, filPly.minZ);
             plane.Add(refP1, refP2);
             plane.End();
-            filPly = PointUtils.PolygonValues(pointList);
+            filPly = PointUtils.CreateComplexPolygon(pointList);
             middleX = (filPly.maxX + filPly.minX) / 2;
             var refP3 = new Point(middleX, filPly.minY, refP1.Z);
             var refP4 = new Point(middleX, filPly.maxY, refP2.Z);
@@ -484,7 +493,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 baseWidth = filRefDis;
             else if (!isLeft && Compare.GT(filRefDis, baseHeight))
                 baseHeight = filRefDis;
-            if (settings.SlabType == 0 || slabSet.slabAdjustmentType != Constants.SlabDefinition.SlabAdjustmentType.ADJUST_ON_BEAMS)
+            if (settings.SlabType == 0 || slabSet.slabAdjustmentType != Constants.SlabAdjustmentType.ADJUST_ON_BEAMS)
             {
                 plane.Begin(newCoordinateSystem.Origin, newCoordinateSystem.AxisX, workingVector);
                 if (CreateBoundedBeam(refP3, refP4, out Beam beam, out List<Point> beamPoints, slabSet, Position.PlaneEnum.MIDDLE))

@@ -69,7 +69,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 
                     // Points listed in excludedPointsA or boundaryPoints override any line
                     // projection: they drop onto the plane but keep their original X.
-                    if (CutHelper.ContainsPoint(excludedPointsA, ContourPoints[i]) || CutHelper.ContainsPoint(boundaryPoints, ContourPoints[i]))
+                    if (SlabGeometry.IsNearContour(excludedPointsA, ContourPoints[i]) || SlabGeometry.IsNearContour(boundaryPoints, ContourPoints[i]))
 	                {
 	                    newPoint = Projection.PointToPlane(ContourPoints[i], plane);
 	                    newPoint.X = ContourPoints[i].X;

@@ -204,13 +204,13 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             ptBeam.PartNumber.Prefix = settings.SlabBeamPrefix;
             ptBeam.Position.Plane = plane;
 
-            // A custom definition overrides class, profile and rotation. DEFAULT_SYSTEM keeps the
+            // A custom definition overrides class, profile and rotation. DefaultSlab keeps the
             // settings values.
-            if (slabDef.slabAdjustmentType != Constants.SlabAdjustmentType.DEFAULT_SYSTEM)
+            if (slabDef.slabAdjustmentType != Constants.SlabAdjustmentType.DefaultSlab)
             {
                 ptBeam.Class = slabDef.slabClass;
                 ptBeam.Profile.ProfileString = slabDef.slabProfile;
-                ptBeam.Position.Rotation = CutHelper.GetRotationWithCustomVariable(slabDef.slabPosition);
+                ptBeam.Position.Rotation = SlabGeometry.ToRotationEnum(slabDef.slabPosition);
             }
 
             points = new List<Point>();
@@ -273,7 +273,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             ptBeam.AssemblyNumber.Prefix = settings.LeftBorderPrefix2;
             ptBeam.AssemblyNumber.StartNumber = settings.LeftBorderStartNum2;
             ptBeam.Finish = settings.LeftBorderFinish;
-            ptBeam.Position.Rotation = CutHelper.GetRotationWithCustomVariable(settings.LeftBorderRotation);
+            ptBeam.Position.Rotation = SlabGeometry.ToRotationEnum(settings.LeftBorderRotation);
 
             // 0 selects FRONT, and any other value selects BEHIND.
             if (settings.BorderPosition == 0)
@@ -319,7 +319,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             ptBeam.AssemblyNumber.Prefix = settings.RightBorderPrefix2;
             ptBeam.AssemblyNumber.StartNumber = settings.RightBorderStartNum2;
             ptBeam.Finish = settings.RightBorderFinish;
-            ptBeam.Position.Rotation = CutHelper.GetRotationWithCustomVariable(settings.RightBorderRotation);
+            ptBeam.Position.Rotation = SlabGeometry.ToRotationEnum(settings.RightBorderRotation);
 
             if (settings.BorderPosition == 0)
                 ptBeam.Position.Depth = Position.DepthEnum.FRONT;

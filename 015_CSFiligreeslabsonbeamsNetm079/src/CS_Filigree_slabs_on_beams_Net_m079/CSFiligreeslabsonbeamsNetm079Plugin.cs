@@ -4,13 +4,13 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using pelnovel;
-using clipper_library;
 using Tekla.Structures.Model;
 using Tekla.Structures.Plugins;
 using Tekla.Structures.Model.UI;
 using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Filtering;
 using Tekla.Structures.Filtering.Categories;
+using Model = Tekla.Structures.Model.Model;
 
 namespace CS_Filigree_slabs_on_beams_Net_m079
 {
@@ -249,7 +249,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 
             // All five slab definitions and the default slab are passed together to build the
             // layout slab.
-            layoutSlab = CutHelper.CreateSlabDefinition(settings.Slab1Definition, settings.Slab2Definition, settings.Slab3Definition,
+            layoutSlab = SlabGeometry.PickSlabDefinition(settings.Slab1Definition, settings.Slab2Definition, settings.Slab3Definition,
                         settings.Slab4Definition, settings.Slab5Definition, defaultSlab);
         }
 
@@ -568,6 +568,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                             {
                                 if (candidate is Beam || candidate is PolyBeam)
                                 {
+                                    classObjects.Reset();
                                     foreach (ModelObject classObject in classObjects)
                                     {
                                         if (candidate.Equals(classObject))
@@ -724,7 +725,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 {
                     // Points from all objects are appended into one flat list in the order the
                     // settings hold them.
-                    LeftMainObjList.AddRange(CutHelper.GetObjectPoints(settings.LeftMainModelObjects[i]));
+                    LeftMainObjList.AddRange(SlabGeometry.GetModelObjectPoints(settings.LeftMainModelObjects[i]));
                 }
 
                 #endregion 取得主物件
@@ -733,7 +734,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             {
                 #region 取得填塞物件
 
-                LeftMainObjList.AddRange(CutHelper.GetObjectPoints(settings.LeftMainPart));
+                LeftMainObjList.AddRange(SlabGeometry.GetModelObjectPoints(settings.LeftMainPart));
                 LeftMainFillerObject = settings.LeftMainPart;
 
                 #endregion 取得填塞物件
@@ -751,14 +752,14 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 
                 for (var i = 0; i < settings.RightMainModelObjects.Count; i++)
                 {
-                    RightMainObjList.AddRange(CutHelper.GetObjectPoints(settings.RightMainModelObjects[i]));
+                    RightMainObjList.AddRange(SlabGeometry.GetModelObjectPoints(settings.RightMainModelObjects[i]));
                 }
 
                 #endregion 依數量LoopPoint 座標
             }
             else if (settings.RightMainPart != null)
             {
-                RightMainObjList.AddRange(CutHelper.GetObjectPoints(settings.RightMainPart));
+                RightMainObjList.AddRange(SlabGeometry.GetModelObjectPoints(settings.RightMainPart));
                 RightMainFillerObject = settings.RightMainPart;
             }
 
@@ -771,7 +772,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             {
                 for (var i = 0; i < settings.LeftSecondaryModelObjects.Count; i++)
                 {
-                    LeftSecObjList.AddRange(CutHelper.GetObjectPoints(settings.LeftSecondaryModelObjects[i]));
+                    LeftSecObjList.AddRange(SlabGeometry.GetModelObjectPoints(settings.LeftSecondaryModelObjects[i]));
                 }
             }
 
@@ -784,7 +785,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             {
                 for (var i = 0; i < settings.RightSecondaryModelObjects.Count; i++)
                 {
-                    RightSecObjList.AddRange(CutHelper.GetObjectPoints(settings.RightSecondaryModelObjects[i]));
+                    RightSecObjList.AddRange(SlabGeometry.GetModelObjectPoints(settings.RightSecondaryModelObjects[i]));
                 }
             }
 

@@ -7,6 +7,7 @@ using Tekla.Structures.Model;
 using Tekla.Structures.Dialog;
 using pelnovel;
 using Distance = Tekla.Structures.Geometry3d.Distance;
+using Model = Tekla.Structures.Model.Model;
 
 namespace CS_Filigree_slabs_on_beams_Net_m079
 {

@@ -14,6 +14,8 @@ namespace Tekla.Structures.Model
 
         public string Name { get; set; }
 
+        public NumberingSeries AssemblyNumber { get; set; } = new NumberingSeries { Prefix = string.Empty, StartNumber = 1 };
+
         internal int MainPartId { get; set; }
 
         public bool Add(ModelObject modelObject)
@@ -59,12 +61,16 @@ namespace Tekla.Structures.Model
         {
             Name = (string)element.Attribute("name") ?? string.Empty;
             MainPartId = (int?)element.Attribute("main") ?? 0;
+            AssemblyNumber.Prefix = (string)element.Attribute("assemblyPrefix") ?? string.Empty;
+            AssemblyNumber.StartNumber = (int?)element.Attribute("assemblyStart") ?? 1;
         }
 
         internal override void Write(XElement element)
         {
             element.SetAttributeValue("name", Name);
             element.SetAttributeValue("main", MainPartId);
+            element.SetAttributeValue("assemblyPrefix", AssemblyNumber.Prefix);
+            element.SetAttributeValue("assemblyStart", AssemblyNumber.StartNumber);
         }
     }
 }

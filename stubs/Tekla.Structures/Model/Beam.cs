@@ -61,13 +61,15 @@ namespace Tekla.Structures.Model
 
         /// <summary>
         /// Origin at the start point, X along the part, Y the up direction of the profile after
-        /// its rotation.
+        /// its rotation; in the current plane (an inserted beam is read again, as the host asks
+        /// the model).
         /// </summary>
         public override CoordinateSystem GetCoordinateSystem()
         {
-            var axisX = new Vector(EndPoint - StartPoint).GetNormal();
-            var up = ToLocal.TransformVector(ProfileUp(ToGlobal.Transform(StartPoint), ToGlobal.Transform(EndPoint), Position));
-            return new CoordinateSystem(new Point(StartPoint), axisX, up);
+            var beam = FromStore(ModelStore.Find(Identifier.ID)) as Beam ?? this;
+            var axisX = new Vector(beam.EndPoint - beam.StartPoint).GetNormal();
+            var up = ToLocal.TransformVector(ProfileUp(ToGlobal.Transform(beam.StartPoint), ToGlobal.Transform(beam.EndPoint), beam.Position));
+            return new CoordinateSystem(new Point(beam.StartPoint), axisX, up);
         }
 
         internal override List<List<List<Point>>> CreateGlobalFaces()

@@ -14,6 +14,9 @@ namespace Tekla.Structures.Model
             BOOLEAN_ADD,
         }
 
+        /// <summary>The class that marks a part made only to serve as a boolean's operative part.</summary>
+        public const string BooleanOperativeClassName = "BlOpCl";
+
         public ModelObject Father { get; set; }
 
         public BooleanTypeEnum Type { get; set; }

@@ -4,5 +4,10 @@ namespace Tekla.Structures.Model
 {
     public class Connection : ConnectiveComponent
     {
+        /// <summary>OK once the connection is stored in the model (the stand-in does not run it), else unknown.</summary>
+        public ConnectionStatusEnum Status
+        {
+            get { return ModelStore.Find(Identifier.ID) != null ? ConnectionStatusEnum.STATUS_OK : ConnectionStatusEnum.STATUS_UNKNOWN; }
+        }
     }
 }

@@ -38,6 +38,13 @@ namespace Tekla.Structures.Model
             return modelObject != null;
         }
 
+        public bool SetSecondaryObjects(System.Collections.ArrayList modelObjects)
+        {
+            secondaries.Clear();
+            secondaries.AddRange(modelObjects.Cast<ModelObject>());
+            return secondaries.Count > 0;
+        }
+
         public override bool Insert()
         {
             return primary != null && base.Insert();

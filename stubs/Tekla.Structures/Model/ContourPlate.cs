@@ -33,10 +33,14 @@ namespace Tekla.Structures.Model
             Contour.Write(element);
         }
 
-        /// <summary>Origin at the first outline point, X towards the second, Y in the outline's plane.</summary>
+        /// <summary>
+        /// Origin at the first outline point, X towards the second, Y in the outline's plane; in
+        /// the current plane (an inserted plate is read again, as the host asks the model).
+        /// </summary>
         public override CoordinateSystem GetCoordinateSystem()
         {
-            var points = Contour.ContourPoints.Cast<Point>().ToList();
+            var stored = FromStore(ModelStore.Find(Identifier.ID)) as ContourPlate ?? this;
+            var points = stored.Contour.ContourPoints.Cast<Point>().ToList();
             var normal = Normal(points);
             var axisX = new Vector(points[1] - points[0]).GetNormal();
             return new CoordinateSystem(new Point(points[0]), axisX, Vector.Cross(normal, axisX).GetNormal());
