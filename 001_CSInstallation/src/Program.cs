@@ -62,12 +62,12 @@ namespace CS_Installation
                     if (File.Exists(destinationFilePath)) { File.Delete(destinationFilePath); }
                     File.Copy(Application.ExecutablePath, destinationFilePath);
                     // DotNetZip is embedded as a resource and written next to the copied
-                    // executable so the relaunched copy finds it there.
+                    // executable, under its assembly's file name, so the relaunched copy finds it.
                     using (Stream stream = Assembly.GetExecutingAssembly()
                         .GetManifestResourceStream(Assembly.GetExecutingAssembly().GetManifestResourceNames().Single(str => str.EndsWith("Ionic.Zip.dll"))))
                     {
                         BinaryReader binaryReader = new BinaryReader(stream);
-                        FileStream fs = new FileStream(Path.Combine(Constants.InstallerFolder, "Ionic.Zip.dll"), FileMode.Create);
+                        FileStream fs = new FileStream(Path.Combine(Constants.InstallerFolder, "DotNetZip.dll"), FileMode.Create);
                         BinaryWriter binaryWriter = new BinaryWriter(fs);
                         byte[] bs = new byte[stream.Length];
                         stream.Read(bs, 0, bs.Length);

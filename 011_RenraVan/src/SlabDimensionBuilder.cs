@@ -96,7 +96,7 @@ internal static class SlabDimensionBuilder
                     DimensionSegment tmpPartItems = myPartItemsList[j];
 
                     DimensionSegment minNeighbour = null;
-                    if (plays != RenraVan.Constants.ConsiderPlays.None)
+                    if (plays != RenraVan.Constants.ConsiderPlays.No)
                     {
                         ExtendToNearestLead(
                                 ref tmpPartItems,
@@ -787,10 +787,11 @@ internal static class SlabDimensionBuilder
             List<double> offsets = new List<double>();
             for (int k = 0; k < current.Count; k++)
             {
-                // Each call replaces offsets, so only the offsets from the last segment in the set
-                // are added; points merge from all segments. The first segment's own points are
-                // skipped as already present.
-                MergePointList(current[k], ref points, out offsets);
+                // Points and their offsets merge from all segments. The first segment's own points
+                // are skipped as already present.
+                List<double> merged;
+                MergePointList(current[k], ref points, out merged);
+                offsets.AddRange(merged);
             }
             first.SetPointList(points);
             first.AddOffsets(offsets);
@@ -858,8 +859,8 @@ internal static class SlabDimensionBuilder
     }
 
     /// <summary>
-    /// Appends the points not already present. An offset is taken only for the new points that have
-    /// an offset at the same index.
+    /// Appends the points not already present. A new point i takes the offset of the length that
+    /// ends at it, index i - 1, where the segment has one.
     /// </summary>
     private static void MergePointList(DimensionSegment segment, ref Tekla.Structures.Drawing.PointList points, out List<double> offsets)
     {
@@ -874,9 +875,9 @@ internal static class SlabDimensionBuilder
                 continue;
             }
             points.Add(segmentPoints[i]);
-            if (i < segmentOffsets.Count)
+            if (i > 0 && i <= segmentOffsets.Count)
             {
-                offsets.Add(segmentOffsets[i]);
+                offsets.Add(segmentOffsets[i - 1]);
             }
         }
     }

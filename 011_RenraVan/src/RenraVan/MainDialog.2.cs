@@ -14,7 +14,7 @@ using Assembly = Tekla.Structures.Model.Assembly;
 using Point = Tekla.Structures.Geometry3d.Point;
 using Line = Tekla.Structures.Geometry3d.Line;
 using View = Tekla.Structures.Drawing.View;
-using pelnovel.Drawings;
+using static pelnovel.Drawings;
 
 namespace RenraVan
 {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Tekla.Structures.Dialog;
 using Tekla.Structures.Drawing;
 using Tekla.Structures.Geometry3d;
-using pelnovel.Drawings;
+using static pelnovel.Drawings;
 using pelnovel;
 using System.Collections;
 

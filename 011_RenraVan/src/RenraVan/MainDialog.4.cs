@@ -11,6 +11,7 @@ using TDUI = Tekla.Structures.Drawing.UI;
 using TDT = Tekla.Structures.Drawing.Text;
 using TSD = Tekla.Structures.Drawing.StraightDimensionSet;
 using TSM = Tekla.Structures.Model;
+using Model = Tekla.Structures.Model.Model;
 
 namespace RenraVan
 {
@@ -163,11 +164,11 @@ namespace RenraVan
 								{
 									drawingPart = drawingObject as Tekla.Structures.Drawing.Part;
 									drawingPart.Select();
-									// Model IDs are checked here to skip duplicates, but nothing
-									// is ever added to this list, so a part selected twice is
-									// grouped twice.
+									// Model IDs are checked here to skip duplicates, so a part
+									// selected twice is grouped once.
 									if (!processedPartNumber.Contains(drawingPart.ModelIdentifier.ID))
 									{
+										processedPartNumber.Add(drawingPart.ModelIdentifier.ID);
 										PartTypes selectedPartType = new PartTypes();
 										selectedPartType.modelPart = model.SelectModelObject(drawingPart.ModelIdentifier) as Tekla.Structures.Model.Part;
 										// Only parts that match the part filter are kept. Parts

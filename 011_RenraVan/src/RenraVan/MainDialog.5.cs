@@ -212,7 +212,7 @@ namespace RenraVan
             this.runButton.TabIndex = 28;
             this.runButton.Text = "Create";
             this.runButton.UseVisualStyleBackColor = true;
-            this.runButton.Click += new System.EventHandler(this.ActivateMainWindow);
+            this.runButton.Click += new System.EventHandler(this.StartBackgroundWork);
             // 
             // partTab
             // 
@@ -1847,7 +1847,7 @@ namespace RenraVan
             this.activateButton.TabIndex = 27;
             this.activateButton.Text = "Close";
             this.activateButton.UseVisualStyleBackColor = true;
-            this.activateButton.Click += new System.EventHandler(this.StartBackgroundWork);
+            this.activateButton.Click += new System.EventHandler(this.ActivateMainWindow);
             // 
             // backgroundWorker
             // 

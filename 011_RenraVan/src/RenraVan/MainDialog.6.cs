@@ -66,6 +66,11 @@ namespace RenraVan
 			public Tekla.Structures.Geometry3d.Line leadLine2;
 		}
 
+		/// <summary>
+		/// Cached copies of the two part texts: prefixItems for word type 1 (partTranGroupNumBox)
+		/// and suffixItems for word type 2 (partLongGroupNumBox). SaveTextToSettings keeps them
+		/// equal to the box text. Being static, they are shared by every instance of the dialog.
+		/// </summary>
 		public static string prefixItems = "";
 		public static string suffixItems = "";
 	}

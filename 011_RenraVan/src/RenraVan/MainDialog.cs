@@ -10,15 +10,6 @@ namespace RenraVan
 {
     public partial class MainDialog : ApplicationFormBase
     {
-        #region Public variables
-        /// <summary>
-        /// Cached copies of the two part texts: prefixItems for word type 1 (partTranGroupNumBox)
-        /// and suffixItems for word type 2 (partLongGroupNumBox). SaveTextToSettings keeps them
-        /// equal to the box text. Being static, they are shared by every instance of the dialog.
-        /// </summary>
-        public static String prefixItems;
-        public static String suffixItems;
-        #endregion
         #region Functions
         /// <summary>
         /// Removes the part at the given index from the textbox. If the removed part is a length or size, the advanced options are hidden.
