@@ -194,6 +194,7 @@ namespace CS_Roof_generator_Net_m072
     private List<ContourPlate> createContourPlates(List<RoofPlates> roofPlates)
     {
       List<ContourPlate> result = new List<ContourPlate>();
+      List<RoofPlates> inserted = new List<RoofPlates>();
       for (int index1 = 0; index1 < roofPlates.Count; ++index1)
       {
         if (roofPlates[index1].RoofPoints.Count <= 2)
@@ -235,6 +236,7 @@ namespace CS_Roof_generator_Net_m072
         }
         contourPlate.Insert();
         result.Add(contourPlate);
+        inserted.Add(roofPlates[index1]);
         // NUMBER is written after Insert because user properties can only be set on an object that
         // is already in the model.
         contourPlate.SetUserProperty("NUMBER", this.cs_roofgeneratornetm072Utils.partNumber);
@@ -245,14 +247,14 @@ namespace CS_Roof_generator_Net_m072
       }
       // With cut type 0, every plate is inserted, including those not flagged Create, because the
       // plates have to exist to act as cutting bodies. The unflagged ones are deleted only after
-      // all cuts are made. This relies on result indices matching roofPlates indices, which holds
-      // only while no plate is skipped for having two points or fewer.
+      // all cuts are made. The roof plates that got a plate are kept in step with result, so
+      // faces skipped for having two points or fewer do not shift the indices.
       if (this.cs_roofgeneratornetm072Utils.cutType == 0)
       {
-        this.cropPlates(result, roofPlates);
+        this.cropPlates(result, inserted);
         for (int index = 0; index < result.Count; ++index)
         {
-          if (!roofPlates[index].Create)
+          if (!inserted[index].Create)
             result[index].Delete();
         }
       }
@@ -310,7 +312,7 @@ namespace CS_Roof_generator_Net_m072
         {
           SetPlane setPlane = new SetPlane(new Tekla.Structures.Model.Model());
           setPlane.AddPoints(list.ToArray());
-          setPlane.Begin(Geo.GetCoordinateSystemFromPolygon(list));
+          setPlane.Begin(Tools.GetCoordinateSystemFromPolygon(list));
           List<Point> polypoints1 = PolygonOperation.ResizePolygon(list, doubleList);
           setPlane.AddList(polypoints1);
           setPlane.End();
@@ -534,9 +536,9 @@ namespace CS_Roof_generator_Net_m072
     {
       if (Tools.SidesContains(this.sides, side))
         return;
-      // Side numbers are kept as a space-separated string, and a side already present is not added
+      // Side numbers are kept as a ';'-separated string, and a side already present is not added
       // again.
-      this.sides = this.sides + " " + (object) side;
+      this.sides = this.sides + ";" + (object) side;
     }
   }
 }

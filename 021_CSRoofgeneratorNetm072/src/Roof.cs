@@ -4,6 +4,7 @@ using pelnovel;
 using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Model;
 using Line = Tekla.Structures.Geometry3d.Line;
+using Model = Tekla.Structures.Model.Model;
 using Parallel = Tekla.Structures.Geometry3d.Parallel;
 using Point = Tekla.Structures.Geometry3d.Point;
 
@@ -288,7 +289,7 @@ namespace CS_Roof_generator_Net_m072
 
         private Tools.CornerType CompareSecondPlateCorners(LineSegment firstLine1, LineSegment firstLine2, Dictionary<Point, Tools.CornerType> cornerType, double minOffset, double roofPlateAngle)
         {
-            Tools.CornerType tempType = Tools.CornerType.Flat;
+            Tools.CornerType tempType = Tools.CornerType.None;
             // get dictionary item
             double distance = minOffset / Math.Sin(roofPlateAngle);
             foreach (var tempPoint in cornerType.Keys)
@@ -300,7 +301,7 @@ namespace CS_Roof_generator_Net_m072
                 if (!Compare.LE(distanceToSelected1, distance)) { continue; }
                 if (!Compare.LE(distanceToSelected2, distance)) { continue; }
 
-                // The first marker near both lines wins. If none is found, the result stays Flat
+                // The first marker near both lines wins. If none is found, the result stays None
                 // and no trimming happens.
                 tempType = cornerType[tempPoint];
                 break;
@@ -936,8 +937,8 @@ namespace CS_Roof_generator_Net_m072
                     LineSegment tempLs = new LineSegment(otherRoofPlate.RoofPoints[0], otherRoofPlate.RoofPoints[1]);
                     // End must still run before continue, otherwise the local coordinate system is
                     // left open.
-                    if (!Compare.EQ(Distance.PointToLineSegment(tempPoint, tempLs), 0)) continue;
                     tempPlane.End();
+                    if (!Compare.EQ(Distance.PointToLineSegment(tempPoint, tempLs), 0)) continue;
                     otherRoofPlate.AddPoint(tempPoint);
                     continue;
                 }
@@ -1618,7 +1619,7 @@ namespace CS_Roof_generator_Net_m072
                         {
                             roofTypes.Add(size + tempCounter);
                             fieldsToMark =
-                                fieldsToMark + (size + tempCounter) + "ö";
+                                fieldsToMark + (size + tempCounter) + ";";
                             if (Compare.NZ(roofPlateData[size + tempCounter].Angle) && !fixingHeight)
                             {
                                 DrawContour.PlaceFieldsForSecondLayer(remainingPolygon[size],
@@ -1683,14 +1684,14 @@ namespace CS_Roof_generator_Net_m072
                                     {
                                         if (!intersections.ContainsKey(interSect))
                                         {
-                                            string PointIndex = i + "ö" + j + "ö" + k;
+                                            string PointIndex = i + ";" + j + ";" + k;
                                             intersections.Add(interSect, PointIndex);
                                         }
                                         else
                                         {
                                             // The same peak point found by another triple collects
                                             // the extra side indices without duplicates.
-                                            intersections[interSect] = MergeSides(intersections[interSect], i + "ö" + j + "ö" + k);
+                                            intersections[interSect] = MergeSides(intersections[interSect], i + ";" + j + ";" + k);
                                         }
                                     }
                                 }
@@ -1765,7 +1766,7 @@ namespace CS_Roof_generator_Net_m072
                         // With only one peak point, every remaining plate is assigned to it.
                         if (Tools.ListPointContains(tempPoint, allRoofPlates[i].RoofPoints) || intersections.Count == 1)
                         {
-                            intersections[tempPoint] = intersections[tempPoint] + "ö" + i;
+                            intersections[tempPoint] = intersections[tempPoint] + ";" + i;
                             found = true;
                             break;
                         }
@@ -1791,7 +1792,7 @@ namespace CS_Roof_generator_Net_m072
                     {
                         if (point10 != null)
                         {
-                            intersections[point10] = intersections[point10] + "ö" + i;
+                            intersections[point10] = intersections[point10] + ";" + i;
                         }
                     }
                 }
@@ -1931,7 +1932,7 @@ namespace CS_Roof_generator_Net_m072
                 }
                 if (!save3)
                 {
-                    save1 = save1 + "ö" + getSaveSave[loop2];
+                    save1 = save1 + ";" + getSaveSave[loop2];
                 }
             }
             return save1;

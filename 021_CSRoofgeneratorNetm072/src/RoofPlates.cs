@@ -5,6 +5,7 @@ using pelnovel;
 using Tekla.Structures.Model;
 using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Plugins;
+using Model = Tekla.Structures.Model.Model;
 
 namespace CS_Roof_generator_Net_m072
 {

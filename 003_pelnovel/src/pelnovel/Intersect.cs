@@ -134,7 +134,7 @@ namespace pelnovel
                 return loops;
             }
             GeometricPlane plane = new GeometricPlane(point1, normal);
-            Func<Point, double> side = p => Distance.PointToPlane(p, plane);
+            Func<Point, double> side = p => Vector.Dot(new Vector(p - point1), plane.GetNormal());
             List<List<Point>> pieces = new List<List<Point>>();
             foreach (List<List<Point>> face in faces)
             {

@@ -28,10 +28,9 @@ namespace Tekla.Structures.Geometry3d
             return PointToPoint(point, segment.Point1 + direction * t);
         }
 
-        /// <summary>Signed: positive on the side the normal points to.</summary>
         public static double PointToPlane(Point point, GeometricPlane plane)
         {
-            return Vector.Dot(new Vector(point - plane.Origin), plane.GetNormal());
+            return Math.Abs(Vector.Dot(new Vector(point - plane.Origin), plane.GetNormal()));
         }
     }
 }

@@ -53,15 +53,16 @@ namespace Tekla.Structures.Geometry3d
             return (a.X - b.X) * (a.X - b.X) + (a.Y - b.Y) * (a.Y - b.Y) + (a.Z - b.Z) * (a.Z - b.Z) < EPSILON_SQUARED;
         }
 
+        /// <summary>Points closer than the tolerance of AreEqual are equal.</summary>
         public override bool Equals(object obj)
         {
-            var other = obj as Point;
-            return other != null && other.X == X && other.Y == Y && other.Z == Z;
+            return AreEqual(this, obj as Point);
         }
 
+        /// <summary>The same for all points, as equal points need not have equal coordinates.</summary>
         public override int GetHashCode()
         {
-            return X.GetHashCode() ^ (Y.GetHashCode() * 397) ^ (Z.GetHashCode() * 7919);
+            return 0;
         }
 
         public static bool operator ==(Point a, Point b)

@@ -17,7 +17,7 @@ namespace Tekla.Structures.Geometry3d
         public static Point PointToPlane(Point point, GeometricPlane plane)
         {
             var normal = plane.GetNormal();
-            return point - normal * Distance.PointToPlane(point, plane);
+            return point - normal * Vector.Dot(new Vector(point - plane.Origin), normal);
         }
     }
 }
