@@ -8,6 +8,9 @@ using Tekla.Structures.Model.Operations;
 using Tekla.Structures.Geometry3d;
 using pelnovel;
 using CyreNex;
+using Model = Tekla.Structures.Model.Model;
+using Connection = Tekla.Structures.Model.Connection;
+using Constants = CyreNex.Constants;
 
 class BeamConnectionBuilder
 {

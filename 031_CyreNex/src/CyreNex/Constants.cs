@@ -9,6 +9,36 @@ namespace CyreNex
     /// </summary>
     public static class Constants
     {
+        // Defaults for values the dialog leaves unset (StructuresDataPlugin). The original texts
+        // are not in the project; these are chosen here.
+        public const string WALL_PART_PREFIX = "W";
+        public const string WALL_CLASS_NUMBER_DEFAULT = "1";
+        public const string WALL_MATERIAL_DEFAULT = "GYPSUM";
+        public const string WALL_LAYER_NAME = "PLASTERBOARD";
+        public const string BEAM_DEFAULT_PROFILE = "C89*41*0.95";
+        public const string BEAM_DEFAULT_PREFIX = "F";
+        public const string BEAM_CLASS_DEFAULT = "2";
+        public const string BEAM_NAME = "STUD";
+        public const string INSULATION_CLASS_NUMBER = "3";
+        public const string INSULATION_MATERIAL_DEFAULT = "MINERAL_WOOL";
+        public const string INSULATION_PART_PREFIX = "I";
+        public const string CONNECTION_DEFAULT_NAME = "standard";
+        public const string FRAME_PART_PREFIX = "F";
+        public const string LAYER_PART_PREFIX = "L";
+        public const string UNDERSCORE_SIGN = "_";
+        public const string STEEL_LAYER_PART_PREFIX = "S";
+        public const string WALL_ASSEMBLY_NAME = "WALL";
+        public const string FRAME_ASSEMBLY_NAME = "FRAME";
+        public const string INSULATION_ASSEMBLY_NAME = "INSULATION";
+        public const string LAYER_ASSEMBLY_NAME = "LAYER";
+        public const string STEEL_LAYER_ASSEMBLY_NAME = "STEEL_LAYER";
+        public const string UDA_WALL_TYPE = "WALL_TYPE";
+
+        /// <summary>
+        /// Start value of a plate width that is always set before use.
+        /// </summary>
+        public const double MAGIC_INCREMENT = 0;
+
         /// <summary>
         /// The big distance.
         /// </summary>

@@ -18,7 +18,7 @@ namespace CyreNex
         private sealed class ImageListBinder
         {
             public ImageListComboBox comboBox;
-            public ImageList imageList;
+            public System.Windows.Forms.ImageList imageList;
             public ImageListBinder()
             {
             }

@@ -8,6 +8,7 @@ using Tekla.Structures.Plugins;
 using Tekla.Structures.Model.UI;
 using Tekla.Structures.Model;
 using Tekla.Structures.Geometry3d;
+using Model = Tekla.Structures.Model.Model;
 
 namespace CyreNex
 {

@@ -255,12 +255,12 @@ namespace CyreNex {
         /// <param name="point">Halutaan tietää pisteen vastaavuus</param>
         private bool IsLowerBeam(FrameBeam beam, Point point) {
             bool returnValue = false;
-            // External upper and lower profiles always count as lower. For the other profiles the
+            // Top and bottom profiles always count as lower. For the other profiles the
             // answer depends on the beam direction and the side of its start point on which the
             // test point lies.
             switch (beam.beamType) {                                  
-                case Constants.BeamType.externalUpperProfile:
-                case Constants.BeamType.externalLowerProfile:
+                case Constants.BeamType.topProfile:
+                case Constants.BeamType.bottomProfile:
                     returnValue = true;
                     break;
                 default:

@@ -7,6 +7,7 @@ namespace CyreNex
     using Tekla.Structures.Model;
     using Tekla.Structures.Geometry3d;
     using pelnovel;
+    using Model = Tekla.Structures.Model.Model;
 
     public class Plates
     {

@@ -9,7 +9,8 @@ namespace CyreNex
     using Tekla.Structures.Plugins;
 
     using pelnovel;
-    using pelnovel.Intersect;
+    using static pelnovel.Intersect;
+    using Model = Tekla.Structures.Model.Model;
 
     /// <summary>
     ///  An object of this type  houses data for a seam of plaster board walls.

@@ -7,6 +7,7 @@ using Tekla.Structures.Model;
 using Tekla.Structures.Plugins;
 using InputDefinition = Tekla.Structures.Plugins.PluginBase.InputDefinition;
 using Position = Tekla.Structures.Model.Position;
+using Model = Tekla.Structures.Model.Model;
 
 namespace CyreNex
 {
