@@ -86,8 +86,8 @@ class BeamBuilder
             List<string> beamMaterials = PartGeometry.SplitAndTrim(myData.BeamMaterialsToExclude, true);
 
 
-            beamNames.Add(myData.TubeName);
-            beamNames.Add(myData.BoxName);
+            beamNames.Add(myData.TubeName.Trim().ToUpper());
+            beamNames.Add(myData.BoxName.Trim().ToUpper());
 
 
             List<Beam> beams = PartGeometry.GetSecondaryBeams(assembly, myBeam, beamNames, beamMaterials);

@@ -19,6 +19,7 @@ using Tekla.Structures.Model.UI;
 
 using Drawing = Tekla.Structures.Drawing;
 using Polygon = Tekla.Structures.Model.Polygon;
+using Model = Tekla.Structures.Model.Model;
 using Size = pelnovel.Drawings.Size;
 
 

@@ -6,7 +6,6 @@ using Tekla.Structures.Model;
 using Drawing = Tekla.Structures.Drawing;
 using Tekla.Structures;
 
-using pelnovel.Drawings;
 using Constants = CS_Opening_and_border_dimensioning_Net_m061.Constants;
 
 using pelnovel;

@@ -15,6 +15,7 @@ using Tekla.Structures.Catalogs;
 using Tekla.Structures.Datatype;
 
 using Operation = Tekla.Structures.Model.Operations.Operation;
+using Model = Tekla.Structures.Model.Model;
 
 namespace CS_Opening_and_border_dimensioning_Net_m061
 {
@@ -288,8 +289,8 @@ namespace CS_Opening_and_border_dimensioning_Net_m061
 					PolygonTools.UcsLocalOlist(ref list_Holes_polygons, false);
 					PolygonTools.UcsLocalSlots(ref list_Slots_mrkup, false);
 
-					// Num_Holes is carried through all three UpdateRemark calls so the numbering
-					// continues from one polygon to the next instead of restarting.
+					// UpdateRemark puts the index of the polygon's lowest, leftmost point into
+					// Num_Holes and UpdatePointNo renumbers the polygon to start there.
 					int Num_Holes = 0;
 					PolygonTools.UpdateRemark(OpeningPolygonPlate, ref Num_Holes);
 					PolygonTools.UpdatePointNo(ref OpeningPolygonPlate, Num_Holes);
@@ -340,7 +341,7 @@ namespace CS_Opening_and_border_dimensioning_Net_m061
 						// empty list lets every class through.
 						if (ExcludeClasses.Count == 0 || (ExcludeClasses.Count != 0 && !ExcludeClasses.Contains(operativePart.Class)))
 						{
-							if (ExcludeParts.Count == 0 || (ExcludeParts.Count != 0 && ExcludeParts.Contains(operativePart.Name.ToUpper())))
+							if (ExcludeParts.Count == 0 || (ExcludeParts.Count != 0 && !ExcludeParts.Contains(operativePart.Name.ToUpper())))
 							{
 								List_Result.Add(operativePart);
 							}

@@ -1,6 +1,7 @@
 // Stand-in for the Tekla Structures API: the attributes that every dimension set has. From its
-// attribute file (see AttributesBase, extension "dim") it takes the font of its texts:
-// font_name=Arial, font_height=3.5.
+// attribute file (see AttributesBase, extension "dim") it takes the font of its texts and its
+// colour: font_name=Arial, font_height=3.5, color=Brown (a DrawingColors name).
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -41,7 +42,14 @@ namespace Tekla.Structures.Drawing
             OnePerOne,
         }
 
+        /// <summary>The kinds of dimension values; the code only names the type.</summary>
+        public enum DimensionValueType
+        {
+        }
+
         public DimensionTextAttributes Text { get; set; }
+
+        public DimensionValueType DimensionType { get; set; }
 
         public DrawingColors Color { get; set; }
 
@@ -62,6 +70,10 @@ namespace Tekla.Structures.Drawing
             if (values.TryGetValue("font_height", out value))
             {
                 Text.Font.Height = double.Parse(value, CultureInfo.InvariantCulture);
+            }
+            if (values.TryGetValue("color", out value))
+            {
+                Color = (DrawingColors)Enum.Parse(typeof(DrawingColors), value);
             }
         }
 

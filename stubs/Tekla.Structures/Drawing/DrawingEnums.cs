@@ -16,6 +16,7 @@ namespace Tekla.Structures.Drawing
     public enum ArrowheadPositions
     {
         Both,
+        None,
     }
 
     public enum ArrowheadTypes

@@ -8,6 +8,10 @@ namespace Tekla.Structures.Drawing
     {
     }
 
+    public class PointPlacing : PlacingBase
+    {
+    }
+
     public class AlongLinePlacing : PlacingBase
     {
         public AlongLinePlacing(Point startPoint, Point endPoint)

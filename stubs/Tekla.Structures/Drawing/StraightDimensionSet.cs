@@ -32,6 +32,13 @@ namespace Tekla.Structures.Drawing
             public StraightDimensionSetAttributes(ModelObject modelObject)
             {
             }
+
+            /// <summary>The attributes of the named attribute file (the defaults where the model has none).</summary>
+            public StraightDimensionSetAttributes(ModelObject modelObject, string attributesFile)
+                : this(modelObject)
+            {
+                LoadAttributes(attributesFile);
+            }
         }
     }
 }

@@ -8,6 +8,11 @@ namespace Tekla.Structures.Drawing
 {
     public class Symbol : DrawingObject
     {
+        public Symbol(ViewBase view, Point insertionPoint, SymbolInfo symbolInfo)
+            : this(view, insertionPoint, symbolInfo, new SymbolAttributes())
+        {
+        }
+
         public Symbol(ViewBase view, Point insertionPoint, SymbolInfo symbolInfo, SymbolAttributes attributes)
             : base(view)
         {
@@ -32,6 +37,13 @@ namespace Tekla.Structures.Drawing
 
         public class SymbolAttributes
         {
+            public SymbolAttributes()
+            {
+                Frame = new Frame();
+            }
+
+            public Frame Frame { get; set; }
+
             public double Height { get; set; }
 
             public DrawingColors Color { get; set; }

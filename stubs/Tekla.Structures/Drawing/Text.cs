@@ -12,6 +12,11 @@ namespace Tekla.Structures.Drawing
 {
     public class Text : DrawingObject
     {
+        public Text(ViewBase view, Point insertionPoint, string textString)
+            : this(view, insertionPoint, textString, new TextAttributes())
+        {
+        }
+
         public Text(ViewBase view, Point insertionPoint, string textString, TextAttributes attributes)
             : base(view)
         {
@@ -59,9 +64,12 @@ namespace Tekla.Structures.Drawing
                 Font = new FontAttributes();
                 Frame = new Frame();
                 PlacingAttributes = new PlacingAttributes();
+                ArrowHead = new ArrowheadAttributes();
             }
 
             public Frame Frame { get; set; }
+
+            public ArrowheadAttributes ArrowHead { get; set; }
 
             public PlacingAttributes PlacingAttributes { get; set; }
 

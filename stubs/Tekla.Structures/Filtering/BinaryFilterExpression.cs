@@ -3,6 +3,7 @@
 // next item).
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using Tekla.Structures.Model;
 
 namespace Tekla.Structures.Filtering
@@ -27,15 +28,35 @@ namespace Tekla.Structures.Filtering
     public abstract class DataFilterExpression : FilterExpression
     {
         internal abstract string ValueOf(ModelObject modelObject);
+
+        /// <summary>The category and the property, as "PartFilterExpressions.Class".</summary>
+        public override string ToString()
+        {
+            return GetType().DeclaringType?.Name + "." + GetType().Name;
+        }
     }
 
-    public class StringConstantFilterExpression : FilterExpression
+    public abstract class StringFilterExpression : DataFilterExpression
+    {
+    }
+
+    public class StringConstantFilterExpression : StringFilterExpression
     {
         internal readonly string Value;
 
         public StringConstantFilterExpression(string value)
         {
             Value = value;
+        }
+
+        internal override string ValueOf(ModelObject modelObject)
+        {
+            return Value;
+        }
+
+        public override string ToString()
+        {
+            return Value;
         }
     }
 
@@ -52,13 +73,13 @@ namespace Tekla.Structures.Filtering
     public class BinaryFilterExpression : FilterExpression
     {
         private readonly DataFilterExpression property;
-        private readonly string text;
+        private readonly StringFilterExpression text;
         private readonly double? number;
 
-        public BinaryFilterExpression(DataFilterExpression property, StringOperatorType type, StringConstantFilterExpression value)
+        public BinaryFilterExpression(DataFilterExpression property, StringOperatorType type, StringFilterExpression value)
         {
             this.property = property;
-            text = value.Value;
+            text = value;
         }
 
         public BinaryFilterExpression(DataFilterExpression property, NumericOperatorType type, NumericConstantFilterExpression value)
@@ -71,8 +92,13 @@ namespace Tekla.Structures.Filtering
         {
             string value = property.ValueOf(modelObject);
             double parsed;
-            return number == null ? value == text
+            return number == null ? value == text.ValueOf(modelObject)
                 : double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsed) && parsed == number.Value;
+        }
+
+        public override string ToString()
+        {
+            return property + " == " + (number?.ToString(CultureInfo.InvariantCulture) ?? text.ToString());
         }
     }
 
@@ -106,6 +132,12 @@ namespace Tekla.Structures.Filtering
                 result = items[i - 1].Operator == BinaryFilterOperatorType.BOOLEAN_OR ? result || next : result && next;
             }
             return result;
+        }
+
+        /// <summary>One item a line, with the operator that joins it with the next.</summary>
+        public override string ToString()
+        {
+            return string.Concat(items.Select(i => i.Expression + " " + i.Operator + "\n"));
         }
     }
 }

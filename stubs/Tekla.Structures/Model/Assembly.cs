@@ -35,6 +35,19 @@ namespace Tekla.Structures.Model
             return FromStore(ModelStore.Find(MainPartId));
         }
 
+        /// <summary>The parts of this assembly other than its main part.</summary>
+        public ArrayList GetSecondaries()
+        {
+            return new ArrayList(ModelStore.Objects.Elements().Where(e => (int?)e.Attribute("assembly") == Identifier.ID && (int?)e.Attribute("id") != MainPartId)
+                .Select(FromStore).OfType<Part>().ToList());
+        }
+
+        /// <summary>The assembly this one is added to; null for a top-level assembly.</summary>
+        public Assembly GetAssembly()
+        {
+            return FromStore(ModelStore.Find((int?)ModelStore.Find(Identifier.ID)?.Attribute("assembly") ?? 0)) as Assembly;
+        }
+
         /// <summary>The assemblies added to this one.</summary>
         public ArrayList GetSubAssemblies()
         {
@@ -55,6 +68,20 @@ namespace Tekla.Structures.Model
             added.Clear();
             removed.Clear();
             return base.Modify();
+        }
+
+        /// <summary>
+        /// POS_ASSEMBLY_HIERARCHY is the number of assemblies this one lies in (0 at the top),
+        /// POSITION_OBJECT the assembly position.
+        /// </summary>
+        internal override string ReportProperty(XElement element, string name)
+        {
+            if (name == "POS_ASSEMBLY_HIERARCHY")
+            {
+                var father = GetAssembly();
+                return father == null ? "0" : (int.Parse(father.ReportProperty(ModelStore.Find(father.Identifier.ID), name)) + 1).ToString();
+            }
+            return name == "POSITION_OBJECT" ? Part.PositionText(element, "assembly") : base.ReportProperty(element, name);
         }
 
         internal override void Read(XElement element)

@@ -36,6 +36,12 @@ namespace Tekla.Structures.Model
             ISO_SURFACING,
             FOLD,
             INCLINED,
+            WELD_TYPE_STEEP_FLANKED_BEVEL_GROOVE_SINGLE_V_BUTT = STEEP_FLANKED_BEVEL_GROOVE_SINGLE_V_BUTT,
+            WELD_TYPE_STEEP_FLANKED_BEVEL_GROOVE_SINGLE_BEVEL_BUTT = STEEP_FLANKED_BEVEL_GROOVE_SINGLE_BEVEL_BUTT,
+            WELD_TYPE_EDGE = EDGE_WELD,
+            WELD_TYPE_ISO_SURFACING = ISO_SURFACING,
+            WELD_TYPE_FOLD = FOLD,
+            WELD_TYPE_INCLINED = INCLINED,
         }
 
         /// <summary>Contour of the weld face; callers give the index of a dialog list.</summary>
@@ -53,11 +59,14 @@ namespace Tekla.Structures.Model
             CONTINOUS,
             CHAIN_INTERMITTENT,
             STAGGERED_INTERMITTENT,
+            CONTINUOUS = CONTINOUS,
+            INTERMITTENT = CHAIN_INTERMITTENT,
         }
 
         public enum WeldPositionEnum
         {
             WELD_POSITION_MINUS_X,
+            WELD_POSITION_PLUS_Z,
         }
 
         public string ReferenceText { get; set; } = string.Empty;

@@ -8,6 +8,22 @@ namespace Tekla.Structures.Model
 
         public event TeklaStructuresExitDelegate TeklaStructuresExit;
 
+        public delegate void SelectionChangeDelegate();
+
+        public event SelectionChangeDelegate SelectionChange;
+
+        public delegate void ModelObjectChangedDelegate(System.Collections.Generic.List<ChangeData> changes);
+
+        public event ModelObjectChangedDelegate ModelObjectChanged;
+
+        public delegate void ModelLoadDelegate();
+
+        public event ModelLoadDelegate ModelLoad;
+
+        public delegate void ModelUnloadingDelegate();
+
+        public event ModelUnloadingDelegate ModelUnloading;
+
         /// <summary>True while the object is signed up with the host.</summary>
         public bool Registered { get; private set; }
 

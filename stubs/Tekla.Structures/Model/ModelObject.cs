@@ -291,15 +291,37 @@ namespace Tekla.Structures.Model
             return true;
         }
 
+        /// <summary>A report property that reads as a whole number; false where the stand-in knows none or it is no number.</summary>
+        public bool GetReportProperty(string name, ref int value)
+        {
+            string text = null;
+            int number;
+            if (!GetReportProperty(name, ref text) || !int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
+            {
+                return false;
+            }
+            value = number;
+            return true;
+        }
+
+        /// <summary>Puts the object into the phase (its element's "phase").</summary>
+        public bool SetPhase(Phase phase)
+        {
+            var element = ModelStore.Find(Identifier.ID);
+            element?.SetAttributeValue("phase", phase.PhaseNumber);
+            return element != null;
+        }
+
         /// <summary>The objects whose father this object is (cuts of a part; a component the stand-in does not run has none).</summary>
         public ModelObjectEnumerator GetChildren()
         {
             return new ModelObjectEnumerator(ModelStore.Objects.Elements().Where(e => (int?)e.Attribute("father") == Identifier.ID).Select(FromStore).Where(o => o != null));
         }
 
+        /// <summary>A user attribute is also a report property of its name.</summary>
         internal virtual string ReportProperty(XElement element, string name)
         {
-            return null;
+            return (string)element.Elements("Uda").FirstOrDefault(e => (string)e.Attribute("name") == name)?.Attribute("value");
         }
 
         internal static void WritePoint(XElement element, Point point)

@@ -141,9 +141,27 @@ namespace Tekla.Structures.Model
         /// assembly's main part (the part itself without an assembly): the prefix and the number
         /// that numbering stored ("partNumber", "assemblyNumber"), else the start number.
         /// CLASS_ATTR is the class, PHASE the number of the part's phase ("phase", else 1).
+        /// POSITION_OBJECT is PART.PART_POS, ASSEMBLY_PREFIX the part's assembly prefix, ASSEMBLY_NAME
+        /// the name of its assembly (the part's own without one), PHASE.NAME its phase's name.
         /// </summary>
         internal override string ReportProperty(XElement element, string name)
         {
+            if (name == "POSITION_OBJECT")
+            {
+                return PositionText(element, "part");
+            }
+            if (name == "ASSEMBLY_PREFIX")
+            {
+                return (string)element.Attribute("assemblyPrefix") ?? string.Empty;
+            }
+            if (name == "ASSEMBLY_NAME")
+            {
+                return (string)ModelStore.Find((int?)element.Attribute("assembly") ?? 0)?.Attribute("name") ?? (string)element.Attribute("name");
+            }
+            if (name == "PHASE.NAME")
+            {
+                return (string)ModelStore.Section("Phases").Elements("Phase").FirstOrDefault(p => (string)p.Attribute("number") == ReportProperty(element, "PHASE"))?.Attribute("name");
+            }
             if (name == "ASSEMBLY.ASSEMBLY_POS")
             {
                 var main = ModelStore.Find((int?)ModelStore.Find((int?)element.Attribute("assembly") ?? 0)?.Attribute("main") ?? 0) ?? element;
@@ -160,7 +178,7 @@ namespace Tekla.Structures.Model
             return name == "PART.PART_POS" ? PositionText(element, "part") : base.ReportProperty(element, name);
         }
 
-        private static string PositionText(XElement element, string series)
+        internal static string PositionText(XElement element, string series)
         {
             return (string)element.Attribute(series + "Prefix") + ((string)element.Attribute(series + "Number") ?? (string)element.Attribute(series + "Start") ?? "1");
         }
