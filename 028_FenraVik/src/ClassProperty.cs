@@ -8,7 +8,7 @@ using Tekla.Structures.Model.UI;
 using TeklaModelObject = Tekla.Structures.Model.ModelObject;
 
 /// <summary>
-/// Groups parts and reinforcement by their public "Position" property and filters them by class
+/// Groups parts and reinforcement by their public "Class" property and filters them by class
 /// number.
 /// </summary>
 internal class ClassProperty : GenericProperty
@@ -100,7 +100,7 @@ internal class ClassProperty : GenericProperty
 
     public override object GetPropertyValue(TeklaModelObject modelObject)
     {
-        var propertyInfo = (modelObject).GetType().GetProperty("Position", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
+        var propertyInfo = (modelObject).GetType().GetProperty("Class", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
 
         string posNumber = null;
 
@@ -132,7 +132,7 @@ internal class ClassProperty : GenericProperty
 
     public override void UpdateOnChange(TeklaModelObject modelObject, PartData part)
     {
-        var property = modelObject.GetType().GetProperty("Position", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
+        var property = modelObject.GetType().GetProperty("Class", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
 
         if (property == null)
             return;

@@ -7,6 +7,7 @@ using Tekla.Structures.Model;
 using Tekla.Structures.Model.UI;
 using Part = Tekla.Structures.Model.Part;
 using Assembly = Tekla.Structures.Model.Assembly;
+using ModelObjectSelector = Tekla.Structures.Model.UI.ModelObjectSelector;
 using pelnovel.Loc;
 using Localization = pelnovel.Loc.Localization;
 
@@ -273,22 +274,19 @@ namespace FenraVik.AssemblyViewer
                                         // that GetAssemblyHierarchy filled.
                                         reportAssembly = this.assemblies[this.assemblies.Count - 1];
 
-                                        // IDs are compared as text with Contains, so an ID such as
-                                        // 12 also matches inside 123.
-                                        if (currentAssembly.Identifier.ID.ToString().Contains(reportAssembly.Identifier.ID.ToString()))
+                                        if (currentAssembly.Identifier.ID == reportAssembly.Identifier.ID)
                                         {
                                             break;
                                         }
 
-                                        Host.UI.ShowMessageDialog("Dialog_WrongAssembleMessage");
+                                        Host.UI.ShowMessageDialog(Localization.GetText("Dialog_WrongAssembleMessage"));
                                         break;
                                     }
                                     // No parent: the picked assembly is itself top level, and it
                                     // is rebuilt only when it differs from the one shown.
                                     reportAssembly = assembly;
 
-                                    if (!currentAssembly.Identifier.ID.ToString()
-                                        .Contains(reportAssembly.Identifier.ID.ToString()))
+                                    if (currentAssembly.Identifier.ID != reportAssembly.Identifier.ID)
                                     {
                                         GetHierarchyItems(reportAssembly);
                                         currentAssembly = reportAssembly;

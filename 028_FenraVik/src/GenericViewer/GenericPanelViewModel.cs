@@ -182,6 +182,7 @@ namespace FenraVik.GenericViewer
         {
             base.Initialize();
             model = new Model();
+            InitializeDefaultProperty();
             RefreshAllCommand = new FenraVikViewModel.CommandHandler(RefreshAll, true);
             ShowAllCommand = new FenraVikViewModel.CommandHandler(ShowAll, true);
             SelectionChangedCommand = new FenraVikViewModel.CommandHandler(SelectionChanged, true); ;

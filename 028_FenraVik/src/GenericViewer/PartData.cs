@@ -37,6 +37,8 @@ namespace FenraVik.GenericViewer
             private set => _data = value;
         }
 
+        public string DataString => Data as string;
+
         public bool IsSelected
         {
             get => _isSelected;

@@ -72,7 +72,8 @@ namespace Tekla.Structures.Model
 
         /// <summary>
         /// POS_ASSEMBLY_HIERARCHY is the number of assemblies this one lies in (0 at the top),
-        /// POSITION_OBJECT the assembly position.
+        /// POSITION_OBJECT the assembly position (from the series of the main part, as a part's
+        /// ASSEMBLY.ASSEMBLY_POS).
         /// </summary>
         internal override string ReportProperty(XElement element, string name)
         {
@@ -81,7 +82,7 @@ namespace Tekla.Structures.Model
                 var father = GetAssembly();
                 return father == null ? "0" : (int.Parse(father.ReportProperty(ModelStore.Find(father.Identifier.ID), name)) + 1).ToString();
             }
-            return name == "POSITION_OBJECT" ? Part.PositionText(element, "assembly") : base.ReportProperty(element, name);
+            return name == "POSITION_OBJECT" ? Part.PositionText(ModelStore.Find(MainPartId) ?? element, "assembly") : base.ReportProperty(element, name);
         }
 
         internal override void Read(XElement element)
