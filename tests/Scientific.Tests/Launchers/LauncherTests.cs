@@ -44,8 +44,9 @@ namespace Scientific.Tests.Launchers
             Assert.DoesNotContain(OpenForms(), window.IsInstanceOfType);
             // Closed on its own thread, which is awaited so the next check can open a new dialog.
             Thread dialogThread = null;
-            dialog.Invoke(new MethodInvoker(() => { dialogThread = Thread.CurrentThread; dialog.Close(); }));
-            dialogThread.Join();
+            var closed = new ManualResetEvent(false);
+            dialog.BeginInvoke(new MethodInvoker(() => { dialogThread = Thread.CurrentThread; dialog.Close(); closed.Set(); }));
+            Assert.True(closed.WaitOne(TimeSpan.FromSeconds(20)) && dialogThread.Join(TimeSpan.FromSeconds(20)));
         }
 
         // As Main does it behind the licence check.
