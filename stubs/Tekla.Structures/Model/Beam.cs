@@ -66,7 +66,7 @@ namespace Tekla.Structures.Model
         /// </summary>
         public override CoordinateSystem GetCoordinateSystem()
         {
-            var beam = FromStore(ModelStore.Find(Identifier.ID)) as Beam ?? this;
+            var beam = Stored<Beam>();
             var axisX = new Vector(beam.EndPoint - beam.StartPoint).GetNormal();
             var up = ToLocal.TransformVector(ProfileUp(ToGlobal.Transform(beam.StartPoint), ToGlobal.Transform(beam.EndPoint), beam.Position));
             return new CoordinateSystem(new Point(beam.StartPoint), axisX, up);

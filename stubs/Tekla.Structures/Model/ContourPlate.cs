@@ -39,33 +39,18 @@ namespace Tekla.Structures.Model
         /// </summary>
         public override CoordinateSystem GetCoordinateSystem()
         {
-            var stored = FromStore(ModelStore.Find(Identifier.ID)) as ContourPlate ?? this;
+            var stored = Stored<ContourPlate>();
             var points = stored.Contour.ContourPoints.Cast<Point>().ToList();
-            var normal = Normal(points);
+            var normal = Tekla.Structures.Solid.Loop.Normal(points);
             var axisX = new Vector(points[1] - points[0]).GetNormal();
             return new CoordinateSystem(new Point(points[0]), axisX, Vector.Cross(normal, axisX).GetNormal());
-        }
-
-        /// <summary>The outline's normal by the right-hand rule (Newell).</summary>
-        internal static Vector Normal(List<Point> points)
-        {
-            var normal = new Vector();
-            for (int i = 0; i < points.Count; i++)
-            {
-                var a = points[i];
-                var b = points[(i + 1) % points.Count];
-                normal.X += (a.Y - b.Y) * (a.Z + b.Z);
-                normal.Y += (a.Z - b.Z) * (a.X + b.X);
-                normal.Z += (a.X - b.X) * (a.Y + b.Y);
-            }
-            return normal.GetNormal();
         }
 
         /// <summary>The outline extruded by the thickness: MIDDLE centred, FRONT on the normal's side, BEHIND on the other.</summary>
         internal override List<List<List<Point>>> CreateGlobalFaces()
         {
             var outline = Contour.ContourPoints.Cast<Point>().Select(p => ToGlobal.Transform(p)).ToList();
-            var normal = Normal(outline);
+            var normal = Tekla.Structures.Solid.Loop.Normal(outline);
             double thickness = ProfileShape.PlateThickness(Profile.ProfileString);
             double from = Position.Depth == Position.DepthEnum.FRONT ? 0 : Position.Depth == Position.DepthEnum.BEHIND ? -thickness : -thickness / 2;
             from += Position.DepthOffset;

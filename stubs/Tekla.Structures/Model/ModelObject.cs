@@ -70,6 +70,12 @@ namespace Tekla.Structures.Model
             return modelObject;
         }
 
+        /// <summary>The object as the model holds it now (read again), or itself when not inserted.</summary>
+        internal T Stored<T>() where T : ModelObject
+        {
+            return FromStore(ModelStore.Find(Identifier.ID)) as T ?? (T)this;
+        }
+
         internal static Matrix ToLocal
         {
             get { return WorkPlaneHandler.Current.TransformationMatrixToLocal; }

@@ -64,7 +64,7 @@ namespace Tekla.Structures.Model
         public Solid GetSolid(Solid.SolidCreationTypeEnum type)
         {
             var toLocal = ToLocal;
-            var stored = FromStore(ModelStore.Find(Identifier.ID)) as Part ?? this;
+            var stored = Stored<Part>();
             var faces = stored.CreateGlobalFaces();
             foreach (BooleanPart cut in type == Solid.SolidCreationTypeEnum.RAW ? Enumerable.Empty<BooleanPart>() : stored.GetBooleans().Cast<BooleanPart>())
             {

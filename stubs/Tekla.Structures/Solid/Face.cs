@@ -49,14 +49,19 @@ namespace Tekla.Structures.Solid
             return new VertexEnumerator(Vertices);
         }
 
-        /// <summary>Newell's normal of the loop, unit length.</summary>
         internal Vector Normal()
         {
+            return Normal(Vertices);
+        }
+
+        /// <summary>Newell's normal of a closed outline (right-hand rule), unit length.</summary>
+        internal static Vector Normal(List<Point> points)
+        {
             var normal = new Vector();
-            for (int i = 0; i < Vertices.Count; i++)
+            for (int i = 0; i < points.Count; i++)
             {
-                var a = Vertices[i];
-                var b = Vertices[(i + 1) % Vertices.Count];
+                var a = points[i];
+                var b = points[(i + 1) % points.Count];
                 normal.X += (a.Y - b.Y) * (a.Z + b.Z);
                 normal.Y += (a.Z - b.Z) * (a.X + b.X);
                 normal.Z += (a.X - b.X) * (a.Y + b.Y);
