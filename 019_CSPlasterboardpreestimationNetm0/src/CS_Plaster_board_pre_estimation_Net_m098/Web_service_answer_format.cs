@@ -33,6 +33,8 @@ namespace CS_Plaster_board_pre_estimation_Net_m098
     {
         SINGLE_SOLID,
         LAYERED_SOLID,
+        kiSolidCutOut,
+        kiSolidVolume,
     }
 
     public enum OnPlanePosition
@@ -53,6 +55,8 @@ namespace CS_Plaster_board_pre_estimation_Net_m098
     {
         ASSEMBLY_LEVEL,
         PART_LEVEL,
+        kiUDAWriteLevel_UDADescriptionDescription,
+        kiUDAWriteLevel_UDADescription,
     }
 
     public enum UDAType

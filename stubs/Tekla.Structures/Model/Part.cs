@@ -10,6 +10,12 @@ namespace Tekla.Structures.Model
 {
     public abstract class Part : ModelObject
     {
+        public enum CastUnitTypeEnum
+        {
+            PRECAST,
+            CAST_IN_PLACE
+        }
+
         protected Part()
         {
             Name = string.Empty;
