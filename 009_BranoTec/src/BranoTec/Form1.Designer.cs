@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 using Tekla.Structures.Dialog;
@@ -318,8 +319,8 @@ namespace BranoTec
 			this.structuresExtender.SetBindPropertyName(this.sortKeyOneCombo, "Text");
 			this.structuresExtender.SetBindPropertyName(this.templateCombo, "Text");
 			// The criterium combos get their items only when the lists are built, after the
-			// attributes are loaded, so only their order combos are bound.
-			foreach (ComboBox combo in orderCombos)
+			// attributes are loaded; the lists then take their indexes from the attribute values.
+			foreach (ComboBox combo in basicCombos.Concat(slotCombos).Concat(orderCombos))
 			{
 				this.structuresExtender.SetAttributeName(combo, combo.Name);
 			}

@@ -1,6 +1,7 @@
 // Stand-in for the Tekla Structures API: the base of plug-in and application dialogs. The values
 // of the bound controls are written and read as plain "name=value" lines in
-// <model folder>/attributes/<dialog name>.<extension>.
+// <model folder>/attributes/<dialog name>.<extension>. A value loaded or given for a bound control is
+// kept apart from the control, as the host keeps it, until the user changes that control.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,6 +16,10 @@ namespace Tekla.Structures.Dialog
     public class FormBase : Form
     {
         protected StructuresExtender structuresExtender = new StructuresExtender();
+
+        private readonly Dictionary<object, object> attributeValues = new Dictionary<object, object>();
+
+        private readonly HashSet<object> watchedControls = new HashSet<object>();
 
         /// <summary>Extension of the dialog's attribute files.</summary>
         internal virtual string FileExtension
@@ -52,7 +57,7 @@ namespace Tekla.Structures.Dialog
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             var lines = structuresExtender.AttributeNames
                 .Where(pair => !string.IsNullOrEmpty(pair.Value))
-                .Select(pair => pair.Value + "=" + Convert.ToString(BoundValue(pair.Key), CultureInfo.InvariantCulture));
+                .Select(pair => pair.Value + "=" + Convert.ToString(AttributeValue(pair.Key), CultureInfo.InvariantCulture));
             File.WriteAllLines(file, lines);
         }
 
@@ -69,7 +74,15 @@ namespace Tekla.Structures.Dialog
                 string value;
                 if (pair.Value != null && values.TryGetValue(pair.Value, out value))
                 {
-                    SetBoundValue(pair.Key, value);
+                    KeepValue(pair.Key, value);
+                    try
+                    {
+                        SetBoundValue(pair.Key, value);
+                    }
+                    catch (ArgumentException)
+                    {
+                        // The control cannot show the value yet (a list without its items); it is kept.
+                    }
                 }
             }
         }
@@ -91,12 +104,42 @@ namespace Tekla.Structures.Dialog
 
         public void SetAttributeValue(Control control, object value)
         {
+            KeepValue(control, value);
             SetBoundValue(control, value);
         }
 
         public T GetAttributeValue<T>(Control control)
         {
-            return (T)Convert.ChangeType(BoundValue(control), typeof(T), CultureInfo.InvariantCulture);
+            return (T)Convert.ChangeType(AttributeValue(control), typeof(T), CultureInfo.InvariantCulture);
+        }
+
+        private object AttributeValue(object control)
+        {
+            object value;
+            return attributeValues.TryGetValue(control, out value) ? value : BoundValue(control);
+        }
+
+        /// <summary>
+        /// Keeps the value of a bound control until the user changes the control: a pick in a combo
+        /// box bound by its index, else any change of the bound property.
+        /// </summary>
+        private void KeepValue(object control, object value)
+        {
+            var property = BoundProperty(control);
+            if (property == null || !structuresExtender.AttributeNames.ContainsKey(control))
+            {
+                return;
+            }
+            if (watchedControls.Add(control))
+            {
+                var changed = control is ComboBox && property.Name == "SelectedIndex" ? "SelectionChangeCommitted" : property.Name + "Changed";
+                var userChange = control.GetType().GetEvent(changed);
+                if (userChange != null && userChange.EventHandlerType == typeof(EventHandler))
+                {
+                    userChange.AddEventHandler(control, new EventHandler((sender, e) => attributeValues.Remove(control)));
+                }
+            }
+            attributeValues[control] = value;
         }
 
         /// <summary>The bound property: the one the designer names, else the control's usual value.</summary>

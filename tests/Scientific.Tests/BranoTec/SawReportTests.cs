@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using BranoTec;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
+using Tekla.Structures.Dialog.UIControls;
 using Tekla.Structures.Model;
 using Xunit;
 
@@ -205,6 +206,40 @@ namespace Scientific.Tests.BranoTec
             Assert.Equal(new object[] { "Total", "", "", 324.6, "" }, row(3));
             Assert.Null(sheet.GetRow(4));
             Assert.Equal("Anna", ((HSSFWorkbook)book).SummaryInformation.Author);
+        }
+
+        /// <summary>
+        /// Sort criteria saved with a set come back when the set is loaded after a restart, and
+        /// the export is sorted by them: by profile, then by length (the short HEA200 beam first).
+        /// </summary>
+        [Fact]
+        public void SavedSetKeepsTheSortCriteria()
+        {
+            string folder = OpenModel(new[] { "angleFormatBox", "countFormatBox", "lengthFormatBox" });
+            string file = Path.Combine(folder, "saw.xls");
+            Func<Form1, SaveLoad> bar = form => Get<SaveLoad>(form, "saveLoadControl");
+            using (var form = ShowDialog())
+            {
+                SortBy(form, ListItem.ItemType.PROFILE, false);
+                form.SecondCriterium.SelectedIndex = form.SecondCriterium.Items.Cast<ListItem>().ToList().FindIndex(item => item.type == ListItem.ItemType.LENGTH_NETTO);
+                bar(form).SaveAsText = "cut";
+                bar(form).Controls.OfType<Button>().Single(b => b.Text == "Save as").PerformClick();
+            }
+            using (var form = ShowDialog())
+            {
+                Assert.Equal(0, form.FirstCriteriumIndex);
+                bar(form).Controls.OfType<ComboBox>().Single().Text = "cut";
+                bar(form).Controls.OfType<Button>().Single(b => b.Text == "Load").PerformClick();
+                Assert.Equal(ListItem.ItemType.PROFILE, form.FirstCriteriumItem.type);
+                Assert.Equal(ListItem.ItemType.LENGTH_NETTO, form.SecondCriteriumItem.type);
+                Get<TextBox>(form, "outputPathBox").Text = file;
+                Export(form);
+            }
+            using (var stream = File.OpenRead(file))
+            {
+                var sheet = new HSSFWorkbook(stream).GetSheetAt(0);
+                Assert.Equal(new[] { "B3", "B1", "B2" }, new[] { 1, 2, 3 }.Select(r => sheet.GetRow(r).GetCell(0).StringCellValue));
+            }
         }
 
         [Fact]
