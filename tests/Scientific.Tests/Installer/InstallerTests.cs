@@ -58,7 +58,7 @@ namespace Scientific.Tests.Installer
         }
 
         [Fact]
-        public void InstallPlacesFilesWithBackupsAndRecordsAndRepairDoesItAgain()
+        public void InstallPlacesFilesWithBackupsAndRecordsAndRepairDoesItAgainKeepingTheOriginals()
         {
             Run(Constants.EAction.Install);
             Assert.True(File.Exists(ToolFile));
@@ -73,6 +73,12 @@ namespace Scientific.Tests.Installer
             File.Delete(ToolFile);
             Run(Constants.EAction.Repair);
             Assert.True(File.Exists(ToolFile));
+            Assert.Equal("original", File.ReadAllText(backup));
+
+            Run(Constants.EAction.Uninstall);
+            Assert.Equal("original", File.ReadAllText(EnvironmentFile("common")));
+            Assert.False(File.Exists(ToolFile));
+            Assert.False(File.Exists(EnvironmentFile("Poland")));
         }
 
         [Fact]
