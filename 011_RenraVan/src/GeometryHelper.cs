@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Tekla.Structures.Geometry3d;
@@ -90,8 +91,9 @@ internal static class GeometryHelper
     }
 
     /// <summary>
-    /// The convex outline of the body's vertices seen along the direction, placed at the middle of
-    /// the body's extent along it; null when it has less than three corners.
+    /// The section of the body across the direction at the middle of its extent along it, its
+    /// concave corners kept: the outline only, without points on a straight edge, from the corner
+    /// of least U (then least W) counter-clockwise; null when it has less than three corners.
     /// </summary>
     private static Polygon Outline(Part part, Vector direction)
     {
@@ -100,8 +102,9 @@ internal static class GeometryHelper
         axisU.Normalize();
         Vector axisW = axisU.Cross(direction);
 
+        Solid solid = part.GetSolid();
         List<Point> vertices = new List<Point>();
-        Tekla.Structures.Solid.FaceEnumerator faces = part.GetSolid().GetFaceEnumerator();
+        Tekla.Structures.Solid.FaceEnumerator faces = solid.GetFaceEnumerator();
         while (faces.MoveNext())
         {
             Tekla.Structures.Solid.LoopEnumerator loops = faces.Current.GetLoopEnumerator();
@@ -119,33 +122,30 @@ internal static class GeometryHelper
             return null;
         }
         double middle = (vertices.Max(p => direction.Dot(new Vector(p))) + vertices.Min(p => direction.Dot(new Vector(p)))) / 2;
-
-        // Monotone chain on the coordinates along U and W: lower hull, then upper hull.
-        List<Point> sorted = vertices.OrderBy(p => Math.Round(axisU.Dot(new Vector(p)), 3)).ThenBy(p => Math.Round(axisW.Dot(new Vector(p)), 3)).ToList();
-        List<Point> hull = new List<Point>();
-        for (int pass = 0; pass < 2; pass++)
-        {
-            int start = hull.Count;
-            foreach (Point point in sorted)
-            {
-                while (hull.Count >= start + 2 && !Compare.GT(Turn(hull[hull.Count - 2], hull[hull.Count - 1], point, axisU, axisW), 0))
-                {
-                    hull.RemoveAt(hull.Count - 1);
-                }
-                hull.Add(point);
-            }
-            hull.RemoveAt(hull.Count - 1);
-            sorted.Reverse();
-        }
-        if (hull.Count < 3)
+        Point center = new Point(direction * middle);
+        ArrayList sections = Intersect.IntersectAllFaces(solid, center, center + axisU, center + axisW);
+        if (sections.Count == 0)
         {
             return null;
         }
 
-        Polygon polygon = new Polygon();
-        foreach (Point point in hull)
+        List<Point> section = ((ArrayList)sections[0]).Cast<Point>().ToList();
+        List<Point> outline = section.Where((point, i) => !Compare.ZR(Turn(section[(i + section.Count - 1) % section.Count], point, section[(i + 1) % section.Count], axisU, axisW))).ToList();
+        if (outline.Count < 3)
         {
-            polygon.Points.Add(new Point(point + (Point)(direction * (middle - direction.Dot(new Vector(point))))));
+            return null;
+        }
+        if (outline.Select((point, i) => Turn(center, point, outline[(i + 1) % outline.Count], axisU, axisW)).Sum() < 0)
+        {
+            outline.Reverse();
+        }
+        Point first = outline.OrderBy(p => Math.Round(axisU.Dot(new Vector(p)), 3)).ThenBy(p => Math.Round(axisW.Dot(new Vector(p)), 3)).First();
+        int firstIndex = outline.IndexOf(first);
+
+        Polygon polygon = new Polygon();
+        for (int i = 0; i < outline.Count; i++)
+        {
+            polygon.Points.Add(new Point(outline[(firstIndex + i) % outline.Count]));
         }
         return polygon;
     }

@@ -124,6 +124,26 @@ namespace Scientific.Tests.RenraVan
             }
         }
 
+        // An L-shaped slab: its notch edges (x=3000 up to y=1000, y=1000 from x=3000) get their
+        // distances to the grid lines beside them, besides the outer edges'.
+        [Fact]
+        public void TheNotchEdgesOfASlabGetTheirGridDistances()
+        {
+            string folder = OpenModel("GADrawing", "<ContourPlate id='1' name='SLAB' profile='PL200'><Point x='0' y='0' z='0'/><Point x='3000' y='0' z='0'/>"
+                + "<Point x='3000' y='1000' z='0'/><Point x='5000' y='1000' z='0'/><Point x='5000' y='2000' z='0'/><Point x='0' y='2000' z='0'/></ContourPlate>");
+            using (var dialog = new MainDialog())
+            {
+                dialog.Show();
+                Get<TextBox>(dialog, "gridMaxDistanceBox").Text = "5000";
+                Create(dialog, ("gridDimensionCheck", 1), ("gridLongitudinalCheck", 1), ("gridTranCheck", 1), ("settingCombo", 0));
+
+                string[] dimensions = Stored(folder, "StraightDimension");
+                Assert.Contains("3000 500 0 > 7000 500 0", dimensions);
+                Assert.Contains("4000 1000 0 > 4000 -500 0", dimensions);
+                Assert.Contains("5000 1500 0 > 7000 1500 0", dimensions);
+            }
+        }
+
         // Align "combine" joins the lengths of touching slabs into one chain; without the drawing
         // length each span is a line with its own length text.
         [Fact]
