@@ -416,9 +416,9 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             }
             if (intersectsBeamOrtContour)
             {
-                // The walk stops at the first vertex not beyond gp.Origin.X, or when it runs off
-                // the end of the profile.
-                while (Compare.GT(profil[i].X, gp.Origin.X))
+                // The walk stops at the first vertex short of gp.Origin.X, or when it runs off the
+                // end of the profile, so a profile ending on the plane ends the row.
+                while (Compare.GE(profil[i].X, gp.Origin.X))
                 {
                     i--;
                     if (i < 0)
@@ -429,7 +429,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             }
             else
             {
-                while (Compare.LT(profil[i].X, gp.Origin.X))
+                while (Compare.LE(profil[i].X, gp.Origin.X))
                 {
                     i++;
                     if (i == profil.Count)

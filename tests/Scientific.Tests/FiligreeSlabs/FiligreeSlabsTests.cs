@@ -280,6 +280,22 @@ namespace Scientific.Tests.FiligreeSlabs
         }
 
         [Fact]
+        public void ABayTheColumnsFillExactlyGetsAllItsSlabsAndBorders()
+        {
+            // Supports along Y at x 0 and x 4500, boundaries at y 0 and y 7200, the seam at y 3600:
+            // three 1200 columns on each side end exactly on the supports' ends.
+            string objects = "<Beam id='1' name='BEAM' profile='HEA300' class='3'><Point x='0' y='0' z='0'/><Point x='0' y='7200' z='0'/><Position depth='BEHIND'/></Beam>"
+                + "<Beam id='2' name='BEAM' profile='HEA300' class='3'><Point x='4500' y='0' z='0'/><Point x='4500' y='7200' z='0'/><Position depth='BEHIND'/></Beam>"
+                + "<ControlLine id='3'><Point x='0' y='0' z='0'/><Point x='4500' y='0' z='0'/></ControlLine>"
+                + "<ControlLine id='4'><Point x='0' y='7200' z='0'/><Point x='4500' y='7200' z='0'/></ControlLine>"
+                + "<ControlLine id='5'><Point x='0' y='3600' z='0'/><Point x='4500' y='3600' z='0'/></ControlLine>";
+            var parts = Build(new Dictionary<string, object> { { "LeftBorder", 1 }, { "RightBorder", 1 } }, null, objects);
+
+            Assert.Equal(new double[] { 600, 1800, 3000, 4200, 5400, 6600 }, Slabs(parts).Select(b => b.StartPoint.Y).OrderBy(y => y));
+            Assert.Equal(12, parts.Count(b => b.Name == "Krawędź"));
+        }
+
+        [Fact]
         public void ARowStopsAfterTwoHundredColumns()
         {
             // 3000 on each side of the seam in 10 wide columns would be 300 columns per row.
