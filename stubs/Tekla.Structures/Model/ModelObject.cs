@@ -130,10 +130,11 @@ namespace Tekla.Structures.Model
             return true;
         }
 
+        /// <summary>Reads the object; false when the identifier names no object of this type.</summary>
         public virtual bool Select()
         {
             var element = ModelStore.Find(Identifier.ID);
-            if (element == null)
+            if (element == null || element.Name.LocalName != TypeName)
             {
                 return false;
             }

@@ -156,7 +156,6 @@ namespace Scientific.Tests.RaltaVia
 
         [Theory]
         [InlineData("1 2", "[3754]", 0)]
-        [InlineData("1 4 2", "[3658]", 2)]
         public void DefineInputWithoutThreePartsOnlyPrompts(string picks, string prompt, int inputs)
         {
             OpenModel(picks);

@@ -169,6 +169,18 @@ namespace Scientific.Tests.SteelFrameConnection
         }
 
         [Fact]
+        public void ASecondaryThatIsNoBeamIsSkipped()
+        {
+            // A control line picked among the studs (id 3) is passed over; the stud is connected.
+            Open("C89*41*0.95", 600);
+            new ControlLine(new LineSegment(new Point(0, 0, 0), new Point(0, 2400, 0)), false).Insert();
+
+            Assert.True(Connect(new SteelFrameConnections(), 2));
+
+            Assert.Single(Cuts(2, "Beam"));
+        }
+
+        [Fact]
         public void StudOfAnotherHeightIsLeftOut()
         {
             Open("C150*41*0.95", 600);

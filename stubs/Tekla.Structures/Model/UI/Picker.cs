@@ -1,6 +1,8 @@
 // Stand-in for the Tekla Structures API: interactive picking. The answers come from the pick
 // queue of model.xml in order (<Object id>, <Objects>, <Point>, <Points>); the prompt is printed.
 // An empty queue, or an answer of another kind, throws as the host does when the user interrupts.
+// A part pick answers only parts: a single pick of another object is refused the same way, and of a
+// set only its parts are taken.
 using System;
 using System.Collections;
 using System.Linq;
@@ -37,13 +39,19 @@ namespace Tekla.Structures.Model.UI
         public ModelObject PickObject(PickObjectEnum type, string prompt)
         {
             Console.WriteLine(prompt);
-            return Find(ModelStore.TakePick("Object"));
+            var modelObject = Find(ModelStore.TakePick("Object"));
+            if (type == PickObjectEnum.PICK_ONE_PART && !(modelObject is Part))
+            {
+                throw new ApplicationException("User interrupt");
+            }
+            return modelObject;
         }
 
         public ModelObjectEnumerator PickObjects(PickObjectsEnum type, string prompt)
         {
             Console.WriteLine(prompt);
-            var objects = ModelStore.TakePick("Objects").Elements("Object").Select(Find).ToList();
+            var objects = ModelStore.TakePick("Objects").Elements("Object").Select(Find)
+                .Where(modelObject => type != PickObjectsEnum.PICK_N_PARTS || modelObject is Part).ToList();
             return new ModelObjectEnumerator(objects);
         }
 
