@@ -87,9 +87,8 @@ namespace CS_Installation
         }
 
         /// <summary>
-        /// Install and Repair unpack the archives once for all ticked editions; Uninstall, and Repair
-        /// before it installs again, restore what the records list. The records are saved for the
-        /// next start.
+        /// Install and Repair unpack the archives once for all ticked editions; Uninstall restores
+        /// what the records list. The records are saved for the next start.
         /// </summary>
         private void StartButton_Click(object sender, EventArgs e)
         {
@@ -105,11 +104,6 @@ namespace CS_Installation
                 {
                     if (resources != null)
                     {
-                        // A repair restores the originals first, so the backups stay the originals.
-                        if (action == Constants.EAction.Repair && Installer.Find(version) != null)
-                        {
-                            version.Uninstall(Installer.Find(version));
-                        }
                         version.Install(resources, action == Constants.EAction.Repair);
                     }
                     else if (Installer.Find(version) != null)

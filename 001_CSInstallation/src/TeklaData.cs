@@ -178,6 +178,8 @@ namespace CS_Installation
             }
             // The old list of installed files and backups is dropped, matching the wipe of the
             // backup folder below.
+            // Files from an earlier install are restored from their backups before the backups go.
+            Uninstall(installedInformation);
             installedInformation.Files.Clear();
             if (Canceled) { return; }
             // Environment backups live inside this folder too, so the wipe has to come before any
@@ -286,7 +288,7 @@ namespace CS_Installation
                 }
                 else if (backup != null && backup.Exists)
                 {
-                    Tools.ForceDeleteFile(backup.FullName);
+                    Tools.ForceMoveFile(backup.FullName, installed.FullName);
                 }
                 else if (installed.Exists)
                 {

@@ -85,6 +85,8 @@ namespace Scientific.Tests.Installer
         public void UninstallInALaterStartRestoresBackupsAndRemovesNewFiles()
         {
             Run(Constants.EAction.Install);
+            // A replaced file lost since the install comes back from its backup.
+            File.Delete(EnvironmentFile("common"));
             Run(Constants.EAction.Uninstall);
             Assert.Equal("original", File.ReadAllText(EnvironmentFile("common")));
             Assert.False(File.Exists(ToolFile));
