@@ -241,7 +241,9 @@ namespace CS_Export_Drawing_Part_Dimensions_ML097
         private string GetDefaultDirectoryPath()
         {
             // Requires a connected model, since it reads the model path directly.
-            return Path.Combine(_model.GetInfo().ModelPath, "commacdm");
+            string directory = Path.Combine(_model.GetInfo().ModelPath, "commacdm");
+            Directory.CreateDirectory(directory);
+            return directory;
         }
 
         private StringBuilder GetStringBuilder(ExportItemRepresentationType type)

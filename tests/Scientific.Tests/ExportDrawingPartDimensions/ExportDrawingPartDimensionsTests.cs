@@ -80,6 +80,8 @@ namespace Scientific.Tests.ExportDrawingPartDimensions
         public void ShortExportToANameWithoutFolderGoesToTheCommacdmFolderAsText()
         {
             string folder = OpenModel(Drawing(100, "[A.1]", "active", Dimensions));
+            // The folder is made when it is missing.
+            Directory.Delete(Path.Combine(folder, "commacdm"));
 
             string[] lines = Export("L=/H=", "dims", ExportManager.ExportItemRepresentationType.Short, Path.Combine(folder, "commacdm", "dims.txt"));
 
