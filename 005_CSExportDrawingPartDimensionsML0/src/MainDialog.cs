@@ -174,6 +174,12 @@ namespace CS_Export_Drawing_Part_Dimensions_ML097
         {
             // On cancel the bar is reset to 0, but the completion text and message box are still
             // shown as for a finished run.
+            if (e.Error != null)
+            {
+                ChangeStatusLabelText(e.Error.Message);
+                MessageBox.Show(this, e.Error.Message, _localization.GetText(this.Text), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             if (e.Cancelled)
             {
                 pbr_Progress.Value = 0;
@@ -482,7 +488,7 @@ namespace CS_Export_Drawing_Part_Dimensions_ML097
             this.cbb_ExportType.Name = "cbb_ExportType";
             this.cbb_ExportType.Size = new System.Drawing.Size(204, 21);
             this.cbb_ExportType.TabIndex = 29;
-            this.cbb_ExportType.SystemColorsChanged += new System.EventHandler(this.cbb_ExportType_SelectedIndexChanged);
+            this.cbb_ExportType.SelectedIndexChanged += new System.EventHandler(this.cbb_ExportType_SelectedIndexChanged);
             // 
             // lbl_ExportType
             // 
