@@ -988,6 +988,8 @@ namespace BranoTec
 
                     if (string.IsNullOrEmpty(singleFilePath))
                     {
+                        outputPathBox.Text = string.Empty;
+                        reportFormat = ExportedReportFormats.Excel;
                         UpdateOutputPaths();
                     }
 
@@ -1000,6 +1002,8 @@ namespace BranoTec
 
                     if (string.IsNullOrEmpty(multiFilePath))
                     {
+                        outputPathBox.Text = string.Empty;
+                        reportFormat = ExportedReportFormats.WebBrowser;
                         UpdateOutputPaths();
                     }
 

@@ -174,6 +174,11 @@ namespace Scientific.Tests.BranoTec
                 Assert.Equal(0, Get<ComboBox>(form, "groupingCombo").SelectedIndex);
                 Assert.Equal(30, Get<NumericUpDown>(form, "fontSizeNumeric").Value);
                 Assert.Equal(Path.Combine(folder, "[4218]", "ExcelMakroOrange4.xls"), Get<TextBox>(form, "outputPathBox").Text);
+
+                // The first pick of the page format makes that format's path.
+                Get<ComboBox>(form, "formatCombo").SelectedIndex = 1;
+                Call(form, "OnExportTypeChanged", null, EventArgs.Empty);
+                Assert.Equal(Path.Combine(folder, "[4218]", "ExcelMakroOrangeWithLogo.xls"), Get<TextBox>(form, "outputPathBox").Text);
             }
         }
 
