@@ -374,9 +374,9 @@ namespace BranoTec
                 ThirdCriteriumIndex,
                 FourthCriteriumIndex,
                 FifthCriteriumIndex,
-                SixthCriteriumItem,
-                SeventhCriteriumItem,
-                eighthCriteriumItem
+                SixthCriteriumIndex,
+                SeventhCriteriumIndex,
+                EightCriteriumIndex
             };
         }
 
