@@ -168,7 +168,8 @@ namespace BranoTec
                 }
                 else
                 {
-                    this.name = itemString.Substring(10);
+                    String storedName = itemString.Substring(10);
+                    this.name = storedName.EndsWith(";") ? storedName.Substring(0, storedName.Length - 1) : storedName;
                     this.translatedName = this.name;
                 }
             }
