@@ -9,13 +9,15 @@ namespace BranoTec
         }
 
         /// <summary>
-        /// Orders by rightPosition only and returns 1 whenever itemA is not smaller.
+        /// Orders by rightPosition only and returns 0 when the positions are equal.
         /// </summary>
         public int Compare(ListItem itemA, ListItem itemB)
         {
             if(itemA.rightPosition < itemB.rightPosition)
                 return -1;
-            return 1;
+            if(itemA.rightPosition > itemB.rightPosition)
+                return 1;
+            return 0;
         }
     }
 }
