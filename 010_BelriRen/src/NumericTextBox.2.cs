@@ -165,11 +165,11 @@ namespace BelriRen
         public static double ParseDouble(string text)
         {
             double result;
-            // Only the decimal point and group separators are allowed, with no sign or surrounding
-            // white space, so "-5" or " 5" reads as 0.0, as does empty text.
+            // Only the decimal point, group separators and a leading sign are allowed, with no
+            // surrounding white space, so " 5" reads as 0.0, as does empty text.
             bool success = System.Double.TryParse(
                 text, 
-                System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowThousands, 
+                System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowThousands | System.Globalization.NumberStyles.AllowLeadingSign, 
                 Application.CurrentCulture.NumberFormat,
                 out result);
 
@@ -189,10 +189,10 @@ namespace BelriRen
         public static int ParseInteger(string text)
         {
             int result;
-            // Only group separators are allowed, so "1.5", "-3" and empty text all read as 0.
+            // Only group separators and a leading sign are allowed, so "1.5" and empty text read as 0.
             bool success = System.Int32.TryParse(
                 text,
-                System.Globalization.NumberStyles.AllowThousands,
+                System.Globalization.NumberStyles.AllowThousands | System.Globalization.NumberStyles.AllowLeadingSign,
                 Application.CurrentCulture.NumberFormat,
                 out result);
 
@@ -214,6 +214,7 @@ namespace BelriRen
             // characters pass, so Backspace and clipboard shortcuts still work; pasted text is not
             // checked here.
             e.Handled = !IsValidInput(this, e.KeyChar);
+            base.OnKeyPress(e);
         }
 
         /// <summary>
@@ -225,6 +226,7 @@ namespace BelriRen
             // Reformats on leaving the box. The new Text goes back through OnTextChanged, so the
             // kept value matches what is displayed.
             this.Checkout();
+            base.OnLeave(e);
         }
 
         /// <summary>
@@ -244,6 +246,8 @@ namespace BelriRen
                     this.valueInteger = ParseInteger(this.Text);
                     break;
             }
+
+            base.OnTextChanged(e);
         }
 
         /// <summary>

@@ -34,6 +34,13 @@ namespace Scientific.Tests
             Assert.Equal("2.46", box.Text);
             Assert.Equal(2.46, box.ValueDouble);
 
+            // A set negative value reads back, and a bound listener hears the text change.
+            int changes = 0;
+            box.TextChanged += (sender, e) => changes++;
+            box.ValueDouble = -2.5;
+            Assert.Equal(-2.5, box.ValueDouble);
+            Assert.Equal(1, changes);
+
             box.NumberType = NumericTextBox.NumberTypes.Integer;
             box.Text = "1,234";
             Assert.Equal(1234, box.ValueInteger);
@@ -54,7 +61,7 @@ namespace Scientific.Tests
             box.NumberType = NumericTextBox.NumberTypes.Integer;
             box.Text = string.Empty;
             Assert.False(box.Type('.'));
-            Assert.Equal(0.0, NumericTextBox.ParseDouble("-5"));
+            Assert.Equal(-5.0, NumericTextBox.ParseDouble("-5"));
             Assert.Equal(0, NumericTextBox.ParseInteger("1.5"));
         }
     }
