@@ -212,8 +212,11 @@ namespace RenraVan
 							}
 						}
 					}
-					catch
-					{ }
+					catch (Exception ex)
+					{
+						MessageBox.Show(ex.Message);
+						return;
+					}
 					// Dimensioning runs only if something was collected and at least one direction
 					// is switched on for part or grid dimensions.
 					if ((selectedPartsList.Count > 0) && ((partDimension && (partLongitudnial || partTransversal)) || (gridDimension && (gridLongitudnial || gridTransversal))))
@@ -233,8 +236,7 @@ namespace RenraVan
 						// it into the bar's range.
 						backgroundWorker.ReportProgress((int)gridSpacingY);
 					}
-					// An empty selection, including one emptied by the swallowed exception above,
-					// shows a message box from the worker thread.
+					// An empty selection shows a message box from the worker thread.
 					if (selectedPartsList.Count == 0)
 					{
 						MessageBox.Show(localization.GetText("NoPartOnSelectedView"));
@@ -406,7 +408,7 @@ namespace RenraVan
 					length = depth;
 					depth = width;
 					T3D.Vector swapAxis = lengthAxis;
-					lengthAxis = sideAxis;
+					lengthAxis = normal;
 					sideAxis = swapAxis;
 				}
 			}
