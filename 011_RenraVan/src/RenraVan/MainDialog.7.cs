@@ -223,7 +223,8 @@ namespace RenraVan
         /// </summary>
         private void AddSelectedItem(object sender, EventArgs e)
         {
-            AddPartItem(this.longItemsBox, this.partTranGroupNumBox, this.partItemsBox.SelectedIndex, 1);
+            if (this.partItemsBox.SelectedIndex > -1)
+                AddPartItem(this.longItemsBox, this.partTranGroupNumBox, this.partItemsBox.SelectedIndex, 1);
         }
 
         private void RemoveSelectedItem(object sender, EventArgs e)

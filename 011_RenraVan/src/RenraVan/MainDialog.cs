@@ -457,7 +457,8 @@ namespace RenraVan
         {
             // The selected row of transversalItemsBox becomes the part code, and the part goes to
             // the word type 2 text.
-            AddPartItem(this.gridItemsBox, this.partLongGroupNumBox, this.transversalItemsBox.SelectedIndex, 2);
+            if (this.transversalItemsBox.SelectedIndex > -1)
+                AddPartItem(this.gridItemsBox, this.partLongGroupNumBox, this.transversalItemsBox.SelectedIndex, 2);
         }
 
         /// <summary>
@@ -500,7 +501,8 @@ namespace RenraVan
             String updateTo_text = partTranGroupNumBox.Text;
             if (updateTo_text != null && (partTranGroupNumBox.Text.Length > 0))
             {
-                EditPartItem(longItemsBox, partTranGroupNumBox, longItemsBox.SelectedIndex, 1);
+                if (longItemsBox.SelectedIndex > -1)
+                    EditPartItem(longItemsBox, partTranGroupNumBox, longItemsBox.SelectedIndex, 1);
             }
         }
 
@@ -509,7 +511,8 @@ namespace RenraVan
             String updateTo_text = partLongGroupNumBox.Text;
             if (updateTo_text != null && (partLongGroupNumBox.Text.Length > 0))
             {
-                EditPartItem(gridItemsBox, partLongGroupNumBox, gridItemsBox.SelectedIndex, 2);
+                if (gridItemsBox.SelectedIndex > -1)
+                    EditPartItem(gridItemsBox, partLongGroupNumBox, gridItemsBox.SelectedIndex, 2);
             }
         }
 
