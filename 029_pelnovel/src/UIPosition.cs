@@ -232,10 +232,10 @@ namespace pelnovel
                     tempWin.Y = 0;
                 }
             }
-            // The offset is converted back to desktop coordinates using the working area, not the
-            // full bounds it was saved against.
-            tempWin.X = tempWin.X + usedScreen.WorkingArea.Left;
-            tempWin.Y = tempWin.Y + usedScreen.WorkingArea.Top;
+            // The offset is converted back to desktop coordinates using the screen bounds it was
+            // saved against.
+            tempWin.X = tempWin.X + usedScreen.Bounds.Left;
+            tempWin.Y = tempWin.Y + usedScreen.Bounds.Top;
             if (dialog != null)
             {
                 dialog.Location = tempWin;

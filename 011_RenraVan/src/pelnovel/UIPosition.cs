@@ -345,10 +345,10 @@ namespace pelnovel {
 				}
 
 			//	Sets the Point
-			setPoint.X += currentScreen.WorkingArea.Left;
-			// Stored coordinates are relative to the screen, so the working area's origin is added
+			setPoint.X += currentScreen.Bounds.Left;
+			// Stored coordinates are relative to the screen, so the screen bounds' origin is added
 			// back to get desktop coordinates.
-			setPoint.Y += currentScreen.WorkingArea.Top;
+			setPoint.Y += currentScreen.Bounds.Top;
 
 			//	Sets the location
 			if( this.m_dialog != null )
