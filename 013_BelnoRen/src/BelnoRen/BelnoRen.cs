@@ -240,6 +240,7 @@ namespace BelnoRen
             if(PluginData.CreateFirst != 0)
             {
                 // Create Bolt as the first one.
+                DirectionA = new Vector(CPointB - CPointA);
                 DirectionA.Normalize(hoh);
                 CPointA += DirectionA;
                 count -= 1;
@@ -247,14 +248,21 @@ namespace BelnoRen
                 // Create Bolt as last one.
                 if(PluginData.CreateLast != 0)
                 {
-                    DirectionB.Normalize(hoh);
-                    CPointB += DirectionB;
+                    if (count < 1)
+                        return;
+                    if (count > 1)
+                    {
+                        DirectionB = new Vector(CPointA - CPointB);
+                        DirectionB.Normalize(hoh);
+                        CPointB += DirectionB;
+                    }
                     count -= 1;
                 }
             }
             else if (PluginData.CreateLast != 0)
             {
                 // Create Bolt as last one.
+                DirectionB = new Vector(CPointA - CPointB);
                 DirectionB.Normalize(hoh);
                 CPointB += DirectionB;
                 count -= 1;

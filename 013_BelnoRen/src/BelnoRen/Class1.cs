@@ -379,6 +379,7 @@ namespace BelnoRen
             // the trimmed end is therefore not placed, and the spacing of the rest stays the same.
             if (this.data.CreateFirst != 0)
             {
+                startDirection = new Vector(endPoint - startPoint);
                 startDirection.Normalize(this.boltDistance);
                 startPoint += startDirection;
                 boltCount -= 1;
@@ -386,8 +387,14 @@ namespace BelnoRen
 
             if (this.data.CreateLast != 0)
             {
-                endDirection.Normalize(this.boltDistance);
-                endPoint += endDirection;
+                if (this.data.CreateFirst != 0 && boltCount < 1)
+                    return;
+                if (this.data.CreateFirst == 0 || boltCount > 1)
+                {
+                    endDirection = new Vector(startPoint - endPoint);
+                    endDirection.Normalize(this.boltDistance);
+                    endPoint += endDirection;
+                }
                 boltCount -= 1;
             }
 

@@ -87,12 +87,16 @@ namespace Scientific.Tests.BelnoRen
             Assert.Equal(new[] { 2 }, OtherParts(bolts));
         }
 
-        [Fact]
-        public void CreateFirstAndLastDropTheEndBoltsAndKeepTheSpacing()
+        // With offsets 0 the end moves still take their direction from the picked points.
+        [Theory]
+        [InlineData(25, 250, new[] { 762.5, 1000, 1237.5 })]
+        [InlineData(0, 250, new[] { 750.0, 1000, 1250 })]
+        public void CreateFirstAndLastDropTheEndBoltsAndKeepTheSpacing(double offset, double maxSpacing, double[] expected)
         {
-            var bolts = RunPlugin(new Dictionary<string, object> { { "CreateFirst", 1 }, { "CreateLast", 1 } });
+            var bolts = RunPlugin(new Dictionary<string, object>
+                { { "CreateFirst", 1 }, { "CreateLast", 1 }, { "StartOffset", offset }, { "EndOffset", offset }, { "MaxHOH", maxSpacing } });
 
-            Assert.Equal(new[] { 762.5, 1000, 1237.5 }, Positions(bolts).Select(p => p.X));
+            Assert.Equal(expected, Positions(bolts).Select(p => p.X));
         }
 
         [Fact]
