@@ -782,8 +782,10 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             }
             catch (Exception e)
             {
-                // Any exception ends the build without a message. The finally block still runs.
+                // Any exception ends the build and is passed on to the caller. The finally block
+                // still runs.
                 e.ToString();
+                throw;
             }
             finally
             {
