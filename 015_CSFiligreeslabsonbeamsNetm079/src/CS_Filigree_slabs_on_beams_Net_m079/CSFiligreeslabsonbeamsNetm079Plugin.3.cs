@@ -155,7 +155,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 xFlip = true;
             // After sorting, the left points must not start below the right ones in Y. Otherwise
             // yFlip is set.
-            if (Compare.LT(leftMainObjOrdered[0].Y, rightMainObjOrdered[0].Y))
+            if (leftMainObjOrdered.Count > 0 && rightMainObjOrdered.Count > 0 && Compare.LT(leftMainObjOrdered[0].Y, rightMainObjOrdered[0].Y))
                 yFlip = true;
             defultPlane.End();
 
@@ -202,7 +202,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                     LeftMainObjList.Sort(PointUtils.SortC);
                     // The seam system is horizontal. If the left main points span more than 1000,
                     // X is tilted by the Z slope of that span so it follows the points.
-                    if (Compare.GT(Distance.PointToPoint(LeftMainObjList[0], LeftMainObjList[LeftMainObjList.Count - 1]), 1000))
+                    if (LeftMainObjList.Count > 0 && Compare.GT(Distance.PointToPoint(LeftMainObjList[0], LeftMainObjList[LeftMainObjList.Count - 1]), 1000))
                     {
                         xFlip = true;
                         Vector addedAxisX = new Vector(LeftMainObjList[LeftMainObjList.Count - 1] - LeftMainObjList[0]);
