@@ -121,7 +121,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                         // left filler, when created above, has just been appended as the last
                         // entry. Example: Count 3 gives index 1, and Count 1 gives index 0.
                         var index = partHangerList.Count - 1;
-                        if (partHangerList.Count > 1)
+                        if (normal && partHangerList.Count > 1)
                             index = partHangerList.Count-2;
                         filRightRefPoint1.Z = ((Beam)partHangerList[index]).StartPoint.Z;
                         filRightRefPoint2.Z = ((Beam)partHangerList[index]).StartPoint.Z;
@@ -554,7 +554,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             }
             else
             {
-                var filigree = new FiligreeObject(pointList, newCoordinateSystem, contourPlate, new List<Point> { refP3, refP4 },
+                var filigree = new FiligreeObject(pointList, LCS, contourPlate, new List<Point> { refP3, refP4 },
                     newStartLine, newLineOnBeam, new List<Point>(), profilePoints,
                     myDir, settings.UnifyAngleTolerance,
                     slabSet.slabProfileWidth);
