@@ -193,9 +193,9 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                     current_part.Select();
 
 
-                    solid = current_part.GetSolid();
-
                     sp.End();
+
+                    solid = current_part.GetSolid();
 
                     current_part.Class = ResourceStrings.LookupString(25169);
                 }
@@ -246,7 +246,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
 
                     if (iplH.Count > 0)
                     {
-                        iplH[0].ForEach(i => i.X = 0);
+                        iplH[0].ForEach(i => i.Z = dMin.Z);
                         polygon_list = pelnovel.PolygonOperation.ReduseSizePolygon(iplH[0], thickness);
                     }
 
@@ -289,9 +289,9 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                     current_part.Insert();
                     current_part.Select();
 
-                    solid = current_part.GetSolid();
-
                     sp.End();
+
+                    solid = current_part.GetSolid();
                     current_part.Class = ResourceStrings.LookupString(25169);
                 }
                 else
@@ -417,6 +417,10 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                             // Each section is handled separately. Its cutter thickness comes from
                             // SlabProfileThickness, not from the part height.
                             var testPolygons = pelnovel.PolygonOperation.ReduseSizePolygon(pplhCs[j], thickness);
+                            if (testPolygons.Count < 1)
+                            {
+                                continue;
+                            }
                             var c = new ContourPlate();
 
                             foreach (Point point in testPolygons[0].Points)
