@@ -309,9 +309,9 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 distance3 = distance4;
             }
 
-            if (Compare.GT(distance4, distance))
+            if (Compare.GT(distance3, distance))
             {
-                distance = distance4;
+                distance = distance3;
                 directionVerctor = -1;
             }
 
