@@ -235,7 +235,7 @@ internal static class SlabGeometry
 			CoordinateSystem csOut;
 			Vector vector3;
 			GeometricPlane geometricPlane = CreatePlaneFromEdge(_gPlane, _gPlaneExtraPart, _pointList1, num, out csOut, out vector3);
-			if (geometricPlane != null)
+			if (geometricPlane != null && csOut != null)
 			{
 				// A corner lying under the first plane means it was picked from the wrong edge, so
 				// the plane is rebuilt from that corner.
