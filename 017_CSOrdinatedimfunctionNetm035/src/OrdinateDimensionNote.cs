@@ -236,7 +236,7 @@ namespace CS_Ordinate_dim_function_Net_m035
                         // Cuts two characters from each end, e.g. "\T+1.23\T" of length 9 gives
                         // Substring(2, 5) = "1.23"; strings of four characters or fewer fall back
                         // to ".00".
-                        retStr = retStr.Substring (2, retStr.Length - 4); //leave "1.23" from the previous eg
+                        retStr = retStr.Substring (2, retStr.Length - 4).TrimStart ('+', '-'); //leave "1.23" from the previous eg
 
                         if (isSign == true)
                         {
