@@ -223,8 +223,7 @@ namespace CS_Roof_generator_Net_m072
             }
 
             // Each marker entry is "x;y". Entries that do not parse as integers are skipped, not
-            // treated as errors. An entry with no ';' makes pointdefinitions[1] throw, because the
-            // code reads it outside the try.
+            // treated as errors. An entry with no ';' is skipped as well.
             foreach (var s in Upspostopoint)
             {
                 if (s != string.Empty)
@@ -232,7 +231,7 @@ namespace CS_Roof_generator_Net_m072
                     pointdefinitions = s.Split(';');
                     x = 0;
                     y = 0;
-                    if (int.TryParse(pointdefinitions[0], out x) && int.TryParse(pointdefinitions[1], out y))
+                    if (pointdefinitions.Length > 1 && int.TryParse(pointdefinitions[0], out x) && int.TryParse(pointdefinitions[1], out y))
                     {
                         points1x.Add(x);
                         points1y.Add(y);
@@ -248,7 +247,7 @@ namespace CS_Roof_generator_Net_m072
                 pointdefinitions = peakpositions[i].Split(';');
                 x = 0;
                 y = 0;
-                if (int.TryParse(pointdefinitions[0], out x) && int.TryParse(pointdefinitions[1], out y))
+                if (pointdefinitions.Length > 1 && int.TryParse(pointdefinitions[0], out x) && int.TryParse(pointdefinitions[1], out y))
                 {
                     var identifier = GetAttributeValue<string>(peakNames[i]);
                     graph1.DrawString(AdjTekst.Unicode(18592) + (i + 1), fnt, pen2.Brush, new PointF(x + 20, y + 0));

@@ -236,10 +236,10 @@ namespace Scientific.Tests.RoofGenerator
         public void TheDialogDrawsTheFourPicturesFromTheSavedFields()
         {
             // An L-shaped outline (inner corner at 470,270), carried over into a second field, and
-            // one face of it.
+            // one face of it; a marker and a peak field holding one number only are passed over.
             OpenModel(Rectangle, "roofPosition1=50;20;790;20;790;270;470;270;470;520;", "roofPosition2=50;520;999", "roofPosition3=50;20;790;20;470;270;999",
                 "upsPosition1=370;0", "upsPosition2=740;125", "upsPosition3=580;250", "upsPosition4=420;375", "upsPosition5=210;500", "upsPosition6=0;250",
-                "upsPosition7=999;999", "peakPosition1=300;200", "Sides1=0;1;2;3;4;5", "Angle1=30");
+                "upsPosition7=999;999", "upsPosition8=5", "peakPosition1=300;200", "peakPosition2=300", "Sides1=0;1;2;3;4;5", "Angle1=30");
             using (var form = ShowDialog())
             {
                 var pictures = Pictures(form);
