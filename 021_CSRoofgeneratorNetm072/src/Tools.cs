@@ -238,9 +238,9 @@ namespace CS_Roof_generator_Net_m072
 
             if (hullList.Count > 2)
             {
-                double Yheight = 0;
+                double Yheight = hullList[0].Y;
 
-                Point highPoint = new Point();
+                Point highPoint = hullList[0];
 
                 foreach (Point temp in hullList)
                 {
@@ -252,8 +252,7 @@ namespace CS_Roof_generator_Net_m072
                     }
                 }
                 // IndexOf uses the point's equality, so a duplicate of the highest point earlier
-                // in the list is the one picked. If no Y is above zero, highPoint stays the
-                // default point and may not be in the list.
+                // in the list is the one picked.
                 int index = hullList.IndexOf(highPoint);
 
                 int nextIndex = index + 1 == hullList.Count ? 0 : index + 1;
