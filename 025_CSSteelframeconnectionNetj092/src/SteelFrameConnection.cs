@@ -107,10 +107,10 @@ namespace CS_Steel_frame_connection_Net_j092
                         // Cutback distance
                         classFrameConns.CutBackType
                             = GetCutBackType();
-                        // The cutback distance is only passed on when the type is "Off" (compared
-                        // ignoring case); with "Fixed" the worker keeps its own distance.
+                        // The cutback distance is only passed on when the type is "Fixed" (compared
+                        // ignoring case); with "Off" the worker keeps its own distance.
                         if (String.Compare(classFrameConns.CutBackType,
-                                "Off", true) == 0)
+                                "Fixed", true) == 0)
                         {
                             classFrameConns.CutBackDistance
                                 = inputValues.CutBackDist;
