@@ -401,7 +401,8 @@ namespace RaltaVia
 
             catch (Exception ex)
             {
-                ex.ToString();
+                Operation.DisplayPrompt(ex.Message);
+                return false;
             }
 
             return true;
