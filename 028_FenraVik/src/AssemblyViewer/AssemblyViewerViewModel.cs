@@ -262,7 +262,14 @@ namespace FenraVik.AssemblyViewer
                                     if (isSelectionChanged)
                                     {
                                         GetHierarchyItems(assembly);
-                                        currentAssembly = assembly;
+                                        var topAssembly = assembly;
+                                        var parentAssembly = topAssembly.GetAssembly();
+                                        while (parentAssembly != null)
+                                        {
+                                            topAssembly = parentAssembly;
+                                            parentAssembly = topAssembly.GetAssembly();
+                                        }
+                                        currentAssembly = topAssembly;
                                     }
 
                                     this.assemblies.Clear();
