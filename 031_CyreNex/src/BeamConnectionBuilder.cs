@@ -77,6 +77,9 @@ class BeamConnectionBuilder
                         avec2 = avec2.GetNormal();
                         AABB Box2 = new AABB(solid2.MinimumPoint + avec2, solid2.MaximumPoint - avec2);
 
+                        avec = new Vector(solid.MinimumPoint - solid.MaximumPoint).GetNormal();
+                        Box = new AABB(solid.MinimumPoint + avec, solid.MaximumPoint - avec);
+
 
                         // A door head against a vertical door member, or a window vertical against
                         // a window head or sill, may fail to collide after the one-unit shrink.
@@ -87,8 +90,7 @@ class BeamConnectionBuilder
                             && frameBeams[j].beamType == Constants.BeamType.windowProfileHorizontal))
                         {
                             // The larger inset is tried only when the first test misses. Once
-                            // rebuilt, Box stays the larger-inset version for the rest of the j
-                            // loop of this i.
+                            // rebuilt, Box keeps the larger inset only for this j.
                             if (!Box.Collide(Box2))
                             {
                                 // Normalize
@@ -217,14 +219,18 @@ class BeamConnectionBuilder
                                         ctype = this.data.verticalConTypes[1] - 1;
                                         crot = this.data.verticalConRots[1];
 
-                                        // ctype > 0 leaves out connection index 0 as well as
-                                        // "none". When the chosen connection is set to have
-                                        // secondaries, another inner horizontal touching member i
-                                        // is added. This lets one connection join members on both
-                                        // sides of the vertical.
-                                        if (ctype > 0 && this.data.numberOfSeconds[ctype] != 0)
+                                        // ctype >= 0 leaves out "none". When the chosen connection
+                                        // is set to have secondaries, another inner horizontal
+                                        // touching member i is added, if one is found. This lets
+                                        // one connection join members on both sides of the
+                                        // vertical.
+                                        if (ctype >= 0 && this.data.numberOfSeconds[ctype] != 0)
                                         {
-                                            ptList.Add(makeSecondaryPart(i, j, frameBeams, ref temporaryList));
+                                            TsM.Beam secondBeam = makeSecondaryPart(i, j, frameBeams, ref temporaryList);
+                                            if (secondBeam != null)
+                                            {
+                                                ptList.Add(secondBeam);
+                                            }
                                         }
                                     }
                                 }
@@ -430,9 +436,13 @@ class BeamConnectionBuilder
                                         ctype = this.data.verticalConTypes[1] - 1;
                                         crot = this.data.verticalConRots[1];
 
-                                        if (ctype > 0 && this.data.numberOfSeconds[ctype] != 0)
+                                        if (ctype >= 0 && this.data.numberOfSeconds[ctype] != 0)
                                         {
-                                            ptList.Add(makeSecondaryPart(i, j, frameBeams, ref temporaryList));
+                                            TsM.Beam secondBeam = makeSecondaryPart(i, j, frameBeams, ref temporaryList);
+                                            if (secondBeam != null)
+                                            {
+                                                ptList.Add(secondBeam);
+                                            }
                                         }
                                     }
                                     else if (frameBeams[j].beamType == Constants.BeamType.bottomProfile)
@@ -731,7 +741,7 @@ class BeamConnectionBuilder
         AABB Box = new AABB(sol.MinimumPoint + avec, sol.MaximumPoint - avec);
 
 
-        TsM.Beam returnBeam = new Beam();
+        TsM.Beam returnBeam = null;
         // The search starts after jindex, so a horizontal met earlier in the j loop is not picked
         // up twice.
         for (int i = jindex + 1; i < frameBeams.Count; i++)
