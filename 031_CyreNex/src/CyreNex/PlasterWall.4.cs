@@ -201,16 +201,16 @@ namespace CyreNex
                 List<LineSegment> tmpList = new List<LineSegment>();
                 for (int j = 0; j < source[i].Count; j++)
                 {
-                    // A source line is added once for every target list that lacks it, so with
-                    // several target lists the same line can be added more than once.
+                    // A source line is added once, and only when no target list contains it.
+                    bool found = false;
                     for (int k = 0; k < target.Count; k++)
                     {
-                        if (!target[k].Contains(source[i][j]))
+                        if (target[k].Contains(source[i][j]))
                         {
-                            tmpList.Add(source[i][j]);
+                            found = true;
                         }
                     }
-                    if (target.Count == 0)
+                    if (!found)
                     {
                         tmpList.Add(source[i][j]);
                     }
