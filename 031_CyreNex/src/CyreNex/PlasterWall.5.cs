@@ -97,9 +97,9 @@ namespace CyreNex
                 {
                     sideProfile[index] = new FrameBeam();
                 }
-                if (topAndBottomProfile.Contains(sideProfile[index]))
+                int index2 = GetSecondProfileIndex(topAndBottomProfile, sideProfile[index]);
+                if (index2 >= 0)
                 {
-                    int index2 = topAndBottomProfile.IndexOf(sideProfile[index]);
                     CreateHoles(tmpBeam, topAndBottomProfilePosition[index2], on1, on2, ref frameAssembly);
                 }
                 // Only vertical-type beams are collected as main beams; the additional middle
@@ -123,6 +123,27 @@ namespace CyreNex
             // The second profiles are added last; their beam field is never filled here.
             sideProfile.AddRange(topAndBottomProfilePosition);
             return sideProfile;
+        }
+
+        private int GetSecondProfileIndex(List<FrameBeam> profiles, FrameBeam frameBeam)
+        {
+            int index = profiles.IndexOf(frameBeam);
+            if (index >= 0 || frameBeam.beam == null ||
+                (frameBeam.beamType != Constants.BeamType.topProfile && frameBeam.beamType != Constants.BeamType.bottomProfile))
+            {
+                return index;
+            }
+            Point middle = new Point((frameBeam.startPoint.X + frameBeam.endPoint.X) / 2,
+                (frameBeam.startPoint.Y + frameBeam.endPoint.Y) / 2, (frameBeam.startPoint.Z + frameBeam.endPoint.Z) / 2);
+            for (int i = 0; i < profiles.Count; i++)
+            {
+                if (profiles[i].beamType == frameBeam.beamType && profiles[i].plane == frameBeam.plane &&
+                    Compare.ZR(Distance.PointToLineSegment(middle, new LineSegment(profiles[i].startPoint, profiles[i].endPoint))))
+                {
+                    return i;
+                }
+            }
+            return -1;
         }
 
         public List<LineSegment> ExtendDoorProfile(List<LineSegment> doors, List<LineSegment> matrix, double verticalProfileThickness)
@@ -429,7 +450,7 @@ namespace CyreNex
                         }
                         else
                         {
-                            iLine.Point1 -= iVectorTmp;
+                            iLine.Point1 += iVectorTmp;
                         }
                     }
                     else if (Compare.ZR(tmp2))
@@ -643,14 +664,14 @@ namespace CyreNex
                         {
                             Point endPoint = new Point(startPoint + direction);
                             bool isLast = false;
-                            // The piece that reaches the beam's end point is trimmed to it and
-                            // ends the loop.
-                            if (Compare.ZR(Distance.PointToLineSegment(frameBeams[i].endPoint, new LineSegment(endPoint, startPoint))))
+                            // The piece that reaches the beam's end point, or the last allowed
+                            // piece, is set to end there and ends the loop.
+                            if (j == count - 1 || Compare.ZR(Distance.PointToLineSegment(frameBeams[i].endPoint, new LineSegment(endPoint, startPoint))))
                             {
                                 endPoint = frameBeams[i].endPoint;
                                 isLast = true;
                             }
-                            if (Compare.GE(Distance.PointToPoint(startPoint, endPoint), maxLength))
+                            if (!isLast && Compare.GE(Distance.PointToPoint(startPoint, endPoint), maxLength))
                             {
                                 // The && binds before the ||: splitPosition 1 always moves the
                                 // joint to the middle between studs, while splitPosition 2 does so
