@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Globalization;
 using Tekla.Structures;
 using Tekla.Structures.Catalogs;
 using pelnovel;
@@ -363,19 +364,23 @@ namespace CyreNex
         private static List<double> ParseProfileString(string profile)
         {
             List<double> profileData = new List<double>();
-            // Splits on '-' and '*' and keeps only digits, so decimal points and signs are lost.
+            // Splits on '-' and '*' and keeps only digits and decimal points, so signs are lost.
             string[] parts = profile.Split(new char[] { '-', '*' });
             for (int i = 0; i < parts.Length; i++)
             {
                 parts[i] = keepDigits(parts[i]);
                 double value;
-                if (double.TryParse(parts[i], out value))
+                if (double.TryParse(parts[i], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 {
                     profileData.Add(value);
                 }
             }
             // When only two numbers are found, the last is repeated to act as the thickness. With
-            // no numbers at all, indexing the list throws.
+            // no numbers at all, zero is used.
+            if (profileData.Count == 0)
+            {
+                profileData.Add(0);
+            }
             if (profileData.Count < 3)
             {
                 profileData.Add(profileData[profileData.Count - 1]);
@@ -392,7 +397,7 @@ namespace CyreNex
             string result = string.Empty;
             for (int i = 0; i < text.Length; i++)
             {
-                if (text[i] >= '0' && text[i] <= '9')
+                if ((text[i] >= '0' && text[i] <= '9') || text[i] == '.')
                 {
                     result = result + text[i];
                 }
