@@ -257,9 +257,12 @@ namespace CyreNex
                                 _data.steelLayerAssName, multiColumnXlocation);
 
                     }
-                    assemblyPlate.AssemblyNumber.StartNumber = _data.layerStartNo[c];
-                    assemblyPlate.AssemblyNumber.Prefix = _data.layerPrefix[c];
-                    assemblyPlate.Name = _data.layerAssemblyName[c];
+                    if (_data.createAssembly != 2)
+                    {
+                        assemblyPlate.AssemblyNumber.StartNumber = _data.layerStartNo[c];
+                        assemblyPlate.AssemblyNumber.Prefix = _data.layerPrefix[c];
+                        assemblyPlate.Name = _data.layerAssemblyName[c];
+                    }
                     assemblyPlate.Modify();
                     // Only in mode 1 is each layer kept as its own assembly to be nested under the
                     // wall assembly.
