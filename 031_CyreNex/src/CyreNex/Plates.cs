@@ -342,7 +342,7 @@ namespace CyreNex
             double lastLineX = up ? 50000 : -50000;
             // Subtracted from the found top in CreatePlatePolygon so the plate stops short of the
             // edge; the sign matches the fill direction.
-            double lastTopY = up ? -data.bottomEdge : data.topEdge;
+            double lastTopY = up ? data.topEdge : -data.bottomEdge;
             double heightOfDoor = up ? heightMax : -heightMax;
 
             bool framePassed = false;
@@ -968,7 +968,7 @@ namespace CyreNex
 
                 // The next plate's width is needed to find the height of its middle line. Index
                 // layerIndex2-1 can reach -1 on the last pass.
-                addedWidth = GetPlateWidth(layerIndex2 - 1, layerIndex);
+                addedWidth = createContinuousRow ? widthMax : GetPlateWidth(layerIndex2 - 1, layerIndex);
                 double yCoordinate = GetY(middleLines[at], point.X - data.plateDisVer, point.X - data.plateDisVer - addedWidth,
                         up,
                         middleLines,
