@@ -654,6 +654,10 @@ namespace CyreNex
 
                 LineSegment lsp = Intersection.LineToLine(seamTop, previousSupportLine);
                 LineSegment lsn = Intersection.LineToLine(seamTop, nextSupportLine);
+                if (lsp == null)
+                    lsp = new LineSegment(upperPoint, upperPoint);
+                if (lsn == null)
+                    lsn = new LineSegment(bottomPoint, bottomPoint);
 
                 // The cut depth spans the neighbouring contour lines where they meet the offset
                 // edge line if that is longer than the edge itself, so sloped sheet ends are cut
