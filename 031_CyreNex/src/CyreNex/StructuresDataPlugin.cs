@@ -932,7 +932,7 @@ namespace CyreNex
             // in FillStudHeights.
             if(bottomProfile2 == 10)
             {
-                bottomProfile2 = verticalProfile;
+                bottomProfile2 = verticalProfile == 10 ? bottomProfile : verticalProfile;
             }
             
             // This must run after bottomProfile is settled, or vertical could copy a code 10
