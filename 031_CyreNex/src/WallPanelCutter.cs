@@ -940,9 +940,9 @@ internal class WallPanelCutter
             Point lower = new Point(lineX, -50000, 0);
             Point upper = new Point(lineX, 50000, 0);
             LineSegment verticalLine = new LineSegment(lower, upper);
-            // CutVerticalLine already adds the profile offset copies, so every piece here gets its
-            // offset copy a second time.
-            List<LineSegment> pieces = CutVerticalLine(polygons, verticalLine, new List<LineSegment>(), profileName, side);
+            // CutVerticalLine is given side 0 so it returns only the pieces, and each piece gets
+            // its single offset copy here.
+            List<LineSegment> pieces = CutVerticalLine(polygons, verticalLine, new List<LineSegment>(), profileName, 0);
             for (int j = 0; j < pieces.Count; j++)
             {
                 sectionLines.Add(pieces[j]);
@@ -1565,6 +1565,7 @@ internal class WallPanelCutter
             {
                 if (points[i] == points[i + 1])
                 {
+                    points.RemoveAt(i + 1);
                     points.RemoveAt(i);
                     // After RemoveAt the same slot is compared again.
                     i--;
