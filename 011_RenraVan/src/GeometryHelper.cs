@@ -20,7 +20,7 @@ internal static class GeometryHelper
     /// runs counter-clockwise in X and Z, so that its first edge runs along X, as the side rectangle
     /// of the dimensioning does. Empty when the body gives no area.
     /// </summary>
-    public static Polygon alg(Part part, Model model)
+    public static Polygon SideOutline(Part part, Model model)
     {
         return Outline(part, new Vector(0, 1, 0)) ?? new Polygon();
     }
@@ -29,7 +29,7 @@ internal static class GeometryHelper
     /// The outline of the part seen along the view's Z axis (as the view shows it), in the current
     /// plane; null when the part shows no area in the view.
     /// </summary>
-    public static Polygon ale(Part part, Model model, View view)
+    public static Polygon ViewOutline(Part part, Model model, View view)
     {
         Matrix toLocal = model.GetWorkPlaneHandler().GetCurrentTransformationPlane().TransformationMatrixToLocal;
         CoordinateSystem system = view.DisplayCoordinateSystem;
@@ -38,13 +38,13 @@ internal static class GeometryHelper
     }
 
     /// <summary>True when the lines of the two vectors make an angle below 45 degrees.</summary>
-    public static bool alx(Vector vector1, Vector vector2)
+    public static bool IsWithin45Degrees(Vector vector1, Vector vector2)
     {
         return Compare.GT(Math.Abs(vector1.Dot(vector2)), vector1.Cross(vector2).GetLength());
     }
 
     /// <summary>True when the lines of the two vectors are parallel, in either orientation.</summary>
-    public static bool alu(Vector vector1, Vector vector2)
+    public static bool IsParallelEitherWay(Vector vector1, Vector vector2)
     {
         return IsParallel(vector1, vector2) || IsParallel(vector1 * -1.0, vector2);
     }

@@ -13,7 +13,7 @@ using CS_Filigree_slabs_on_beams_Net_m079;
 internal static class GeometryUtils
 {
 	/// <summary>Drops each point that coincides with the point before it.</summary>
-	public static void ahn(ref List<Point> points)
+	public static void RemoveConsecutiveDuplicates(ref List<Point> points)
 	{
 		for (int i = points.Count - 1; i > 0; i--)
 		{
@@ -25,19 +25,19 @@ internal static class GeometryUtils
 	}
 
 	/// <summary>True when the two values are at most the tolerance apart.</summary>
-	public static bool agw(double value1, double value2, double tolerance)
+	public static bool IsWithinTolerance(double value1, double value2, double tolerance)
 	{
 		return pelnovel.Compare.LE(Math.Abs(value1 - value2), tolerance);
 	}
 
 	/// <summary>By X.</summary>
-	public static int ahq(Point a, Point b)
+	public static int CompareByX(Point a, Point b)
 	{
 		return PointUtils.ComparePointsTertiary(a, b);
 	}
 
 	/// <summary>From the highest Z down, so the lowest point comes last.</summary>
-	public static int ahr(Point a, Point b)
+	public static int CompareByZDescending(Point a, Point b)
 	{
 		return b.Z.CompareTo(a.Z);
 	}

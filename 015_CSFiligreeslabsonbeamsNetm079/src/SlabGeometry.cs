@@ -158,8 +158,8 @@ internal static class SlabGeometry
 				}
 			}
 		}
-		// GeometryUtils.ahn post-processes the list by reference before it is returned.
-		GeometryUtils.ahn(ref _pointList);
+		// GeometryUtils.RemoveConsecutiveDuplicates post-processes the list by reference before it is returned.
+		GeometryUtils.RemoveConsecutiveDuplicates(ref _pointList);
 		return _pointList;
 	}
 
@@ -547,8 +547,8 @@ internal static class SlabGeometry
 				bool flag4 = false;
 				if (!flag3)
 				{
-					flag4 = GeometryUtils.agw(list[i].Y, polygonProperties.minY, 20.0);
-					flag4 |= GeometryUtils.agw(list[i].Y, polygonProperties.maxY, 20.0);
+					flag4 = GeometryUtils.IsWithinTolerance(list[i].Y, polygonProperties.minY, 20.0);
+					flag4 |= GeometryUtils.IsWithinTolerance(list[i].Y, polygonProperties.maxY, 20.0);
 				}
 				if (flag3 || flag4)
 				{
@@ -603,8 +603,8 @@ internal static class SlabGeometry
 				bool flag6 = false;
 				if (!flag5)
 				{
-					flag6 = GeometryUtils.agw(list2[j].Y, polygonProperties.minY, 20.0);
-					flag6 |= GeometryUtils.agw(list2[j].Y, polygonProperties.maxY, 20.0);
+					flag6 = GeometryUtils.IsWithinTolerance(list2[j].Y, polygonProperties.minY, 20.0);
+					flag6 |= GeometryUtils.IsWithinTolerance(list2[j].Y, polygonProperties.maxY, 20.0);
 				}
 				if (flag5 || flag6)
 				{
@@ -869,9 +869,9 @@ internal static class SlabGeometry
 			bool flag = (_isMain && !_isSplitBoth) || (!_isMain && _isSplitBoth);
 			CS_Filigree_slabs_on_beams_Net_m079.Constants.PolygonProperties polygonProperties = CS_Filigree_slabs_on_beams_Net_m079.PointUtils.CreateComplexPolygon(_pointArray);
 			double num2 = polygonProperties.minZ;
-			// After sorting with GeometryUtils.ahr, the last point is the one tested. The offset
+			// After sorting with GeometryUtils.CompareByZDescending, the last point is the one tested. The offset
 			// is applied only when its Z is below the contour's minZ.
-			bottomIntersections.Points.Sort(new Comparison<Point>(GeometryUtils.ahr));
+			bottomIntersections.Points.Sort(new Comparison<Point>(GeometryUtils.CompareByZDescending));
 			int num3 = bottomIntersections.Points.Count - 1;
 			if (pelnovel.Compare.LT(bottomIntersections.Points[num3].Z, num2))
 			{
@@ -927,7 +927,7 @@ internal static class SlabGeometry
 		cutBeamPlane.AddList(plankenPolygon);
 		cutBeamPlane.Begin(cs);
 		List<Point> tmpPolygon = new List<Point>(plankenPolygon);
-		tmpPolygon.Sort(new Comparison<Point>(GeometryUtils.ahq));
+		tmpPolygon.Sort(new Comparison<Point>(GeometryUtils.CompareByX));
 		int i = 2;
 		while (plankenPolygon.Count > 4)
 		{

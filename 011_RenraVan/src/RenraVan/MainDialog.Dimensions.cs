@@ -119,7 +119,7 @@ namespace RenraVan
                     Point topStart = bottomStart + (topEnd - bottomEnd);
                     setPlane.AddPoints(bottomStart); setPlane.AddPoints(bottomEnd); setPlane.AddPoints(topEnd); setPlane.AddPoints(topStart);
 
-                    Polygon partPolygon = GeometryHelper.alg(modelPart, model);
+                    Polygon partPolygon = GeometryHelper.SideOutline(modelPart, model);
                     setPlane.AddArrayList(partPolygon.Points);
 
                     Point longStart = null, longEnd = null, tranStart = null, tranEnd = null;
@@ -162,7 +162,7 @@ namespace RenraVan
                     {
                         if (gridLongitudnial || gridTransversal)
                         {
-                            gridPolygon = GeometryHelper.ale(modelPart, model, view);
+                            gridPolygon = GeometryHelper.ViewOutline(modelPart, model, view);
                             // The grid polygon may be null. Its points are transformed only when
                             // it exists.
                             if (!(gridPolygon == null)) setPlane.AddArrayList(gridPolygon.Points);
@@ -304,7 +304,7 @@ namespace RenraVan
                             // The perpendicular (Y, -X), scaled by gridMaxDistance, is compared
                             // with the part direction. The outcome picks which factor and which
                             // list the segment uses.
-                            if (GeometryHelper.alx(new Vector(segmentDirection.Y, -1 * segmentDirection.X, segmentDirection.Z) * gridMaxDistance, partDirection))
+                            if (GeometryHelper.IsWithin45Degrees(new Vector(segmentDirection.Y, -1 * segmentDirection.X, segmentDirection.Z) * gridMaxDistance, partDirection))
                             {
                                 diagFactor = longFactor; 
                                 parallelGridAx = true; 
@@ -418,7 +418,7 @@ namespace RenraVan
                         Vector secondEdge = new Vector((partPolygon.Points[partPolygon.Points.Count - 2] as Point) - (partPolygon.Points[1] as Point));
                         secondEdge.Normalize();
 
-                        if (!GeometryHelper.alu(sideDirection, firstEdge) && !GeometryHelper.alu(sideDirection, secondEdge))
+                        if (!GeometryHelper.IsParallelEitherWay(sideDirection, firstEdge) && !GeometryHelper.IsParallelEitherWay(sideDirection, secondEdge))
                         {
                             alongPolygon = true; dimensionPolygon = partPolygon;
                         }
@@ -438,7 +438,7 @@ namespace RenraVan
                         // rectangle.
                         Vector firstEdge = new Vector((partPolygon.Points[1] as Point) - (partPolygon.Points[0] as Point)); firstEdge.Normalize();
                         Vector secondEdge = new Vector((partPolygon.Points[partPolygon.Points.Count - 2] as Point) - (partPolygon.Points[partPolygon.Points.Count - 1] as Point)); secondEdge.Normalize();
-                        if (!GeometryHelper.alu(sideDirection, firstEdge) && !GeometryHelper.alu(sideDirection, secondEdge))
+                        if (!GeometryHelper.IsParallelEitherWay(sideDirection, firstEdge) && !GeometryHelper.IsParallelEitherWay(sideDirection, secondEdge))
                         {
                             alongPolygon = true; dimensionPolygon = partPolygon;
                         }

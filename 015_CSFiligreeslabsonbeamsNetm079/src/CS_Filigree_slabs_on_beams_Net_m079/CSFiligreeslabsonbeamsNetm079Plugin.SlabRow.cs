@@ -367,29 +367,30 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                 }
                 Tekla.Structures.Geometry3d.Line endLine = Tekla.Structures.Geometry3d.Intersection.PlaneToPlane(bottomPlane, sectionPlane);
                 System.Collections.Generic.List<Tekla.Structures.Model.Part> partList = new System.Collections.Generic.List<Tekla.Structures.Model.Part>();
-                // Point lists are reordered only in forward rows. amb runs before the count check,
-                // so a side list that has four points after amb also goes through alh.
+                // Point lists are reordered only in forward rows. RemoveConsecutiveDuplicates runs
+                // before the count check, so a side list that has four points after it also goes
+                // through ReverseOrder.
                 if (!reverse)
                 {
                     if (mainPoints.Count == 4)
-                        PointUtils.alh(ref mainPoints);
+                        PointUtils.ReverseOrder(ref mainPoints);
                     if (leftSecPoints.Count > 4)
-                        PointUtils.amb(ref leftSecPoints);
+                        PointUtils.RemoveConsecutiveDuplicates(ref leftSecPoints);
                     if (leftSecPoints.Count == 4)
-                        PointUtils.alh(ref leftSecPoints);
+                        PointUtils.ReverseOrder(ref leftSecPoints);
                     if (rightSecPoints.Count > 4)
-                        PointUtils.amb(ref rightSecPoints);
+                        PointUtils.RemoveConsecutiveDuplicates(ref rightSecPoints);
                     if (rightSecPoints.Count == 4)
-                        PointUtils.alh(ref rightSecPoints);
+                        PointUtils.ReverseOrder(ref rightSecPoints);
                 }
-                // amd runs only on lists whose sectioning set a cut flag. It gets the X of the
+                // PointsUpToX runs only on lists whose sectioning set a cut flag. It gets the X of the
                 // column end.
                 if (mainCut != Constants.CutWithPlane.NoCut)
-                    mainPoints = PointUtils.amd(mainPoints, origin.X, reverse);
+                    mainPoints = PointUtils.PointsUpToX(mainPoints, origin.X, reverse);
                 if (leftSecCut != Constants.CutWithPlane.NoCut)
-                    leftSecPoints = PointUtils.amd(leftSecPoints, origin.X, reverse);
+                    leftSecPoints = PointUtils.PointsUpToX(leftSecPoints, origin.X, reverse);
                 if (rightSecCut != Constants.CutWithPlane.NoCut)
-                    rightSecPoints = PointUtils.amd(rightSecPoints, origin.X, reverse);
+                    rightSecPoints = PointUtils.PointsUpToX(rightSecPoints, origin.X, reverse);
                 Tekla.Structures.Geometry3d.GeometricPlane slabPlane;
                 Tekla.Structures.Geometry3d.Vector slabNormal;
                 // BuildFlatSlab must run first: it yields slabPlane and slabNormal, which both

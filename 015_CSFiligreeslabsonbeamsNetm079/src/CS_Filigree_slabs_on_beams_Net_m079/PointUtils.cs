@@ -102,19 +102,19 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
         }
 
         /// <summary>Turns a four-point outline round, so that it runs the other way.</summary>
-        public static void alh(ref List<Point> points)
+        public static void ReverseOrder(ref List<Point> points)
         {
             points.Reverse();
         }
 
         /// <summary>Drops points that coincide with the point before them.</summary>
-        public static void amb(ref List<Point> points)
+        public static void RemoveConsecutiveDuplicates(ref List<Point> points)
         {
-            GeometryUtils.ahn(ref points);
+            GeometryUtils.RemoveConsecutiveDuplicates(ref points);
         }
 
         /// <summary>The points that do not lie past the column end x in the row direction.</summary>
-        public static List<Point> amd(List<Point> points, double x, bool reverse)
+        public static List<Point> PointsUpToX(List<Point> points, double x, bool reverse)
         {
             return points.Where(p => reverse ? Compare.GE(p.X, x) : Compare.LE(p.X, x)).ToList();
         }
