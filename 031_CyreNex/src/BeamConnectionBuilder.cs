@@ -44,15 +44,6 @@ class BeamConnectionBuilder
             if (solid != null)
             {
 
-                // A unit vector pointing from the maximum corner to the minimum corner of the
-                // solid's box.
-                Vector avec = new Vector(solid.MinimumPoint - solid.MaximumPoint);
-                avec = avec.GetNormal();
-                // Adding the vector to the minimum corner and subtracting it from the maximum
-                // corner shrinks the box by one unit along that diagonal on each side. Faces that
-                // only just touch do not count as a collision, and real overlaps still do.
-                AABB Box = new AABB(solid.MinimumPoint + avec, solid.MaximumPoint - avec);
-
 
                 // These flags only come from the member being placed. They pick the start-side or
                 // end-side entry of the connection tables below. When both are set, the start-side
@@ -77,8 +68,15 @@ class BeamConnectionBuilder
                         avec2 = avec2.GetNormal();
                         AABB Box2 = new AABB(solid2.MinimumPoint + avec2, solid2.MaximumPoint - avec2);
 
-                        avec = new Vector(solid.MinimumPoint - solid.MaximumPoint).GetNormal();
-                        Box = new AABB(solid.MinimumPoint + avec, solid.MaximumPoint - avec);
+                        // A unit vector pointing from the maximum corner to the minimum corner of
+                        // the solid's box. Adding it to the minimum corner and subtracting it from
+                        // the maximum corner shrinks the box by one unit along that diagonal on each
+                        // side. Faces that only just touch do not count as a collision, and real
+                        // overlaps still do. The box is made for each j, as a larger inset below
+                        // holds only for that pair.
+                        Vector avec = new Vector(solid.MinimumPoint - solid.MaximumPoint);
+                        avec = avec.GetNormal();
+                        AABB Box = new AABB(solid.MinimumPoint + avec, solid.MaximumPoint - avec);
 
 
                         // A door head against a vertical door member, or a window vertical against

@@ -133,8 +133,7 @@ namespace CyreNex
             {
                 return index;
             }
-            Point middle = new Point((frameBeam.startPoint.X + frameBeam.endPoint.X) / 2,
-                (frameBeam.startPoint.Y + frameBeam.endPoint.Y) / 2, (frameBeam.startPoint.Z + frameBeam.endPoint.Z) / 2);
+            Point middle = Geo.GetCenterPoint3D(frameBeam.startPoint, frameBeam.endPoint);
             for (int i = 0; i < profiles.Count; i++)
             {
                 if (profiles[i].beamType == frameBeam.beamType && profiles[i].plane == frameBeam.plane &&
