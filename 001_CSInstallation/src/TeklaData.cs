@@ -222,7 +222,7 @@ namespace CS_Installation
                     // least one environment must exist or First throws.
                     DirectoryInfo companyFolder = new DirectoryInfo(Path.Combine(Enviroments.First().FolderInstall.Parent.FullName, directory.Name));
                     companyFolder.Create();
-                    environmentInDirectory = new EnvironmentData(companyFolder, TeklaType);
+                    environmentInDirectory = new EnvironmentData(companyFolder, FolderMainBackUp);
                     parent.WriteMessage(Constants.EMessageType.Info, reinstall ? "albl_Copy_to_environment_" : "albl_Install_to_environment_", environmentInDirectory.ToString());
                     BackUpAndInstall(environmentInDirectory.FolderBackUp, directory, environmentInDirectory.FolderInstall, installedInformation);
                 }
@@ -245,7 +245,7 @@ namespace CS_Installation
                     {
                         DirectoryInfo companyFolder = new DirectoryInfo(Path.Combine(Enviroments.First().FolderInstall.Parent.FullName, directory.Name));
                         companyFolder.Create();
-                        environmentInDirectory = new EnvironmentData(companyFolder, TeklaType);
+                        environmentInDirectory = new EnvironmentData(companyFolder, FolderMainBackUp);
                         parent.WriteMessage(Constants.EMessageType.Info, reinstall ? "albl_Copy_to_environment_" : "albl_Install_to_environment_", environmentInDirectory.ToString());
                         BackUpAndInstall(environmentInDirectory.FolderBackUp, directory, environmentInDirectory.FolderInstall, installedInformation);
                     }
@@ -392,8 +392,8 @@ namespace CS_Installation
                 FolderInstall = FolderInstall + (aux != string.Empty ? ".1" : ".0");
                 IsValidInstallation = File.Exists(Path.Combine(FolderInstall, "nt", "bin", "TeklaStructures.exe"));
             }
-            // One backup folder per edition type, shared by all editions of that type.
-            FolderMainBackUp = new DirectoryInfo(Path.Combine(Constants.InstallerFolder, "backupData", TeklaType.ToString()));
+            // One backup folder per edition, so installing into another edition keeps this one's backups.
+            FolderMainBackUp = new DirectoryInfo(Path.Combine(Constants.InstallerFolder, "backupData", TeklaType.ToString(), Version));
             if (IsValidInstallation)
             {
                 string iniFile = Path.Combine(FolderInstall, "nt", "bin", "TeklaStructures.ini");
@@ -410,7 +410,7 @@ namespace CS_Installation
                         {
                             foreach (DirectoryInfo directory in environments.GetDirectories())
                             {
-                                Enviroments.Add(new EnvironmentData(directory, TeklaType));
+                                Enviroments.Add(new EnvironmentData(directory, FolderMainBackUp));
                             }
                         }
                     }
@@ -462,15 +462,15 @@ namespace CS_Installation
 
         }
         /// <summary>
-        /// The backup path is backupData\type\folder name, so environments with the same folder
-        /// name under different data paths share one backup folder.
+        /// The backup path is the edition's backup folder\folder name, so environments with the same
+        /// folder name under different data paths of one edition share one backup folder.
         /// </summary>
         public class EnvironmentData
         {
-            public EnvironmentData(DirectoryInfo folderInstall, Constants.ETeklaType teklaType)
+            public EnvironmentData(DirectoryInfo folderInstall, DirectoryInfo folderMainBackUp)
             {
                 FolderInstall = folderInstall;
-                FolderBackUp = new DirectoryInfo(Path.Combine(Constants.InstallerFolder, "backupData", teklaType.ToString(), FolderInstall.Name));
+                FolderBackUp = new DirectoryInfo(Path.Combine(folderMainBackUp.FullName, FolderInstall.Name));
             }
 
             public DirectoryInfo FolderBackUp { get; private set; }

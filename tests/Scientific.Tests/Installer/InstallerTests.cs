@@ -64,7 +64,7 @@ namespace Scientific.Tests.Installer
             Assert.True(File.Exists(ToolFile));
             Assert.NotEqual("original", File.ReadAllText(EnvironmentFile("common")));
             Assert.True(File.Exists(EnvironmentFile("Poland")));
-            string backup = Path.Combine(Constants.InstallerFolder, "backupData", "Full", "common", "common", "system", "Rentalin.txt");
+            string backup = Path.Combine(Constants.InstallerFolder, "backupData", "Full", "Tekla Structures 2019", "common", "common", "system", "Rentalin.txt");
             Assert.Equal("original", File.ReadAllText(backup));
             var records = XDocument.Load(Path.Combine(Constants.InstallerFolder, "CS_Installation.xml")).Descendants("File")
                 .Select(file => (string)file.Attribute("Installed") + "|" + (string)file.Attribute("BackUp"));
@@ -91,6 +91,33 @@ namespace Scientific.Tests.Installer
             Assert.Equal("original", File.ReadAllText(EnvironmentFile("common")));
             Assert.False(File.Exists(ToolFile));
             Assert.False(File.Exists(EnvironmentFile("Poland")));
+        }
+
+        [Fact]
+        public void TwoEditionsOfOneTypeKeepTheirOwnBackups()
+        {
+            string bin = Directory.CreateDirectory(Path.Combine(root, "TS2", "2019.0", "nt", "bin")).FullName;
+            File.WriteAllText(Path.Combine(bin, "TeklaStructures.exe"), "");
+            File.WriteAllText(Path.Combine(bin, "TeklaStructures.ini"), "set XSDATADIR=" + Path.Combine(root, "Data2") + "\r\n");
+            string common2 = EnvironmentFile("common").Replace(Path.Combine(root, "Data"), Path.Combine(root, "Data2"));
+            Directory.CreateDirectory(Path.GetDirectoryName(common2));
+            File.WriteAllText(common2, "original 2");
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\TS2019SP1"))
+            {
+                key.SetValue("DisplayName", "Tekla Structures 2019 SP1");
+                key.SetValue("InstallLocation", Path.Combine(root, "TS2"));
+            }
+            try
+            {
+                Run(Constants.EAction.Install);
+                Run(Constants.EAction.Uninstall);
+                Assert.Equal("original", File.ReadAllText(EnvironmentFile("common")));
+                Assert.Equal("original 2", File.ReadAllText(common2));
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\TS2019SP1");
+            }
         }
 
         [Fact]
