@@ -31,11 +31,11 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
             double minX = int.MaxValue;     //Give an unimaginably high starting value
 
             // For the right side the search starts from corner 0's X. For the left side it starts
-            // from int.MaxValue, so the first corner compared always replaces it.
+            // from int.MaxValue, so corner 0, compared first, always replaces it.
             if (!leftSide)
                 minX = (objContourPoints[0] as ContourPoint).X;
 
-            for (int j = 1; j < objContourPoints.Count; j++)
+            for (int j = 0; j < objContourPoints.Count; j++)
             {
                 double compareX = (objContourPoints[j] as ContourPoint).X;
 

@@ -296,6 +296,26 @@ namespace Scientific.Tests.FiligreeSlabs
         }
 
         [Fact]
+        public void TheLeftPlateOutlineStartsAtTheCornerOfSmallestXWhenItIsTheFirst()
+        {
+            OpenModel(Picks());
+            var plate = new ContourPlate();
+            plate.Profile.ProfileString = "200";
+            plate.Position.Depth = Position.DepthEnum.BEHIND;
+            foreach (var corner in new[] { new Point(0, 0, 0), new Point(3000, 100, 0), new Point(3000, 4000, 0), new Point(100, 4000, 0) })
+            {
+                plate.AddContourPoint(new ContourPoint(corner, null));
+            }
+            var panelPlane = new GeometricPlane(new Point(0, 0, -1000), new Vector(0, 0, 1));
+
+            var points = (List<Point>)typeof(CSFiligreeslabsonbeamsNetm079Plugin).GetMethod("BuildSlabOutline", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Plugin(new Dictionary<string, object>()), new object[] { plate, true, panelPlane });
+
+            // The sorted pair of corner 0 and its edge, then the pair of the side's other edge.
+            Assert.Equal("0,0|3000,100|100,4000|3000,4000", string.Join("|", points.Select(p => Math.Round(p.X) + "," + Math.Round(p.Y))));
+        }
+
+        [Fact]
         public void ARowStopsAfterTwoHundredColumns()
         {
             // 3000 on each side of the seam in 10 wide columns would be 300 columns per row.
