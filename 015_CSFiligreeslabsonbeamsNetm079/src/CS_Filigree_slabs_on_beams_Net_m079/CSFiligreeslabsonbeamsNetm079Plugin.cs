@@ -571,7 +571,7 @@ namespace CS_Filigree_slabs_on_beams_Net_m079
                                     classObjects.Reset();
                                     foreach (ModelObject classObject in classObjects)
                                     {
-                                        if (candidate.Equals(classObject))
+                                        if (candidate.Identifier.ID == classObject.Identifier.ID)
                                         {
                                             selected.Add(candidate.Identifier);
                                             count += 1;
