@@ -214,9 +214,7 @@ partial class SheetDataLoader
         {
             num2 = 0;
         }
-        // Unlike the earlier Send methods, this one never checks frm. pr must be set, or this call
-        // throws.
-        pr.SetInsulationValues(lstArray, num2);
+        if (this.frm != null) { frm.SetInsulationValues(lstArray, num2); } else { pr.SetInsulationValues(lstArray, num2); }
     }
     public void SendResistences(string selectedtab)
     {
@@ -239,9 +237,8 @@ partial class SheetDataLoader
         {
             return;
         }
-        // This also goes only to pr, and no padding is applied, so the list length follows the
-        // row.
-        pr.SetResistences(lstArray);
+        // No padding is applied, so the list length follows the row.
+        if (this.frm != null) { frm.SetResistences(lstArray); } else { pr.SetResistences(lstArray); }
     }
     public List<string> GetValuesByKey(string sldstr)
     {
