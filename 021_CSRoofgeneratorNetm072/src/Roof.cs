@@ -1241,8 +1241,10 @@ namespace CS_Roof_generator_Net_m072
                                 if (deleteMergedPlates)
                                 {
                                     // When the second plate is removed, second is stepped back so
-                                    // that the entry now at that index is not skipped.
+                                    // that the entry now at that index is not skipped, and size
+                                    // too when it stood after it, so it still names the merged plate.
                                     roofPlates.RemoveAt(second);
+                                    if (second < size) size--;
                                     second--;
                                 }
                                 else
