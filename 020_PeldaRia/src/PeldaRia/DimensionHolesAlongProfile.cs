@@ -1288,9 +1288,9 @@ namespace PeldaRia
 							integerValue = 0;
 						try
 						{
-							// Convert.ToInt32 on a string with a fraction such as "600.5" throws;
-							// the catch swallows it and no property is written.
-							integerValue = System.Convert.ToInt32(property);
+							// The text is read as the double branch reads it, so a fraction such as
+							// "600.5" is rounded; text that is no number writes no property.
+							integerValue = (int)System.Math.Round(System.Convert.ToDouble(property, System.Globalization.CultureInfo.InvariantCulture));
 							part.SetUserProperty(_udaPropertyLengthName, integerValue);
 						}
 						catch
