@@ -37,9 +37,9 @@ static class Program
 
         try
         {
-            // The message loop runs only if the form has focus after Show; otherwise execution
-            // goes straight to Exit.
-            if (form.ContainsFocus)
+            // The message loop runs while the shown form is still open, whether or not it got
+            // the focus.
+            if (!form.IsDisposed)
                 Application.Run(form);
         }
         catch (Exception)
