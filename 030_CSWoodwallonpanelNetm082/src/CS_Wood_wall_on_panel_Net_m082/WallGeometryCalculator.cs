@@ -198,9 +198,9 @@ namespace CS_Wood_wall_on_panel_Net_m082
 	{
 	double result = vector1.GetAngleBetween(vector);
 	result = this.angle(result);
-	// Angles measured turning the other way come out above 180. For example, a raw 30 degrees
-	// becomes 330.
-	if (Compare.GT(vector1.GetNormal().Cross(vector.GetNormal()).GetNormal().Y, 0.0))
+	// Angles measured turning the other way in the wall's XY plane come out above 180. For
+	// example, a raw 30 degrees becomes 330.
+	if (Compare.GT(vector1.GetNormal().Cross(vector.GetNormal()).GetNormal().Z, 0.0))
 	{
 		result = 360.0 - result;
 	}
@@ -289,7 +289,7 @@ namespace CS_Wood_wall_on_panel_Net_m082
 	int num = -1;
 	int num2 = -1;
 	// Each pass cuts the slice between the first two Y = 0 points as one door polygon. The loop
-	// stops below 4 points. If fewer than two zero-Y points remain, num or num2 stays -1.
+	// stops below 4 points, or when fewer than two zero-Y points remain and num2 stays -1.
 	while (pointsOnWall.Count >= 4)
 	{
 		num = -1;
@@ -308,6 +308,10 @@ namespace CS_Wood_wall_on_panel_Net_m082
 					num2 = i;
 				}
 			}
+		}
+		if (num2 == -1)
+		{
+			break;
 		}
 		for (int j = num; j <= num2; j++)
 		{

@@ -105,6 +105,7 @@ namespace Scientific.Tests.WoodWallOnPanel
         [InlineData("0,0 6000,0 6000,2500 2000,3500 0,2500", OriginPosition.START, 5, 2500, 2500, 1000, 2000, 0)]
         [InlineData("0,0 6000,0 6000,2500 2000,3500 0,2500", OriginPosition.END, 5, 2500, 2500, 1000, 4000, 0)]
         [InlineData("0,0 6000,0 6000,2000 4000,3000 2000,3000 0,2000", OriginPosition.START, 6, 2000, 2000, 1000, 2000, 26.565051)]
+        [InlineData("0,0 6000,0 6000,3000 4000,2000 2000,3000 0,2000", OriginPosition.START, 6, 2000, 3000, 1000, 2000, 333.434949)]
         [InlineData("0,0 6000,0 6000,2000 5000,3000 3000,2500 1000,3000 0,2000", OriginPosition.START, -1, 0, 0, 0, 0, 0)]
         public void TopEdgeGivesShape(string outline, OriginPosition origin, int shape, double left, double right, double topHeight, double topLength, double angle)
         {
@@ -113,6 +114,14 @@ namespace Scientific.Tests.WoodWallOnPanel
             var found = Examine(Position.MIDDLE, origin).shape;
 
             Assert.Equal(new[] { shape, left, right, topHeight, topLength, angle }, new[] { found.shapeNumber, found.height, found.height2, found.topHeight, found.topLength, found.angle2 }.Select(v => Math.Round(v, 6)));
+        }
+
+        [Fact]
+        public void ANotchInTheSideIsNoDoor()
+        {
+            Open(Plate("0,0 6000,0 6000,1000 5500,1000 5500,2000 6000,2000 6000,3000 0,3000"), "");
+
+            Assert.Empty(Examine(Position.MIDDLE, OriginPosition.START).openings);
         }
 
         /// <summary>The origin picks the end the openings are measured from; the position the thickness the outline lies at.</summary>
