@@ -100,6 +100,7 @@ namespace CS_Roof_generator_Net_m072
       }
       catch (Exception)
       {
+        return false;
       }
       return true;
     }
@@ -480,10 +481,10 @@ namespace CS_Roof_generator_Net_m072
     private double StrToDouble(string input)
     {
       double result = 0.0;
-      // A point is tried first, then a comma, so either separator parses whatever the culture. If
-      // both fail, the result is 0.
+      // A point is tried first, as the decimal point whatever the culture, then a comma, so either
+      // separator parses. If both fail, the result is 0.
       string str = input.Replace(',', '.');
-      if (!double.TryParse(str, out result))
+      if (!double.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result))
         double.TryParse(str.Replace('.', ','), out result);
       return result;
     }

@@ -166,6 +166,27 @@ namespace Scientific.Tests.RoofGenerator
         }
 
         [Fact]
+        public void ADecimalUserPropertyKeepsItsPointWhereTheCultureGroupsWithIt()
+        {
+            OpenModel(Rectangle);
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                using (ShowDialog())
+                {
+                    Generate(Plugin(new Dictionary<string, object> { { "PlateThickness", 20.0 }, { "udaNameOne", "SLOPE" }, { "UdaType1", 2 }, { "UdaValue1", "2.5" } }));
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.All(Stored("ContourPlate"), p => Assert.Equal("2.5", (string)p.Elements("Uda").Single(u => (string)u.Attribute("name") == "SLOPE").Attribute("value")));
+        }
+
+        [Fact]
         public void WithTheDialogClosedNothingIsBuilt()
         {
             OpenModel(Rectangle);
